@@ -358,7 +358,6 @@ namespace Weighing_System
         #endregion
 
         #region Camera Controller MultiThread Implementation
-        delegate void ShowCameraControllerCallback(string[] cameraInfo);
         internal void ShowCameraController(string[] cameraInfo)
         {
             if (InvokeRequired)
