@@ -29,7 +29,7 @@ using TelreTia.Devices.Camera;
 
 using TelreTia.Common.RemoteOrders;
 using TelreTia.Common.AppManagement;
-using TelreTia.Common.AppManagement.ManagerLibrary;
+using static TelreTia.Common.AppManagement.ManagerLibrary;
 using TelreTia.Common.CompetitorImport;
 using TelreTia.Common.Cryptography;
 using Stimulsoft.Report;

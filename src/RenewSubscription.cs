@@ -5,7 +5,7 @@ using System.Net;
 using System.Net.Mail;
 using System.ComponentModel;
 using System.Diagnostics;
-using TelreTia.Common.AppManagement.ManagerLibrary;
+using static TelreTia.Common.AppManagement.ManagerLibrary;
 using TelreTia.Common.BusinessObjects.BOLibrary;
 using TelreTia.Common.DBEngine.DataManagerLibrary;
 using TelreTia.Devices.Common;
