@@ -25,14 +25,4 @@ namespace TelreTia.Common.AppManagement
 
         public string Message { get; private set; }
     }
-
-    public delegate void SocketMessageEventHandler(object sender, SocketMessageEventArgs e);
-
-    /// <summary>
-    /// Languages of the user interface; the value is stored in the AppSetting "Language".
-    /// </summary>
-    public enum Language
-    {
-        English
-    }
 }
