@@ -9,7 +9,6 @@ using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
 using TelreTia.Common.UIControls;
 using TelreTia.Common.iW8Sync;
-using TelreTia.Devices.Scale;
 
 namespace Weighing_System
 {
@@ -31,9 +30,9 @@ namespace Weighing_System
 
         private SettingsEx m_SettingsForm;
         private ScalesForm m_ScalesForm;
-        private Content m_MoistureReaderForm;
-        private Content m_RFIDReaders;
-        private Content m_LogViewer;
+        private MoistureReadersForm m_MoistureReaderForm;
+        private RFIDReadersForm m_RFIDReaders;
+        private EventLogViewer m_LogViewer;
 
         private GenericCollection m_ColCompanies;
         private GenericCollection m_ColDepartments;
@@ -57,9 +56,9 @@ namespace Weighing_System
             iW8BackGroundWorker.DoWork += new DoWorkEventHandler(iW8BackGroundWorker_DoWork);
 
             m_ScalesForm = new ScalesForm();
-            m_MoistureReaderForm = new Content { Name = "MoistureReaders", Text = "Moisture readers" };
-            m_RFIDReaders = new Content { Name = "RFIDReaders", Text = "RFID readers" };
-            m_LogViewer = new Content { Name = "EventLogViewer", Text = "Event log" };
+            m_MoistureReaderForm = new MoistureReadersForm();
+            m_RFIDReaders = new RFIDReadersForm();
+            m_LogViewer = new EventLogViewer();
         }
 
         private void MainForm_Load(object sender, EventArgs e)
