@@ -219,7 +219,7 @@ namespace Weighing_System
 			// Runs only for a closed order that already has a nonzero check number and a check
 			// issue date. The date is overwritten with the current time and persisted before
 			// printing, so the stored order carries the reprint time even if printing throws.
-			if (m_CurrentOrder.Status == OrderStatuses.Close && m_CurrentOrder.CheckIssuedDate != DateTime.MinValue && m_CurrentOrder.CheckNumber != 0)
+			if (m_CurrentOrder.Status == OrderStatuses.Finished && m_CurrentOrder.CheckIssuedDate != DateTime.MinValue && m_CurrentOrder.CheckNumber != 0)
 			{
                 m_CurrentOrder.CheckIssuedDate = DateTime.Now;
                 m_CurrentOrder.Write(false);
@@ -599,7 +599,7 @@ namespace Weighing_System
                     editor.EditorControl.SaveObject();
                     // Closed orders are routed through CloseOrder after saving. Open orders are
                     // only saved, and in single-weighing mode their window is also closed.
-                    if (editor.EditedOrder.Status == OrderStatuses.Close)
+                    if (editor.EditedOrder.Status == OrderStatuses.Finished)
                         editor.EditorControl.CloseOrder();// CloseOrder has to be in special function, cause it calls some functions that cause problem with streamrading
                     else
                     {

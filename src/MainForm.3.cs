@@ -312,7 +312,7 @@ namespace Weighing_System
              // any other status prints nothing.
              switch (m_CurrentOrder.Status)
             {
-            case OrderStatuses.ordClosed:
+            case OrderStatuses.Finished:
                 if (validator)
                 {
                     PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "receipt");
@@ -353,7 +353,7 @@ namespace Weighing_System
             AppSetting setting1 = SetLibrary.GetAppSetting(AppSettingsItems.PrintSecondReceipt);
             switch (m_CurrentOrder.Status)
             {
-            case OrderStatuses.ordClosed:
+            case OrderStatuses.Finished:
                  // Checks print only when the department uses printed checks and part of the
                  // amount is paid by check.
                  if (m_CurrentOrder.Department.UsePrintChecks && m_CurrentOrder.AmountPaidCheck > 0)
@@ -434,7 +434,7 @@ namespace Weighing_System
                 // Only closed orders are emailed. With a Stimulsoft template the mail goes through
                 // the print method with printing off and mailing on; otherwise SendEmails handles
                 // it.
-                if (m_CurrentOrder.Status == OrderStatuses.ordClosed)
+                if (m_CurrentOrder.Status == OrderStatuses.Finished)
                     if (validator)
                         PrintOrderInStimulSoftFormat(m_CurrentOrder, false, true, "receipt");
                     else

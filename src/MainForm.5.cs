@@ -24,6 +24,7 @@ using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
 
 using EDLibrary = TelreTia.Common.Editors.EDLibrary;
+using DBEngine = TelreTia.Common.DBEngine;
 
 namespace Weighing_System
 {
@@ -511,7 +512,7 @@ namespace Weighing_System
             try
             {                    
                 // Send Email
-                if (order.Status == OrderStatuses.Complete)
+                if (order.Status == OrderStatuses.Finished)
                 {
                     AppSetting setting = SetLibrary.GetAppSetting(AppSettingsItems.ManagerEmails);
                     EDLibrary.SendEmailsWithAttchamentFile(order, setting, string.Empty);

@@ -191,7 +191,7 @@ namespace Weighing_System
 
             switch (m_CurrentOrder.Status)
             {
-                case OrderStatuses.Completed:
+                case OrderStatuses.Finished:
                     if (isStimul)
                     {
                         PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "shippingNote");
@@ -219,7 +219,7 @@ namespace Weighing_System
 
             switch (m_CurrentOrder.Status)
             {
-                case OrderStatuses.Completed:
+                case OrderStatuses.Finished:
                     if (isStimul)
                     {
                         PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "invoice");

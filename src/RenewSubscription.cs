@@ -6,7 +6,7 @@ using System.Net.Mail;
 using System.ComponentModel;
 using System.Diagnostics;
 using TelreTia.Common.AppManagement.ManagerLibrary;
-using TelreTia.Common.BusinessObjects.BOLibrary;
+using static TelreTia.Common.BusinessObjects.BOLibrary;
 using TelreTia.Common.DBEngine.DataManagerLibrary;
 using TelreTia.Devices.Common;
 using System.Windows.Forms;

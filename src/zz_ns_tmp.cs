@@ -9,9 +9,10 @@ namespace TelreTia.Common.AppManagement.Wrapper { }
 namespace TelreTia.Common.AppManagement.licensing { }
 namespace TelreTia.Common.AuthorizeNet { }
 namespace TelreTia.Common.BusinessObjects { }
+namespace TelreTia.Common.BusinessObjects.AppSettings { }
 namespace TelreTia.Common.BusinessObjects.Asset { }
-namespace TelreTia.Common.BusinessObjects.BOLibrary { }
 namespace TelreTia.Common.BusinessObjects.BusinessLogic { }
+namespace TelreTia.Common.BusinessObjects.Document { }
 namespace TelreTia.Common.BusinessObjects.Helpers { }
 namespace TelreTia.Common.CompetitorImport { }
 namespace TelreTia.Common.CompetitorImport.BusinessLogic { }
