@@ -262,7 +262,7 @@ namespace Weighing_System
         private void configurationToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The settings window opens for any permission level other than NoAccess.
-            if (EDLibrary.GetPermission(Editors.Configuration) != DLibrary.PermAllowedItems.NoAccess)
+            if (EDLibrary.GetPermission(Editors.Configuration) != Permissions.NoAccess)
             {
                 m_SettingsForm = new SettingsEx(this);
                 m_SettingsForm.Show(dockManager, DockState.Float);
@@ -409,7 +409,7 @@ namespace Weighing_System
 
         private void externalOrdersToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AppLibrary.ShowSelector(Editors.RemoteOrders);
+            AppLibrary.ShowSelector(Editors.ExternalOrders);
         }
 
         private void connectionsToolStripMenuItem_Click(object sender, EventArgs e)

@@ -294,10 +294,10 @@ namespace Weighing_System
             else if (persistString == "Clients") return Selector.ObjectSelector(Editors.Clients, AppLibrary.CurrentCompany, false);
             else if (persistString == "CreditLimits") return Selector.ObjectSelector(Editors.CreditLimits, AppLibrary.CurrentCompany, true);
             else if (persistString == "ProductLimits") return Selector.ObjectSelector(Editors.ProductLimits, AppLibrary.CurrentCompany, true);
-            else if (persistString == "PostRegions") return Selector.ObjectSelector(Editors.PostRegions, null, true);
-            else if (persistString == "TransportZones") return Selector.ObjectSelector(Editors.TransportZone, AppLibrary.CurrentCompany, true);
+            else if (persistString == "PostRegions") return Selector.ObjectSelector(Editors.PostalRegions, null, true);
+            else if (persistString == "TransportZones") return Selector.ObjectSelector(Editors.TransportZones, AppLibrary.CurrentCompany, true);
             else if (persistString == "OrdersView") return Selector.ObjectSelector(Editors.OrdersView, AppLibrary.CurrentDepartment, true);
-            else if (persistString == "Profiles") return Selector.ObjectSelector(Editors.Profiles, null, true);
+            else if (persistString == "Profiles") return Selector.ObjectSelector(Editors.UserProfiles, null, true);
             else if (persistString == "Modules") return Selector.ObjectSelector(Editors.Modules, null, true);
             else if (persistString == "Users") return Selector.ObjectSelector(Editors.Users, null, true);
             else if (persistString == "Scales") return m_ScalesForm;

@@ -226,7 +226,7 @@ namespace Weighing_System
 			units1ToolStripMenuItem.Enabled = unitsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.Units) != Permissions.NoAccess);
 			creditLimits1ToolStripMenuItem.Enabled = creditLimitsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.CreditLimits) != Permissions.NoAccess);
 			priceLists1ToolStripMenuItem.Enabled = priceListsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.PriceLists) != Permissions.NoAccess);
-			postRegions1ToolStripMenuItem.Enabled = postRegionsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.PostRegoins) != Permissions.NoAccess);
+			postRegions1ToolStripMenuItem.Enabled = postRegionsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.PostalRegions) != Permissions.NoAccess);
 			modulesToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.EditorModules) != Permissions.NoAccess);
 			usersToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.Users) != Permissions.NoAccess);
 			// Backup uses the same profile-name rule as the admin tools, not an Editors

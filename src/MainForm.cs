@@ -739,7 +739,7 @@ namespace Weighing_System
 
         private void vehicleGroupsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AppLibrary.ShowSelector(Editors.VehicleGropus);
+            AppLibrary.ShowSelector(Editors.VehicleGroups);
         }
 
         private void tsmVehicleTypes_Click(object sender, EventArgs e)
@@ -749,7 +749,7 @@ namespace Weighing_System
 
         private void vehiclesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AppLibrary.ShowSelector(Editors.Vehicles_New);
+            AppLibrary.ShowSelector(Editors.Vehicles);
         }
 
         private void cardsToolStripMenuItem_Click(object sender, EventArgs e)

@@ -110,7 +110,7 @@ namespace Weighing_System
                 case "General Setup":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             // The settings window is docked as a document in the main dock
                             // manager. TopMost is set after Show.
@@ -128,7 +128,7 @@ namespace Weighing_System
                 case "Register Product":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             SettingsEx settings = new SettingsEx(TelreTia.Common.Editors.EDLibrary.MainDockManager.FindForm() as MainForm);
                             settings.Show(TelreTia.Common.Editors.EDLibrary.MainDockManager, TelreTia.Common.UIControls.DockState.Document);
@@ -144,7 +144,7 @@ namespace Weighing_System
                 case "Add a New Profile":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.UserGroups) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.UserGroups) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.UserGroups);
                         }
@@ -155,7 +155,7 @@ namespace Weighing_System
                 case "Add a New User":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Users) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Users) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Users);
                         }
@@ -166,7 +166,7 @@ namespace Weighing_System
                 case "Add a New Scale":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             SettingsEx settings = new SettingsEx(TelreTia.Common.Editors.EDLibrary.MainDockManager.FindForm() as MainForm);
                             settings.Show(TelreTia.Common.Editors.EDLibrary.MainDockManager, TelreTia.Common.UIControls.DockState.Document);
@@ -195,7 +195,7 @@ namespace Weighing_System
                 case "Add a New Customer":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Customers);
                         }
@@ -206,7 +206,7 @@ namespace Weighing_System
                 case "Add a New Vehicle":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Vehicles) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Vehicles) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Vehicles);
                         }
@@ -225,7 +225,7 @@ namespace Weighing_System
                     {
                         // Haulers and suppliers are both edited through the Customers selector and
                         // gated by the Customers permission.
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Customers);
                         }
@@ -236,7 +236,7 @@ namespace Weighing_System
                 case "Add a New Supplier":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Customers) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Customers);
                         }
@@ -247,7 +247,7 @@ namespace Weighing_System
                 case "Add a New Product":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Products) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Products) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Products);
                         }
@@ -258,7 +258,7 @@ namespace Weighing_System
                 case "Add a New Company":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Companies) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Companies) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Companies);
                         }
@@ -269,7 +269,7 @@ namespace Weighing_System
                 case "Add a New Department":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Departments) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Departments) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Departments);
                         }
@@ -280,7 +280,7 @@ namespace Weighing_System
                 case "Add a New Card":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Cards) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Cards) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Cards);
                         }
@@ -291,7 +291,7 @@ namespace Weighing_System
                 case "Create a Report":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Reports) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Reports) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             TelreTia.Common.Editors.ReportsViewer rv = new TelreTia.Common.Editors.ReportsViewer();
                             // Sets a fixed 1032x775 size before showing. The viewer opens as a
@@ -306,7 +306,7 @@ namespace Weighing_System
                 case "Add a New Project":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Projects) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Projects) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.Projects);
                         }
@@ -317,7 +317,7 @@ namespace Weighing_System
                 case "Add a New Price List":
                     if (cmSelection == "Action")
                     {
-                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.PriceSheets) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                        if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.PriceSheets) != TelreTia.Common.Editors.Permissions.NoAccess)
                         {
                             AppLibrary.ShowSelector(TelreTia.Common.Editors.Editors.PriceSheets);
                         }
@@ -342,7 +342,7 @@ namespace Weighing_System
                 case "View Settings":
                     // Opens the same way as General Setup and is also gated by the Settings
                     // permission, but runs on a single click without the menu.
-                    if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.PermissionTypes.NoPermissions)
+                    if (TelreTia.Common.Editors.EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Settings) != TelreTia.Common.Editors.Permissions.NoAccess)
                     {
                         SettingsEx settings = new SettingsEx(TelreTia.Common.Editors.EDLibrary.MainDockManager.FindForm() as MainForm);
                         settings.Show(TelreTia.Common.Editors.EDLibrary.MainDockManager, TelreTia.Common.UIControls.DockState.Document);

@@ -1,0 +1,77 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using TelreTia.Common.BusinessObjects;
+
+namespace TelreTia.Common.Editors
+{
+    /// <summary>
+    /// Asks for a user name and password and logs the user in; closes with OK when they are right.
+    /// </summary>
+    public class Login : Form
+    {
+        private readonly string m_Profile;
+        private readonly TextBox txtUserName;
+        private readonly TextBox txtPassword;
+        private bool m_LogonGiven;
+
+        public Login(string profile)
+        {
+            m_Profile = profile;
+
+            Text = "Login";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ClientSize = new Size(300, 120);
+
+            Label lblUserName = new Label { Text = "User name", Location = new Point(12, 15), Size = new Size(80, 20) };
+            Label lblPassword = new Label { Text = "Password", Location = new Point(12, 45), Size = new Size(80, 20) };
+            txtUserName = new TextBox { Name = "txtUserName", Location = new Point(100, 12), Size = new Size(188, 20) };
+            txtPassword = new TextBox { Name = "txtPassword", Location = new Point(100, 42), Size = new Size(188, 20), PasswordChar = '*' };
+            Button btnOK = new Button { Name = "btnOK", Text = "OK", Location = new Point(132, 82), Size = new Size(75, 25) };
+            Button btnCancel = new Button { Name = "btnCancel", Text = "Cancel", Location = new Point(213, 82), Size = new Size(75, 25), DialogResult = DialogResult.Cancel };
+            btnOK.Click += new EventHandler(btnOK_Click);
+
+            Controls.AddRange(new Control[] { lblUserName, lblPassword, txtUserName, txtPassword, btnOK, btnCancel });
+            AcceptButton = btnOK;
+            CancelButton = btnCancel;
+        }
+
+        /// <summary>
+        /// The user who logged in.
+        /// </summary>
+        public User User { get; private set; }
+
+        /// <summary>
+        /// Fills in the name and password; the form then logs in as soon as it loads.
+        /// </summary>
+        public void SetLogon(string userName, string password)
+        {
+            txtUserName.Text = userName;
+            txtPassword.Text = password;
+            m_LogonGiven = true;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (m_LogonGiven)
+                CheckLogon();
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            CheckLogon();
+        }
+
+        /// <summary>
+        /// Checks the name and password against the database; on success sets User and closes with OK.
+        /// </summary>
+        private void CheckLogon()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
