@@ -16,21 +16,15 @@ using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
 using TelreTia.Common.UIControls;
-using TelreTia.Common.Replication;
 using TelreTia.Common.Settings;
 
-using TelreTia.Devices.Terminal;
 using TelreTia.Devices.Common;
 using TelreTia.Devices.Controller;
-using TelreTia.Devices.Scale;
-using TelreTia.Devices.RFID;
-using TelreTia.Devices.MoistureReader;
 using TelreTia.Devices.Camera;
 
 using TelreTia.Common.RemoteOrders;
 using TelreTia.Common.AppManagement;
 using static TelreTia.Common.AppManagement.ManagerLibrary;
-using TelreTia.Common.CompetitorImport;
 using TelreTia.Common.Cryptography;
 using Stimulsoft.Report;
 

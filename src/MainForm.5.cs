@@ -18,8 +18,6 @@ using TelreTia.Common.Cryptography;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.DDL;
 using TelreTia.Common.Editors;
-using TelreTia.Common.Localization;
-using TelreTia.Common.Replication;
 using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
 

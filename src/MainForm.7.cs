@@ -8,23 +8,17 @@ using System.Threading;
 using System.Windows.Forms;
 using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
-using TelreTia.Common.CompetitorImport;
 using TelreTia.Common.DDL;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
 using TelreTia.Common.RemoteOrders;
-using TelreTia.Common.Replication;
-using TelreTia.Common.Scanners;
 using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
 using TelreTia.Common.iW8Sync;
 using TelreTia.Devices.Common;
-using TelreTia.Devices.Scale;
-using TelreTia.Devices.Terminal;
 using Weighing_System.Properties;
 namespace Weighing_System
 {
-    using TelreTia.Devices.CashMachine;
 
 
 	public partial class MainForm : Content, IUICustomize

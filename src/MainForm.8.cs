@@ -3,30 +3,12 @@ using System.Windows.Forms;
 using TelreTia.Common;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Editors;
-using TelreTia.Common.CompetitorImport.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
-using TelreTia.Common.CompetitorImport.BusinessLogic;
-using TelreTia.Common.DBEngine.Helpers;
-using TelreTia.Common.DBEngine.Helpers.Tables;
-using TelreTia.Common.BusinessObjects.Helpers;
-using TelreTia.Common.Replication;
-using TelreTia.Common.RemoteOrders.BusinessObjects;
-using TelreTia.Common.RemoteOrders.BusinessLogic;
-using TelreTia.Common.DevicesLogic;
-using TelreTia.Common.Controls;
-using TelreTia.Common.AppManagement.Wrapper; 
 using TelreTia.Common.AppManagement;
-using TelreTia.Common.iW8Sync.BusinessObjects;
-using TelreTia.Common.iW8Sync.BusinessLogic;
-using TelreTia.Common.BusinessObjects.BusinessLogic;
-using TelreTia.Common.DBEngine.Helpers.SProc;
 using TelreTia.Devices.Common;
 using TelreTia.Common.Cryptography;
-using TelreTia.Common.AuthorizeNet;
-using TelreTia.Common.Payments.BusinessObjects;
-using TelreTia.Common.Payments.BusinessLogic;
 
 namespace Weighing_System
 {

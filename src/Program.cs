@@ -9,7 +9,6 @@ namespace Weighing_System
 
     using TelreTia.Common.AppManagement;
     using TelreTia.Common.BusinessObjects;
-    using TelreTia.Common.BusinessObjects.Asset;
     using TelreTia.Common.DBEngine;
     using TelreTia.Common.DDL;
     using TelreTia.Common.Editors;

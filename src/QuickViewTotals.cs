@@ -6,13 +6,8 @@ using System.Drawing;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
-using TelreTia.Common.Scanners;
 using TelreTia.Devices.Camera;
 using TelreTia.Devices.Common;
-using TelreTia.Devices.MoistureReader;
-using TelreTia.Devices.RFID;
-using TelreTia.Devices.Scale;
-using TelreTia.Common.Payments;
 
 namespace Weighing_System
 {

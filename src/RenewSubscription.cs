@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using static TelreTia.Common.AppManagement.ManagerLibrary;
 using static TelreTia.Common.BusinessObjects.BOLibrary;
-using TelreTia.Common.DBEngine.DataManagerLibrary;
 using TelreTia.Devices.Common;
 using System.Windows.Forms;
 
