@@ -12,12 +12,15 @@ namespace TelreTia.Common.UIControls
     }
 
     /// <summary>
-    /// A dockable window. For now Show(DockManager) shows it as a top-level window owned by the dock manager's form.
+    /// A dockable window: shown in a DockManager as a document tab, docked at the bottom, or floating;
+    /// shown otherwise it is a plain form.
     /// </summary>
     public class Content : Form, IDockContent
     {
         private string m_TabText;
         private DockManager m_DockManager;
+        private FormBorderStyle m_FloatBorderStyle;
+        private bool m_Active;
 
         public Content()
         {
@@ -30,7 +33,11 @@ namespace TelreTia.Common.UIControls
         public string TabText
         {
             get { return m_TabText ?? Text; }
-            set { m_TabText = value; }
+            set
+            {
+                m_TabText = value;
+                UpdateTab();
+            }
         }
 
         public DockState VisibleState { get; private set; }
@@ -38,22 +45,35 @@ namespace TelreTia.Common.UIControls
         public ContentStates AllowedStates { get; set; }
 
         /// <summary>
-        /// True while the content is the active window.
+        /// True while the content is the selected document tab, or the active window when not a document.
         /// </summary>
-        public bool IsActivated { get; private set; }
+        public bool IsActivated
+        {
+            get
+            {
+                if (m_DockManager != null && VisibleState == DockState.Document)
+                    return m_DockManager.IsSelected(this);
+                if (VisibleState == DockState.DockBottom)
+                    return m_DockManager.IsSelected(this) && ContainsFocus;
+                return m_Active;
+            }
+        }
 
         /// <summary>
-        /// The bounds of the window, placed where given.
+        /// The bounds of the window, placed where given; a content with bounds shown by Show(DockManager) floats there.
         /// </summary>
         public Rectangle BoundsEx
         {
             get { return Bounds; }
             set
             {
+                HasBounds = true;
                 StartPosition = FormStartPosition.Manual;
                 Bounds = value;
             }
         }
+
+        internal bool HasBounds { get; private set; }
 
         /// <summary>
         /// The docking window that hosts the content.
@@ -63,39 +83,90 @@ namespace TelreTia.Common.UIControls
             get { throw new NotImplementedException(); }
         }
 
+        /// <summary>
+        /// Shows the content as a document, or floating when it has bounds or may not be a document.
+        /// </summary>
         public void Show(DockManager dockManager)
         {
-            Show(dockManager, DockState.Document);
+            bool document = !HasBounds && (AllowedStates & ContentStates.Document) != 0;
+            Show(dockManager, document ? DockState.Document : DockState.Float);
         }
 
         public void Show(DockManager dockManager, DockState dockState)
         {
-            m_DockManager = dockManager;
-            if (!dockManager.Contents.Contains(this))
-                dockManager.Contents.Add(this);
+            if (m_DockManager == null)
+                m_FloatBorderStyle = FormBorderStyle;
+            else if (m_DockManager != dockManager)
+                m_DockManager.Remove(this);
+            else if (VisibleState == dockState && Visible)
+            {
+                Select(dockState);
+                return;
+            }
+            else
+                m_DockManager.Detach(this);
 
+            m_DockManager = dockManager;
             VisibleState = dockState;
-            TopLevel = true;
-            Owner = dockManager.FindForm();
-            Show();
+            if (dockState == DockState.Float)
+            {
+                FormBorderStyle = m_FloatBorderStyle;
+                dockManager.ShowContent(this, dockState);
+            }
+            else
+            {
+                if (TopLevel)
+                {
+                    Hide();
+                    Owner = null;
+                    TopLevel = false;
+                }
+                FormBorderStyle = FormBorderStyle.None;
+                dockManager.ShowContent(this, dockState);
+            }
+        }
+
+        private void Select(DockState dockState)
+        {
+            if (dockState == DockState.Float)
+                Activate();
+            else
+            {
+                TabPage page = Parent as TabPage;
+                if (page != null)
+                    ((TabControl)page.Parent).SelectedTab = page;
+            }
+        }
+
+        private void UpdateTab()
+        {
+            TabPage page = Parent as TabPage;
+            if (page != null)
+                page.Text = TabText;
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            UpdateTab();
         }
 
         protected override void OnActivated(EventArgs e)
         {
-            IsActivated = true;
+            m_Active = true;
             base.OnActivated(e);
         }
 
         protected override void OnDeactivate(EventArgs e)
         {
-            IsActivated = false;
+            m_Active = false;
             base.OnDeactivate(e);
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             if (m_DockManager != null)
-                m_DockManager.Contents.Remove(this);
+                m_DockManager.Remove(this);
             VisibleState = DockState.Unknown;
             base.OnFormClosed(e);
         }
