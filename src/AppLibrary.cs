@@ -48,9 +48,12 @@ namespace Weighing_System
             return collection;
         }
 
+        /// <summary>
+        /// Opens the editor's list as a document in the main window.
+        /// </summary>
         public static void ShowSelector(Editors editor)
         {
-            throw new NotImplementedException();
+            Selector.ObjectSelector(editor, null, true).Show(MainDockManager, DockState.Document);
         }
 
         public static void SetApplicationSettings()

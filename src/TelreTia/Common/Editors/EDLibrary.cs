@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
@@ -71,7 +73,32 @@ namespace TelreTia.Common.Editors
         /// </summary>
         public static Permissions GetPermission(Editors editor)
         {
-            throw new NotImplementedException();
+            if (CurrentUser == null)
+                return Permissions.NoAccess;
+            Profile profile = CurrentUser.Profile;
+            object administrator = profile["IsAdministrator"].Value;
+            if (administrator != null && !(administrator is DBNull) && Convert.ToBoolean(administrator))
+                return Permissions.FullControl;
+
+            DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND RecordDeleted = 0",
+                "@ProfileID", profile.ID, "@Editor", (int)editor);
+            return rows.Rows.Count == 0 ? Permissions.NoAccess : (Permissions)Convert.ToInt32(rows.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// The rows a query gives; the parameters come as name, value pairs.
+        /// </summary>
+        internal static DataTable ReadTable(string sql, params object[] parameters)
+        {
+            DataTable table = new DataTable();
+            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlDataAdapter adapter = new SqlDataAdapter(sql, connection))
+            {
+                for (int i = 0; i < parameters.Length; i += 2)
+                    adapter.SelectCommand.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
+                adapter.Fill(table);
+            }
+            return table;
         }
 
         public static void SendUnhandledExceptionByEmail(string subject, object exception)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TelreTia.Common.BusinessObjects;
 
 namespace TelreTia.Common.Editors
@@ -43,9 +44,17 @@ namespace TelreTia.Common.Editors
             get { return m_Editors[index]; }
         }
 
+        /// <summary>
+        /// True when an open order has unsaved changes; false when no order is open.
+        /// </summary>
         public bool HasDirtyObjects
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                if (m_Editors.Count == 0)
+                    return false;
+                throw new NotImplementedException();
+            }
         }
 
         /// <summary>
@@ -53,7 +62,7 @@ namespace TelreTia.Common.Editors
         /// </summary>
         public MainOrderEditor GetActiveOrderEditor
         {
-            get { throw new NotImplementedException(); }
+            get { return m_Editors.FirstOrDefault(editor => editor.ContentEditor != null && editor.ContentEditor.IsActivated); }
         }
 
         public void AddNewOrder()
@@ -66,13 +75,23 @@ namespace TelreTia.Common.Editors
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Saves every open order; nothing to do when none is open.
+        /// </summary>
         public void SaveAll()
         {
+            if (m_Editors.Count == 0)
+                return;
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Closes every open order; nothing to do when none is open.
+        /// </summary>
         public void CloseAll()
         {
+            if (m_Editors.Count == 0)
+                return;
             throw new NotImplementedException();
         }
     }

@@ -1,35 +1,280 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// Makes the selector window of an editor.
+    /// Makes the selector window of an editor: a document listing the rows of the editor's table.
     /// </summary>
     public static class Selector
     {
+        /// <summary>
+        /// The table of each editor, the business object of its rows (null: a plain TableRow),
+        /// the parent that scopes it (Company: CompanyID column, Department: DepartmentID column, null: none),
+        /// the window name (its persist string) and the caption.
+        /// </summary>
+        internal static readonly Dictionary<Editors, SelectorTable> Tables = new Dictionary<Editors, SelectorTable>
+        {
+            { Editors.Products, new SelectorTable("Products", typeof(Product), typeof(Company), "Products", "Products") },
+            { Editors.ProductGroups, new SelectorTable("ProductGroups", typeof(ProductGroup), typeof(Company), "ProductGroups", "Product groups") },
+            { Editors.ProductTypes, new SelectorTable("ProductTypes", typeof(ProductType), typeof(Company), "ProductTypes", "Product types") },
+            { Editors.Clients, new SelectorTable("Clients", typeof(Client), typeof(Company), "Clients", "Clients") },
+            { Editors.ClientGroups, new SelectorTable("ClientGroups", typeof(ClientGroup), typeof(Company), "ClientGroups", "Client groups") },
+            { Editors.CreditLimits, new SelectorTable("CreditLimits", null, typeof(Company), "CreditLimits", "Credit limits") },
+            { Editors.PostalRegions, new SelectorTable("PostCodes", typeof(PostCode), null, "PostRegions", "Post regions") },
+            { Editors.TransportZones, new SelectorTable("TransportZones", null, typeof(Company), "TransportZones", "Transport zones") },
+            { Editors.TransportRoutes, new SelectorTable("TransportRoutes", null, typeof(Company), "TransportRoutes", "Transport routes") },
+            { Editors.Orders, new SelectorTable("Orders", typeof(Order), typeof(Department), "OrdersView", "Orders") },
+            { Editors.OrdersView, new SelectorTable("Orders", typeof(Order), typeof(Department), "OrdersView", "Orders") },
+            { Editors.UserProfiles, new SelectorTable("Profiles", typeof(Profile), null, "Profiles", "Profiles") },
+            { Editors.Users, new SelectorTable("Users", typeof(User), null, "Users", "Users") },
+            { Editors.Modules, new SelectorTable("Modules", null, null, "Modules", "Modules") },
+            { Editors.CustomFields, new SelectorTable("CustomFields", null, typeof(Department), "CustomFields", "Custom fields") },
+            { Editors.Invoice, new SelectorTable("Invoices", null, typeof(Department), "Invoices", "Invoices") },
+            { Editors.SimpleInventory, new SelectorTable("InventoryItems", null, typeof(Department), "SimpleInventory", "Inventory") },
+            { Editors.Cashdrawers, new SelectorTable("CashDrawer", typeof(CashDrawer), typeof(Department), "CashDrawers", "Cash drawers") },
+            { Editors.CTCEditor, new SelectorTable("CTCApplications", null, typeof(Company), "CTCApplications", "CTC applications") },
+            { Editors.Projects, new SelectorTable("Projects", typeof(Project), typeof(Company), "Projects", "Projects") },
+            { Editors.ProjectTypes, new SelectorTable("ProjectTypes", null, typeof(Company), "ProjectTypes", "Project types") },
+            { Editors.VehiclePurchased, new SelectorTable("VehiclesPurchased", null, typeof(Department), "VehiclesPurchased", "Vehicles purchased") },
+            { Editors.Storages, new SelectorTable("Storages", null, null, "StoragesView", "Storages") },
+            { Editors.ExternalOrders, new SelectorTable("ExternalOrders", null, null, "ExternalOrders", "External orders") },
+            { Editors.Units, new SelectorTable("Units", typeof(Unit), null, "Units", "Units") },
+            { Editors.Companies, new SelectorTable("Companies", typeof(Company), null, "Companies", "Companies") },
+            { Editors.Departments, new SelectorTable("Departments", typeof(Department), typeof(Company), "Departments", "Departments") },
+            { Editors.PriceLists, new SelectorTable("PriceLists", null, typeof(Company), "PriceLists", "Price lists") },
+            { Editors.VehicleGroups, new SelectorTable("VehicleGroups", typeof(VehicleGroup), typeof(Company), "VehicleGroups", "Vehicle groups") },
+            { Editors.VehicleTypes, new SelectorTable("VehicleTypes", null, typeof(Company), "VehicleTypes", "Vehicle types") },
+            { Editors.Vehicles, new SelectorTable("Vehicles", typeof(Vehicle), typeof(Company), "Vehicles", "Vehicles") },
+            { Editors.Cards, new SelectorTable("Cards", null, typeof(Company), "CardsView", "Cards") },
+            { Editors.ProductLimits, new SelectorTable("ProductLimits", null, typeof(Company), "ProductLimits", "Product limits") },
+            { Editors.CheckIn, new SelectorTable("CheckIns", null, typeof(Department), "CheckIn", "Check-in") }
+        };
+
+        /// <summary>
+        /// A document window listing the editor's rows, for the parent (a Company or Department) or,
+        /// when it is null, for the current company or department where the table has that column.
+        /// </summary>
         public static Content ObjectSelector(Editors editor, object parentObject, bool readAll)
         {
-            throw new NotImplementedException();
+            SelectorTable table = Tables[editor];
+            if (parentObject == null && table.ParentType == typeof(Company))
+                parentObject = BOLibrary.CurrentCompany;
+            else if (parentObject == null && table.ParentType == typeof(Department))
+                parentObject = BOLibrary.CurrentDepartment;
+
+            Content content = new Content { Name = table.Name, Text = table.Caption };
+            SelectorControl selector = new SelectorControl(editor) { Dock = DockStyle.Fill, ParentObject = parentObject };
+            content.Controls.Add(selector);
+            selector.RefreshFindObjects();
+            return content;
         }
     }
 
     /// <summary>
-    /// The list of a table's rows inside a selector window.
+    /// One entry of the selectors' map: the table of an editor and how its rows are scoped.
+    /// </summary>
+    internal class SelectorTable
+    {
+        public SelectorTable(string table, Type objectType, Type parentType, string name, string caption)
+        {
+            Table = table;
+            ObjectType = objectType;
+            ParentType = parentType;
+            Name = name;
+            Caption = caption;
+        }
+
+        public string Table { get; private set; }
+
+        public Type ObjectType { get; private set; }
+
+        public Type ParentType { get; private set; }
+
+        public string Name { get; private set; }
+
+        public string Caption { get; private set; }
+
+        /// <summary>
+        /// A new business object of the table.
+        /// </summary>
+        public PersistentObject NewObject()
+        {
+            return ObjectType == null ? new TableRow(Table) : (PersistentObject)Activator.CreateInstance(ObjectType);
+        }
+    }
+
+    /// <summary>
+    /// A row of a table that has no business-object class of its own.
+    /// </summary>
+    public class TableRow : PersistentObject
+    {
+        public TableRow(string tableName)
+            : base(tableName)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The list of a table's rows inside a selector window, with add, edit and delete.
     /// </summary>
     public class SelectorControl : UserControl
     {
+        private static readonly string[] HiddenColumns = { "RecordCreated", "RecordEdited", "RecordDeleted", "Password" };
+
+        private readonly Editors m_Editor;
+        private readonly SelectorTable m_Table;
+        private readonly DataGridView m_Grid;
+        private readonly ToolStripButton m_Add;
+        private readonly ToolStripButton m_Edit;
+        private readonly ToolStripButton m_Delete;
+        private DataTable m_Rows;
+
+        public SelectorControl(Editors editor)
+        {
+            m_Editor = editor;
+            m_Table = Selector.Tables[editor];
+
+            m_Grid = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                MultiSelect = false,
+                RowHeadersVisible = false,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.DisplayedCells
+            };
+            m_Grid.CellDoubleClick += delegate(object sender, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0 && m_Edit.Enabled) EditObject(); };
+
+            ToolStrip tools = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
+            m_Add = new ToolStripButton("Add", null, delegate { AddObject(); }) { Name = "tsbAdd" };
+            m_Edit = new ToolStripButton("Edit", null, delegate { EditObject(); }) { Name = "tsbEdit" };
+            m_Delete = new ToolStripButton("Delete", null, delegate { DeleteObject(); }) { Name = "tsbDelete" };
+            ToolStripButton refresh = new ToolStripButton("Refresh", null, delegate { RefreshFindObjects(); }) { Name = "tsbRefresh" };
+            tools.Items.AddRange(new ToolStripItem[] { m_Add, m_Edit, m_Delete, new ToolStripSeparator(), refresh });
+
+            Controls.Add(m_Grid);
+            Controls.Add(tools);
+        }
+
         /// <summary>
         /// The company or department the rows belong to, or null.
         /// </summary>
         public object ParentObject { get; set; }
 
+        public Editors Editor
+        {
+            get { return m_Editor; }
+        }
+
+        /// <summary>
+        /// The rows shown: the table's rows not deleted, of the parent object when there is one.
+        /// </summary>
+        public DataTable Rows
+        {
+            get { return m_Rows; }
+        }
+
+        /// <summary>
+        /// The ID of the selected row, or 0.
+        /// </summary>
+        public int SelectedID
+        {
+            get
+            {
+                DataGridViewRow row = m_Grid.CurrentRow;
+                return row == null || row.DataBoundItem == null ? 0 : Convert.ToInt32(((DataRowView)row.DataBoundItem)["ID"]);
+            }
+        }
+
+        /// <summary>
+        /// Reads the rows again and shows them, keeping the selected row.
+        /// </summary>
         public void RefreshFindObjects()
         {
-            throw new NotImplementedException();
+            Reload(SelectedID);
+        }
+
+        private void Reload(int selectID)
+        {
+            string column = ParentColumn;
+            string sql = "SELECT * FROM [" + m_Table.Table + "] WHERE RecordDeleted = 0";
+            if (column != null)
+                sql += " AND [" + column + "] = @ParentID";
+            sql += " ORDER BY ID";
+            m_Rows = column == null ? EDLibrary.ReadTable(sql) : EDLibrary.ReadTable(sql, "@ParentID", ((PersistentObject)ParentObject).ID);
+
+            m_Grid.DataSource = m_Rows;
+            foreach (DataGridViewColumn gridColumn in m_Grid.Columns)
+                gridColumn.Visible = Array.IndexOf(HiddenColumns, gridColumn.DataPropertyName) < 0 && gridColumn.DataPropertyName != column;
+            foreach (DataGridViewRow row in m_Grid.Rows)
+                if (Convert.ToInt32(((DataRowView)row.DataBoundItem)["ID"]) == selectID)
+                    m_Grid.CurrentCell = row.Cells[m_Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+
+            Permissions permission = EDLibrary.GetPermission(m_Editor);
+            m_Add.Enabled = permission != Permissions.NoAccess;
+            m_Edit.Enabled = permission == Permissions.FullControl || permission == Permissions.ReadWrite;
+            m_Delete.Enabled = permission == Permissions.FullControl;
+        }
+
+        /// <summary>
+        /// The column holding the parent's ID, or null when the rows are not scoped.
+        /// </summary>
+        private string ParentColumn
+        {
+            get
+            {
+                if (ParentObject is Company)
+                    return "CompanyID";
+                if (ParentObject is Department)
+                    return "DepartmentID";
+                return null;
+            }
+        }
+
+        public void AddObject()
+        {
+            PersistentObject obj = m_Table.NewObject();
+            obj.IsDeleted = false;
+            string column = ParentColumn;
+            if (column != null)
+                obj[column].Value = ((PersistentObject)ParentObject).ID;
+            if (new RecordForm(m_Table.Caption, m_Rows, obj, column).ShowDialog(this) == DialogResult.OK)
+                Reload(obj.ID);
+        }
+
+        public void EditObject()
+        {
+            int id = SelectedID;
+            if (id == 0)
+                return;
+            PersistentObject obj = m_Table.NewObject();
+            obj.Read(id);
+            if (new RecordForm(m_Table.Caption, m_Rows, obj, ParentColumn).ShowDialog(this) == DialogResult.OK)
+                Reload(obj.ID);
+        }
+
+        public void DeleteObject()
+        {
+            int id = SelectedID;
+            if (id == 0)
+                return;
+            if (MessageBox.Show(this, "Delete the selected record?", m_Table.Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            PersistentObject obj = m_Table.NewObject();
+            obj.Read(id);
+            obj.IsDeleted = true;
+            obj.Write();
+            RefreshFindObjects();
         }
     }
 
