@@ -28,7 +28,7 @@ namespace TelreTia.Common.Editors
             { Editors.Clients, new SelectorTable("Clients", typeof(Client), typeof(Company), "Clients", "Clients") },
             { Editors.ClientGroups, new SelectorTable("ClientGroups", typeof(ClientGroup), typeof(Company), "ClientGroups", "Client groups") },
             { Editors.CreditLimits, new SelectorTable("CreditLimits", null, typeof(Company), "CreditLimits", "Credit limits") },
-            { Editors.PostalRegions, new SelectorTable("PostCodes", typeof(PostCode), null, "PostRegions", "Post regions") },
+            { Editors.PostalRegions, new SelectorTable("PostRegions", null, null, "PostRegions", "Post regions") },
             { Editors.TransportZones, new SelectorTable("TransportZones", null, typeof(Company), "TransportZones", "Transport zones") },
             { Editors.TransportRoutes, new SelectorTable("TransportRoutes", null, typeof(Company), "TransportRoutes", "Transport routes") },
             { Editors.Orders, new SelectorTable("Orders", typeof(Order), typeof(Department), "OrdersView", "Orders") },
@@ -38,12 +38,12 @@ namespace TelreTia.Common.Editors
             { Editors.Modules, new SelectorTable("Modules", null, null, "Modules", "Modules") },
             { Editors.CustomFields, new SelectorTable("CustomFields", null, typeof(Department), "CustomFields", "Custom fields") },
             { Editors.Invoice, new SelectorTable("Invoices", null, typeof(Department), "Invoices", "Invoices") },
-            { Editors.SimpleInventory, new SelectorTable("InventoryItems", null, typeof(Department), "SimpleInventory", "Inventory") },
+            { Editors.SimpleInventory, new SelectorTable("SimpleInventory", null, typeof(Department), "SimpleInventory", "Inventory") },
             { Editors.Cashdrawers, new SelectorTable("CashDrawer", typeof(CashDrawer), typeof(Department), "CashDrawers", "Cash drawers") },
             { Editors.CTCEditor, new SelectorTable("CTCApplications", null, typeof(Company), "CTCApplications", "CTC applications") },
             { Editors.Projects, new SelectorTable("Projects", typeof(Project), typeof(Company), "Projects", "Projects") },
             { Editors.ProjectTypes, new SelectorTable("ProjectTypes", null, typeof(Company), "ProjectTypes", "Project types") },
-            { Editors.VehiclePurchased, new SelectorTable("VehiclesPurchased", null, typeof(Department), "VehiclesPurchased", "Vehicles purchased") },
+            { Editors.VehiclePurchased, new SelectorTable("VehiclesPurchased", null, typeof(Company), "VehiclesPurchased", "Vehicles purchased") },
             { Editors.Storages, new SelectorTable("Storages", null, null, "StoragesView", "Storages") },
             { Editors.ExternalOrders, new SelectorTable("ExternalOrders", null, null, "ExternalOrders", "External orders") },
             { Editors.Units, new SelectorTable("Units", typeof(Unit), null, "Units", "Units") },
@@ -244,7 +244,6 @@ namespace TelreTia.Common.Editors
         public void AddObject()
         {
             PersistentObject obj = m_Table.NewObject();
-            obj.IsDeleted = false;
             string column = ParentColumn;
             if (column != null)
                 obj[column].Value = ((PersistentObject)ParentObject).ID;
