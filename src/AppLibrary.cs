@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Linq;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Cryptography;
 using TelreTia.Common.Editors;
@@ -49,11 +50,12 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// Opens the editor's list as a document in the main window.
+        /// Opens the editor's list as a document in the main window, or brings forward the one already open.
         /// </summary>
         public static void ShowSelector(Editors editor)
         {
-            Selector.ObjectSelector(editor, null, true).Show(MainDockManager, DockState.Document);
+            Content content = MainDockManager.Contents.OfType<Content>().FirstOrDefault(c => c.Controls.OfType<SelectorControl>().Any(s => s.Editor == editor));
+            (content ?? Selector.ObjectSelector(editor, null, true)).Show(MainDockManager, DockState.Document);
         }
 
         public static void SetApplicationSettings()

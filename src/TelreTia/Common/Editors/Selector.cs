@@ -151,8 +151,9 @@ namespace TelreTia.Common.Editors
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 MultiSelect = false,
                 RowHeadersVisible = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.DisplayedCells
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells
             };
+            m_Grid.DataBindingComplete += delegate { ShowColumns(); };
             m_Grid.CellDoubleClick += delegate(object sender, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0 && m_Edit.Enabled) EditObject(); };
 
             ToolStrip tools = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
@@ -214,8 +215,7 @@ namespace TelreTia.Common.Editors
             m_Rows = column == null ? EDLibrary.ReadTable(sql) : EDLibrary.ReadTable(sql, "@ParentID", ((PersistentObject)ParentObject).ID);
 
             m_Grid.DataSource = m_Rows;
-            foreach (DataGridViewColumn gridColumn in m_Grid.Columns)
-                gridColumn.Visible = Array.IndexOf(HiddenColumns, gridColumn.DataPropertyName) < 0 && gridColumn.DataPropertyName != column;
+            ShowColumns();
             foreach (DataGridViewRow row in m_Grid.Rows)
                 if (Convert.ToInt32(((DataRowView)row.DataBoundItem)["ID"]) == selectID)
                     m_Grid.CurrentCell = row.Cells[m_Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
@@ -224,6 +224,15 @@ namespace TelreTia.Common.Editors
             m_Add.Enabled = permission != Permissions.NoAccess;
             m_Edit.Enabled = permission == Permissions.FullControl || permission == Permissions.ReadWrite;
             m_Delete.Enabled = permission == Permissions.FullControl;
+        }
+
+        /// <summary>
+        /// Hides the bookkeeping columns and the parent's column.
+        /// </summary>
+        private void ShowColumns()
+        {
+            foreach (DataGridViewColumn gridColumn in m_Grid.Columns)
+                gridColumn.Visible = Array.IndexOf(HiddenColumns, gridColumn.DataPropertyName) < 0 && gridColumn.DataPropertyName != ParentColumn;
         }
 
         /// <summary>
