@@ -39,10 +39,13 @@ namespace TelreTia.Common.Editors
                 if (FixedColumns.Contains(column.ColumnName, StringComparer.OrdinalIgnoreCase) || column.ColumnName == parentColumn)
                     continue;
                 ColumnEditor editor = new ColumnEditor(column, obj.IsNew ? null : FieldValue(obj, column.ColumnName));
-                fields.Controls.Add(new Label { Text = column.ColumnName, AutoSize = true, Anchor = AnchorStyles.Left });
-                fields.Controls.Add(editor.Control);
+                fields.RowStyles.Add(new RowStyle(SizeType.Absolute, 26));
+                fields.Controls.Add(new Label { Text = column.ColumnName, AutoSize = true, Anchor = AnchorStyles.Left }, 0, m_Editors.Count);
+                fields.Controls.Add(editor.Control, 1, m_Editors.Count);
                 m_Editors.Add(editor);
             }
+            fields.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            fields.RowCount = m_Editors.Count + 1;
 
             Button ok = new Button { Name = "btnOK", Text = "OK", Size = new Size(75, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             Button cancel = new Button { Name = "btnCancel", Text = "Cancel", Size = new Size(75, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };
