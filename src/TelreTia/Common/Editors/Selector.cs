@@ -150,8 +150,7 @@ namespace TelreTia.Common.Editors
                 AllowUserToDeleteRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 MultiSelect = false,
-                RowHeadersVisible = false,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells
+                RowHeadersVisible = false
             };
             m_Grid.DataBindingComplete += delegate { ShowColumns(); };
             m_Grid.CellDoubleClick += delegate(object sender, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0 && m_Edit.Enabled) EditObject(); };
@@ -233,6 +232,7 @@ namespace TelreTia.Common.Editors
         {
             foreach (DataGridViewColumn gridColumn in m_Grid.Columns)
                 gridColumn.Visible = Array.IndexOf(HiddenColumns, gridColumn.DataPropertyName) < 0 && gridColumn.DataPropertyName != ParentColumn;
+            m_Grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         }
 
         /// <summary>
