@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Editors;
 
 namespace TelreTia.Common.AppManagement
 {
@@ -29,27 +31,62 @@ namespace TelreTia.Common.AppManagement
 
         public static void ShowException(Form owner, Exception ex)
         {
-            throw new NotImplementedException();
+            ShowException(owner, ex, false, null, string.Empty);
         }
 
         public static void ShowException(Exception ex, Department department, string userName)
         {
-            throw new NotImplementedException();
+            ShowException(null, ex, false, department, userName);
         }
 
         public static void ShowException(Exception ex, bool sendByEmail, Department department, string userName)
         {
-            throw new NotImplementedException();
+            ShowException(null, ex, sendByEmail, department, userName);
         }
 
+        /// <summary>
+        /// Shows the exception in the program's error box (owner may be null); with sendByEmail the
+        /// report is mailed first, and a failure to mail it is ignored.
+        /// </summary>
         public static void ShowException(Form owner, Exception ex, bool sendByEmail, Department department, string userName)
         {
-            throw new NotImplementedException();
+            if (sendByEmail)
+            {
+                try
+                {
+                    EDLibrary.SendUnhandledExceptionByEmail("W8 error" + (department == null ? string.Empty : " - " + department.Name) + (string.IsNullOrEmpty(userName) ? string.Empty : " - " + userName), ex);
+                }
+                catch { }
+            }
+
+            using (ExceptionForm frm = new ExceptionForm(ex, userName))
+            {
+                if (owner == null || owner.IsDisposed)
+                    frm.ShowDialog();
+                else
+                    frm.ShowDialog(owner);
+            }
         }
 
+        /// <summary>
+        /// Writes a row into the Events table; a non-empty reference is added to the text.
+        /// </summary>
         public static void LogEventIntoDatabase(EventLogEntryType type, string title, string text, string reference, Department department, User user, string computerName)
         {
-            throw new NotImplementedException();
+            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "INSERT INTO Events (Type, Title, Text, ComputerName, UserName, DepartmentID, RecordCreated, RecordDeleted) VALUES (@Type, @Title, @Text, @ComputerName, @UserName, @DepartmentID, @RecordCreated, 0)";
+                command.Parameters.AddWithValue("@Type", (int)type);
+                command.Parameters.AddWithValue("@Title", title ?? string.Empty);
+                command.Parameters.AddWithValue("@Text", string.IsNullOrEmpty(reference) ? text ?? string.Empty : text + "\r\n" + reference);
+                command.Parameters.AddWithValue("@ComputerName", computerName ?? string.Empty);
+                command.Parameters.AddWithValue("@UserName", user == null ? string.Empty : user.Name);
+                command.Parameters.AddWithValue("@DepartmentID", department == null || department.IsNew ? (object)DBNull.Value : department.ID);
+                command.Parameters.AddWithValue("@RecordCreated", DateTime.Now);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Net.Mail;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
@@ -74,9 +75,29 @@ namespace TelreTia.Common.Editors
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Mails the error report to the address of the AppSetting ErrorReportEmail through the SMTP
+        /// server of ErrorReportSmtpServer and ErrorReportSmtpPort. The mail is sent in the
+        /// background, so a mail server that does not answer holds up nothing.
+        /// </summary>
         public static void SendUnhandledExceptionByEmail(string subject, object exception)
         {
-            throw new NotImplementedException();
+            string server = DBAccess.GetAppSetting("ErrorReportSmtpServer", "127.0.0.1", null, null, null).Value;
+            int port = Convert.ToInt32(DBAccess.GetAppSetting("ErrorReportSmtpPort", 25, null, null, null).Value);
+            string address = DBAccess.GetAppSetting("ErrorReportEmail", "support@localhost", null, null, null).Value;
+
+            MailMessage message = new MailMessage(address, address, subject,
+                "Computer: " + Environment.MachineName + "\r\n" +
+                "User: " + (CurrentUser == null ? string.Empty : CurrentUser.Name) + "\r\n" +
+                "Application: " + CurrentApplication + "\r\n\r\n" +
+                Convert.ToString(exception));
+            SmtpClient client = new SmtpClient(server, port);
+            client.SendCompleted += delegate
+            {
+                message.Dispose();
+                client.Dispose();
+            };
+            client.SendAsync(message, null);
         }
 
         public static void SendEmailsWithAttchamentFile(Order order, AppSetting ticketTemplate, string text)
