@@ -1,5 +1,9 @@
 using System;
 using System.Configuration;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Cryptography;
 using TelreTia.Common.Editors;
@@ -53,14 +57,69 @@ namespace Weighing_System
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Applies the current department's settings (AppSettings rows, made with their defaults
+        /// when missing) to the editors and the business layer, and the cash drawer of this computer.
+        /// </summary>
         public static void SetApplicationSettings()
         {
-            throw new NotImplementedException();
+            EDLibrary.CustomDateFormat = Setting("CustomDateFormat", string.Empty);
+            EDLibrary.DefaultCurrencyDecimals = Convert.ToInt32(Setting("DefaultCurrencyDecimals", 2));
+            EDLibrary.DefaultUnitDecimals = Convert.ToInt32(Setting("DefaultUnitDecimals", 0));
+            EDLibrary.WeighingsWarnLevel = Convert.ToInt32(Setting("WeighingsWarnLevel", 100));
+            EDLibrary.DeviceManagerUseCamera = BoolSetting("DeviceManagerUseCamera");
+            EDLibrary.DMPrintActivated = BoolSetting("DMPrintActivated");
+            EDLibrary.InvoicePrinterActivated = BoolSetting("InvoicePrinterActivated");
+            EDLibrary.LabelPrinterActivated = BoolSetting("LabelPrinterActivated");
+            EDLibrary.PrintFDLEReport = BoolSetting("PrintFDLEReport");
+            EDLibrary.PublicWeighing = BoolSetting("PublicWeighing");
+            EDLibrary.SendMediaByEmail = BoolSetting("SendMediaByEmail");
+            EDLibrary.SendReceiptByEmail = BoolSetting("SendReceiptByEmail");
+            EDLibrary.ShippingNotesPrinterActivated = BoolSetting("ShippingNotesPrinterActivated");
+            EDLibrary.SingleWeighingInterface = BoolSetting("SingleWeighingInterface");
+            EDLibrary.TelretiaSyncEnabled = BoolSetting("TelretiaSyncEnabled");
+            EDLibrary.UseInventory = BoolSetting("UseInventory");
+
+            BOLibrary.MediaPath = Setting("MediaPath", Path.Combine(Application.StartupPath, "Media"));
+            BOLibrary.AutoDeletePdfTicketFiles = BoolSetting("AutoDeletePdfTicketFiles");
+            BOLibrary.AllowMultiplePayments = BoolSetting("AllowMultiplePayments");
+            BOLibrary.EnablePOSWindow = BoolSetting("EnablePOSWindow");
+            BOLibrary.BuyAsDefaultTicketDirection = BoolSetting("BuyAsDefaultTicketDirection");
+            BOLibrary.SellerMinimumAgeRequired = Convert.ToInt32(Setting("SellerMinimumAgeRequired", 0));
+
+            CashDrawer cashDrawer = new CashDrawer();
+            int cashDrawerID = Convert.ToInt32(DBAccess.GetAppSetting("CashDrawer", 0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value);
+            if (cashDrawerID != 0)
+                cashDrawer.Read(cashDrawerID);
+            BOLibrary.CashDrawer = cashDrawer;
         }
 
+        /// <summary>
+        /// Applies the current department's rules on what a ticket must hold before it is finished:
+        /// every BOLibrary flag named ...Required, from the AppSetting of the same name.
+        /// </summary>
         public static void SetApplicationSecurity()
         {
-            throw new NotImplementedException();
+            foreach (PropertyInfo property in typeof(BOLibrary).GetProperties(BindingFlags.Public | BindingFlags.Static))
+                if (property.PropertyType == typeof(bool) && property.Name.EndsWith("Required"))
+                    property.SetValue(null, BoolSetting(property.Name));
+        }
+
+        /// <summary>
+        /// The value of the current department's setting of that name.
+        /// </summary>
+        private static string Setting(string name, object defaultValue)
+        {
+            return DBAccess.GetAppSetting(name, defaultValue, null, CurrentDepartment, null).Value;
+        }
+
+        /// <summary>
+        /// A yes/no setting of the current department, false by default; "1" and "True" mean yes.
+        /// </summary>
+        private static bool BoolSetting(string name)
+        {
+            string value = Setting(name, false);
+            return value == "1" || string.Equals(value, bool.TrueString, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.DBEngine;
+using Weighing_System;
 
 namespace TelreTia.Common.Editors
 {
@@ -67,11 +70,59 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// Checks the name and password against the database; on success sets User and closes with OK.
+        /// Checks the name and password against the Users table (rows not deleted); on success sets
+        /// User and closes with OK, else says so and stays open.
         /// </summary>
         private void CheckLogon()
         {
-            throw new NotImplementedException();
+            int id = FindUserID(txtUserName.Text, txtPassword.Text);
+            if (id == 0)
+            {
+                MessageBox.Show(this, "The user name or the password is wrong.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                txtPassword.SelectAll();
+                txtPassword.Focus();
+                return;
+            }
+
+            User user = new User();
+            user.Read(id);
+            User = user;
+            SetConnectionName();
+            DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The ID of the user with that name and password (the password compared exactly), or 0.
+        /// </summary>
+        private static int FindUserID(string userName, string password)
+        {
+            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT ID, Password FROM Users WHERE Name = @Name AND (RecordDeleted = 0 OR RecordDeleted IS NULL)";
+                command.Parameters.AddWithValue("@Name", userName);
+                connection.Open();
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        if (Convert.ToString(reader["Password"]) == password)
+                            return Convert.ToInt32(reader["ID"]);
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// On the direct SQL path the engine's connection name (which the database validation looks
+        /// up) is the name of the saved connection in use.
+        /// </summary>
+        private static void SetConnectionName()
+        {
+            if (!string.IsNullOrEmpty(Engine.EngineInformation.ConnectionName))
+                return;
+            DBConnectionStringSetting setting = DBConnectionStringSetting.AllConnections().Find(c => c.ConnectionString == DBAccess.ConnectionString);
+            if (setting != null)
+                Engine.EngineInformation.ConnectionName = setting.Name;
         }
     }
 }
