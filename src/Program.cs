@@ -206,6 +206,7 @@ namespace Weighing_System
                 }
 
                 DBAccess.ConnectionString = dbConnections[0].ConnectionString;
+                Engine.EngineInformation.ConnectionName = dbConnections[0].Name;
 
                 int userCount = DBAccess.GetCount("Users", string.Empty);
                 // With exactly one user row, QuickSetup gathers credentials, which are then passed
