@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
-using TelreTia.Common.DBEngine;
-using Weighing_System;
 
 namespace TelreTia.Common.Editors
 {
@@ -87,7 +85,6 @@ namespace TelreTia.Common.Editors
             User user = new User();
             user.Read(id);
             User = user;
-            SetConnectionName();
             DialogResult = DialogResult.OK;
         }
 
@@ -110,19 +107,6 @@ namespace TelreTia.Common.Editors
                 }
             }
             return 0;
-        }
-
-        /// <summary>
-        /// On the direct SQL path the engine's connection name (which the database validation looks
-        /// up) is the name of the saved connection in use.
-        /// </summary>
-        private static void SetConnectionName()
-        {
-            if (!string.IsNullOrEmpty(Engine.EngineInformation.ConnectionName))
-                return;
-            DBConnectionStringSetting setting = DBConnectionStringSetting.AllConnections().Find(c => c.ConnectionString == DBAccess.ConnectionString);
-            if (setting != null)
-                Engine.EngineInformation.ConnectionName = setting.Name;
         }
     }
 }
