@@ -69,17 +69,18 @@ namespace TelreTia.Common.AppManagement
         }
 
         /// <summary>
-        /// Writes a row into the Events table; a non-empty reference is added to the text.
+        /// Writes a row into the Events table.
         /// </summary>
         public static void LogEventIntoDatabase(EventLogEntryType type, string title, string text, string reference, Department department, User user, string computerName)
         {
             using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
             using (SqlCommand command = connection.CreateCommand())
             {
-                command.CommandText = "INSERT INTO Events (Type, Title, Text, ComputerName, UserName, DepartmentID, RecordCreated, RecordDeleted) VALUES (@Type, @Title, @Text, @ComputerName, @UserName, @DepartmentID, @RecordCreated, 0)";
+                command.CommandText = "INSERT INTO Events (Type, Title, Text, Reference, ComputerName, UserName, DepartmentID, RecordCreated, RecordDeleted) VALUES (@Type, @Title, @Text, @Reference, @ComputerName, @UserName, @DepartmentID, @RecordCreated, 0)";
                 command.Parameters.AddWithValue("@Type", (int)type);
                 command.Parameters.AddWithValue("@Title", title ?? string.Empty);
-                command.Parameters.AddWithValue("@Text", string.IsNullOrEmpty(reference) ? text ?? string.Empty : text + "\r\n" + reference);
+                command.Parameters.AddWithValue("@Text", text ?? string.Empty);
+                command.Parameters.AddWithValue("@Reference", reference ?? string.Empty);
                 command.Parameters.AddWithValue("@ComputerName", computerName ?? string.Empty);
                 command.Parameters.AddWithValue("@UserName", user == null ? string.Empty : user.Name);
                 command.Parameters.AddWithValue("@DepartmentID", department == null || department.IsNew ? (object)DBNull.Value : department.ID);
