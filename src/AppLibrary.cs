@@ -58,8 +58,8 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// Applies the current department's settings (AppSettings rows, made with their defaults
-        /// when missing) to the editors and the business layer, and the cash drawer of this computer.
+        /// Applies the current department's settings (AppSettings rows, their defaults when missing)
+        /// to the editors and the business layer, and the cash drawer of this computer.
         /// </summary>
         public static void SetApplicationSettings()
         {
