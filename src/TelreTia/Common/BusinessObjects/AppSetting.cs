@@ -27,5 +27,14 @@ namespace TelreTia.Common.BusinessObjects
             get { return GetDate("RecordEdited"); }
             set { SetValue("RecordEdited", value); }
         }
+
+        /// <summary>Sets the scope columns; null leaves a column unscoped (NULL).</summary>
+        internal void SetScope(object companyID, object departmentID, object userID, object computerName)
+        {
+            SetValue("CompanyID", companyID);
+            SetValue("DepartmentID", departmentID);
+            SetValue("UserID", userID);
+            SetValue("ComputerName", computerName);
+        }
     }
 }

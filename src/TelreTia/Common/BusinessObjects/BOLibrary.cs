@@ -10,9 +10,11 @@ namespace TelreTia.Common.BusinessObjects
     {
         public static TelreTiaApps CurrentApplication { get; set; }
 
-        public static Company CurrentCompany { get; set; }
+        /// <summary>The current company; a new (IsNew) one until the main window chooses one.</summary>
+        public static Company CurrentCompany { get; set; } = new Company();
 
-        public static Department CurrentDepartment { get; set; }
+        /// <summary>The current department; a new (IsNew) one until the main window chooses one.</summary>
+        public static Department CurrentDepartment { get; set; } = new Department();
 
         public static CashDrawer CashDrawer { get; set; }
 

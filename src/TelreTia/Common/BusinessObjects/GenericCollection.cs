@@ -1,7 +1,7 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace TelreTia.Common.BusinessObjects
 {
@@ -41,9 +41,27 @@ namespace TelreTia.Common.BusinessObjects
             get { return m_Items[index]; }
         }
 
+        /// <summary>Reads the rows: SELECT * FROM the table WHERE Criteria ORDER BY OrderBy.</summary>
         public void ReadCollection()
         {
-            throw new NotImplementedException();
+            string sql = "SELECT * FROM [" + TableName + "]";
+            if (!string.IsNullOrEmpty(Criteria))
+                sql += " WHERE " + Criteria;
+            if (!string.IsNullOrEmpty(OrderBy))
+                sql += " ORDER BY " + OrderBy;
+
+            DataTable table = new DataTable(TableName);
+            using (SqlConnection connection = DBAccess.OpenConnection())
+                new SqlDataAdapter(sql, connection).Fill(table);
+
+            m_Items.Clear();
+            foreach (DataRow row in table.Rows)
+            {
+                PersistentObject obj = PersistentObject.Create(TableName);
+                obj.Load(row);
+                m_Items.Add(obj);
+            }
+            TableValue = table;
         }
 
         public IEnumerator GetEnumerator()

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 
 namespace TelreTia.Common.BusinessObjects
 {
@@ -47,7 +48,7 @@ namespace TelreTia.Common.BusinessObjects
         }
     }
 
-    /// <summary>A post (zip) code (table PostCodes).</summary>
+    /// <summary>A post (zip) code (table PostCodes; the code is its column PostCode, as callers order by it).</summary>
     public class PostCode : PersistentObject
     {
         public PostCode()
@@ -57,14 +58,20 @@ namespace TelreTia.Common.BusinessObjects
 
         public string Code
         {
-            get { return GetString("Code"); }
-            set { SetValue("Code", value); }
+            get { return GetString("PostCode"); }
+            set { SetValue("PostCode", value); }
         }
 
-        /// <summary>The ID of the post code row with the given code.</summary>
+        /// <summary>The ID of the post code row (not deleted) with the given code; 0 when there is none.</summary>
         public int GetIDFromZipCode(string zipCode)
         {
-            throw new NotImplementedException();
+            using (SqlConnection connection = DBAccess.OpenConnection())
+            using (SqlCommand command = new SqlCommand("SELECT MIN(ID) FROM PostCodes WHERE RecordDeleted = 0 AND PostCode = @PostCode", connection))
+            {
+                command.Parameters.AddWithValue("@PostCode", zipCode);
+                object id = command.ExecuteScalar();
+                return id == DBNull.Value ? 0 : Convert.ToInt32(id);
+            }
         }
 
         public override string ToString()
@@ -163,12 +170,17 @@ namespace TelreTia.Common.BusinessObjects
         }
     }
 
-    /// <summary>A logged user activity (table Activities); Presence 0 none, 1 present, 2 leaving.</summary>
+    /// <summary>
+    /// A logged user activity (table Activities); Presence 0 none, 1 present, 2 leaving. It belongs
+    /// to the current company and department, whose RefNo series it takes.
+    /// </summary>
     public class Activities : PersistentObject
     {
         public Activities()
             : base("Activities")
         {
+            SetValue("CompanyID", BOLibrary.CurrentCompany);
+            SetValue("DepartmentID", BOLibrary.CurrentDepartment);
         }
 
         public int RefNo

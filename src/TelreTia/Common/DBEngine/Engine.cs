@@ -1,4 +1,6 @@
 using System;
+using System.Data.SqlClient;
+using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Cryptography;
 
 namespace TelreTia.Common.DBEngine
@@ -20,16 +22,25 @@ namespace TelreTia.Common.DBEngine
             get { return s_Encryptor; }
         }
 
-        /// <summary>True when the database is a replication subscriber.</summary>
+        /// <summary>
+        /// True when the database is a replication subscriber: it then holds the subscription
+        /// table MSreplication_subscriptions.
+        /// </summary>
         public static bool IsReplicationSubscriber
         {
-            get { throw new NotImplementedException(); }
+            get { return ExtecuteSQLReturnResult("SELECT COUNT(*) FROM sysobjects WHERE name = 'MSreplication_subscriptions'") != "0"; }
         }
 
         /// <summary>Runs the SQL and returns the first column of the first row as text (empty when none).</summary>
         public static string ExtecuteSQLReturnResult(string sql)
         {
-            throw new NotImplementedException();
+            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                object result = command.ExecuteScalar();
+                return result == null || result == DBNull.Value ? string.Empty : Convert.ToString(result);
+            }
         }
     }
 
