@@ -145,10 +145,11 @@ namespace TelreTia.Common.BusinessObjects
             set { SetValue("FaceImagePath", value); }
         }
 
+        /// <summary>When the order was finished (column Finished_DateTime, as the totals query names it).</summary>
         public DateTime Finish_DateTime
         {
-            get { return GetDate("Finish_DateTime"); }
-            set { SetValue("Finish_DateTime", value); }
+            get { return GetDate("Finished_DateTime"); }
+            set { SetValue("Finished_DateTime", value); }
         }
 
         public int? FinishedById

@@ -54,5 +54,12 @@ namespace TelreTia.Common.BusinessObjects
             get { return GetString("Name"); }
             set { SetValue("Name", value); }
         }
+
+        /// <summary>True when the profile's users have full control of every editor.</summary>
+        public bool IsAdministrator
+        {
+            get { return GetBool("IsAdministrator"); }
+            set { SetValue("IsAdministrator", value); }
+        }
     }
 }
