@@ -23,27 +23,21 @@ IF NOT EXISTS (SELECT * FROM ProfilePermissions)
     INSERT INTO ProfilePermissions (UserID, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
     SELECT (SELECT MIN(ID) FROM Users), MIN(ID), getdate(), getdate(), 0 FROM Departments
 GO
--- Settings read at start: the first user's language, then the first department's currency (the
--- fourth row is the currency symbol, as the connection editor's licence step expects) and formats.
+-- Settings read at start: the first user's language, then the first department's formats (the
+-- fourth row is the currency symbol, as the connection editor's licence step expects).
 IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'Language')
     INSERT INTO AppSettings (Name, Value, UserID, RecordCreated, RecordEdited, RecordDeleted)
     SELECT 'Language', '0', MIN(ID), getdate(), getdate(), 0 FROM Users
-IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'Currency')
-    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
-    SELECT 'Currency', 'USD', MIN(ID), getdate(), getdate(), 0 FROM Departments
-IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'DisplayCurrencyDecimals')
-    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
-    SELECT 'DisplayCurrencyDecimals', '2', MIN(ID), getdate(), getdate(), 0 FROM Departments
-IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'CurrencySymbol')
-    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
-    SELECT 'CurrencySymbol', '$', MIN(ID), getdate(), getdate(), 0 FROM Departments
-IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'DisplayUnit')
-    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
-    SELECT 'DisplayUnit', 'lb', MIN(ID), getdate(), getdate(), 0 FROM Departments
-IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'DisplayUnitDecimals')
-    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
-    SELECT 'DisplayUnitDecimals', '0', MIN(ID), getdate(), getdate(), 0 FROM Departments
 IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'CustomDateFormat')
     INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
     SELECT 'CustomDateFormat', 'MM/dd/yyyy', MIN(ID), getdate(), getdate(), 0 FROM Departments
+IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'DefaultCurrencyDecimals')
+    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
+    SELECT 'DefaultCurrencyDecimals', '2', MIN(ID), getdate(), getdate(), 0 FROM Departments
+IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'CurrencySymbol')
+    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
+    SELECT 'CurrencySymbol', '$', MIN(ID), getdate(), getdate(), 0 FROM Departments
+IF NOT EXISTS (SELECT * FROM AppSettings WHERE Name = 'DefaultUnitDecimals')
+    INSERT INTO AppSettings (Name, Value, DepartmentID, RecordCreated, RecordEdited, RecordDeleted)
+    SELECT 'DefaultUnitDecimals', '0', MIN(ID), getdate(), getdate(), 0 FROM Departments
 GO
