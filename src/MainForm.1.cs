@@ -85,6 +85,8 @@ namespace Weighing_System
             UpdateSecurity();
 
             m_LoadSuccesfully = true;
+            if (EDLibrary.SplashScreen != null)
+                EDLibrary.SplashScreen.Close();
         }
 
         /// <summary>
