@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Net.Mail;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
@@ -76,8 +77,7 @@ namespace TelreTia.Common.Editors
             if (CurrentUser == null)
                 return Permissions.NoAccess;
             Profile profile = CurrentUser.Profile;
-            object administrator = profile["IsAdministrator"].Value;
-            if (administrator != null && !(administrator is DBNull) && Convert.ToBoolean(administrator))
+            if (profile.IsAdministrator)
                 return Permissions.FullControl;
 
             DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND RecordDeleted = 0",
@@ -91,7 +91,7 @@ namespace TelreTia.Common.Editors
         internal static DataTable ReadTable(string sql, params object[] parameters)
         {
             DataTable table = new DataTable();
-            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlConnection connection = DBAccess.OpenConnection())
             using (SqlDataAdapter adapter = new SqlDataAdapter(sql, connection))
             {
                 for (int i = 0; i < parameters.Length; i += 2)
@@ -101,9 +101,29 @@ namespace TelreTia.Common.Editors
             return table;
         }
 
+        /// <summary>
+        /// Mails the error report to the address of the AppSetting ErrorReportEmail through the SMTP
+        /// server of ErrorReportSmtpServer and ErrorReportSmtpPort. The mail is sent in the
+        /// background, so a mail server that does not answer holds up nothing.
+        /// </summary>
         public static void SendUnhandledExceptionByEmail(string subject, object exception)
         {
-            throw new NotImplementedException();
+            string server = DBAccess.GetAppSetting("ErrorReportSmtpServer", "127.0.0.1", null, null, null).Value;
+            int port = Convert.ToInt32(DBAccess.GetAppSetting("ErrorReportSmtpPort", 25, null, null, null).Value);
+            string address = DBAccess.GetAppSetting("ErrorReportEmail", "support@localhost", null, null, null).Value;
+
+            MailMessage message = new MailMessage(address, address, subject,
+                "Computer: " + Environment.MachineName + "\r\n" +
+                "User: " + (CurrentUser == null ? string.Empty : CurrentUser.Name) + "\r\n" +
+                "Application: " + CurrentApplication + "\r\n\r\n" +
+                Convert.ToString(exception));
+            SmtpClient client = new SmtpClient(server, port);
+            client.SendCompleted += delegate
+            {
+                message.Dispose();
+                client.Dispose();
+            };
+            client.SendAsync(message, null);
         }
 
         public static void SendEmailsWithAttchamentFile(Order order, AppSetting ticketTemplate, string text)

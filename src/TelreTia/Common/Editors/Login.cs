@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
@@ -67,11 +68,45 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// Checks the name and password against the database; on success sets User and closes with OK.
+        /// Checks the name and password against the Users table (rows not deleted); on success sets
+        /// User and closes with OK, else says so and stays open.
         /// </summary>
         private void CheckLogon()
         {
-            throw new NotImplementedException();
+            int id = FindUserID(txtUserName.Text, txtPassword.Text);
+            if (id == 0)
+            {
+                MessageBox.Show(this, "The user name or the password is wrong.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                txtPassword.SelectAll();
+                txtPassword.Focus();
+                return;
+            }
+
+            User user = new User();
+            user.Read(id);
+            User = user;
+            DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The ID of the user with that name and password (the password compared exactly), or 0.
+        /// </summary>
+        private static int FindUserID(string userName, string password)
+        {
+            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT ID, Password FROM Users WHERE Name = @Name AND (RecordDeleted = 0 OR RecordDeleted IS NULL)";
+                command.Parameters.AddWithValue("@Name", userName);
+                connection.Open();
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        if (Convert.ToString(reader["Password"]) == password)
+                            return Convert.ToInt32(reader["ID"]);
+                }
+            }
+            return 0;
         }
     }
 }

@@ -112,17 +112,6 @@ namespace TelreTia.Common.Editors
     }
 
     /// <summary>
-    /// A row of a table that has no business-object class of its own.
-    /// </summary>
-    public class TableRow : PersistentObject
-    {
-        public TableRow(string tableName)
-            : base(tableName)
-        {
-        }
-    }
-
-    /// <summary>
     /// The list of a table's rows inside a selector window, with add, edit and delete.
     /// </summary>
     public class SelectorControl : UserControl
