@@ -76,6 +76,11 @@ namespace TelreTia.Common.UIControls
         internal bool HasBounds { get; private set; }
 
         /// <summary>
+        /// True: closing the content hides it, so that it can be shown again, instead of disposing it.
+        /// </summary>
+        public bool HideOnClose { get; set; }
+
+        /// <summary>
         /// The docking window that hosts the content.
         /// </summary>
         public ContentWindow ContentWindow
@@ -161,6 +166,17 @@ namespace TelreTia.Common.UIControls
         {
             m_Active = false;
             base.OnDeactivate(e);
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (e.Cancel || !HideOnClose || m_DockManager == null || e.CloseReason != CloseReason.UserClosing)
+                return;
+            e.Cancel = true;
+            Hide();
+            m_DockManager.Remove(this);
+            VisibleState = DockState.Unknown;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
