@@ -764,7 +764,7 @@ namespace Weighing_System
             // from OK or Cancel.
             if (DBConnectionStringSetting.AllConnections().Count > 1)
             {
-                DBConnectionStringSetting.RemoveSetting(_connectionStringSetting);
+                DBConnectionStringSetting.RemoveSetting(_backupConnectionSetting);
                 DialogResult = System.Windows.Forms.DialogResult.Abort;
                 this.Close();
             }
