@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Editors;
+using Xunit;
+
+namespace Weighing_System.Tests
+{
+    public class StartTests
+    {
+        private static DialogResult Fill(Form dialog, IDictionary<string, string> texts, DialogResult messageAnswer, List<string> messages)
+        {
+            DialogResult result = DialogResult.None;
+            bool filled = false;
+            messages.AddRange(Dialogs.Answer(() => result = dialog.ShowDialog(), form =>
+            {
+                if (Dialogs.IsMessageBox(form))
+                    return messageAnswer;
+                if (filled)
+                    return DialogResult.Cancel;
+                filled = true;
+                foreach (KeyValuePair<string, string> text in texts)
+                    dialog.Controls.Find(text.Key, true)[0].Text = text.Value;
+                dialog.BeginInvoke(new Action(((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick));
+                return DialogResult.None;
+            }));
+            return result;
+        }
+
+        [Fact]
+        public void QuickSetupNamesTheFirstUserWhoThenLogsIn()
+        {
+            TestDatabase.Prepare();
+            QuickSetup setup = new QuickSetup();
+            List<string> messages = new List<string>();
+            Assert.Equal(DialogResult.OK, Fill(setup, new Dictionary<string, string> { { "txtUserName", "boss" }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" } }, DialogResult.OK, messages));
+            Assert.Empty(messages);
+            Assert.Equal(1, DBAccess.GetCount("Users", "Name = 'boss' AND Password = 'pw1'"));
+
+            Login login = new Login("default");
+            login.SetLogon(setup.UserName, setup.Password);
+            DialogResult result = DialogResult.None;
+            Dialogs.Answer(() => result = login.ShowDialog(), form => DialogResult.Cancel);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("boss", login.User.Name);
+        }
+
+        [Fact]
+        public void QuickSetupRefusesPasswordsThatDiffer()
+        {
+            TestDatabase.Prepare();
+            List<string> messages = new List<string>();
+            Assert.Equal(DialogResult.Cancel, Fill(new QuickSetup(), new Dictionary<string, string> { { "txtUserName", "boss" }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw2" } }, DialogResult.OK, messages));
+            Assert.Single(messages);
+            Assert.Equal(1, DBAccess.GetCount("Users", "Name = 'admin'"));
+        }
+
+        [Fact]
+        public void LoginRefusesAWrongPassword()
+        {
+            TestDatabase.Prepare();
+            List<string> messages = new List<string>();
+            Login login = new Login("default");
+            Assert.Equal(DialogResult.Cancel, Fill(login, new Dictionary<string, string> { { "txtUserName", "admin" }, { "txtPassword", "wrong" } }, DialogResult.OK, messages));
+            Assert.Equal("The user name or the password is wrong.", messages.Single());
+            Assert.Null(login.User);
+        }
+
+        [Fact]
+        public void ConnectionsWindowListsTheSavedConnections()
+        {
+            DBConnectionStringSetting.UpdateConnectionSettings(new List<DBConnectionStringSetting>
+            {
+                new DBConnectionStringSetting(new System.Configuration.ConnectionStringSettings("Scale", "SERVER=srv1;UID=sa;PWD=pw;Initial Catalog=A", DBConnectionStringSetting.DefaultProvider)),
+                new DBConnectionStringSetting(new System.Configuration.ConnectionStringSettings("Office", "SERVER=srv2;UID=sa;PWD=pw;Initial Catalog=B", DBConnectionStringSetting.DefaultProvider))
+            });
+            ManageConnections window = new ManageConnections(Properties.Settings.Default.WSConnectivity);
+            ListView list = (ListView)window.Controls.Find("lvConnections", true)[0];
+            Assert.Equal(new[] { "Scale", "Office" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        [Fact]
+        public void UnhandledErrorOnTheUIThreadIsLoggedAndShown()
+        {
+            TestDatabase.Prepare();
+            MethodInfo handler = typeof(Program).GetMethod("Application_ThreadException", BindingFlags.Static | BindingFlags.NonPublic);
+            List<string> messages = Dialogs.Answer(() => handler.Invoke(null, new object[] { null, new ThreadExceptionEventArgs(new InvalidOperationException("scale lost")) }),
+                form => Dialogs.IsMessageBox(form) ? DialogResult.OK : DialogResult.None);
+
+            Assert.Contains("scale lost", messages.Single());
+            Assert.Equal(1, DBAccess.GetCount("Events", "Title = 'Unhandled exception' AND Text LIKE '%scale lost%'"));
+        }
+    }
+}
