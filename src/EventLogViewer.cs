@@ -9,6 +9,7 @@ namespace Weighing_System
     {
         public EventLogViewer()
         {
+            HideOnClose = true;
             Name = "EventLogViewer";
             Text = TabText = "Event Log";
         }

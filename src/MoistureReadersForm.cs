@@ -9,6 +9,7 @@ namespace Weighing_System
     {
         public MoistureReadersForm()
         {
+            HideOnClose = true;
             Name = "MoistureReaders";
             Text = TabText = "Moisture Readers";
         }

@@ -9,6 +9,7 @@ namespace Weighing_System
     {
         public RFIDReadersForm()
         {
+            HideOnClose = true;
             Name = "RFIDReaders";
             Text = TabText = "RFID Readers";
         }

@@ -11,6 +11,7 @@ namespace Weighing_System
     {
         public ScalesForm()
         {
+            HideOnClose = true;
             Name = "Scales";
             Text = TabText = "Scales";
         }
