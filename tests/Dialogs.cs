@@ -20,6 +20,7 @@ namespace Weighing_System.Tests
             List<string> messages = new List<string>();
             List<Form> before = Application.OpenForms.Cast<Form>().ToList();
             HashSet<Form> seen = new HashSet<Form>();
+            Exception failure = null;
             using (Timer timer = new Timer { Interval = 150 })
             {
                 timer.Tick += (s, e) =>
@@ -29,13 +30,24 @@ namespace Weighing_System.Tests
                         return;
                     if (IsMessageBox(form) && seen.Add(form))
                         messages.Add(MessageText(form));
-                    DialogResult result = answer(form);
+                    DialogResult result;
+                    try
+                    {
+                        result = answer(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = failure ?? ex;
+                        result = DialogResult.Cancel;
+                    }
                     if (result != DialogResult.None)
                         form.DialogResult = result;
                 };
                 timer.Start();
                 show();
             }
+            if (failure != null)
+                throw new InvalidOperationException("Answering a window failed", failure);
             return messages;
         }
 
