@@ -32,31 +32,20 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void QuickSetupNamesTheFirstUserWhoThenLogsIn()
+        public void QuickSetupHandsTheOneUsersLogonToTheLogin()
         {
             TestDatabase.Prepare();
             QuickSetup setup = new QuickSetup();
             List<string> messages = new List<string>();
-            Assert.Equal(DialogResult.OK, Fill(setup, new Dictionary<string, string> { { "txtUserName", "boss" }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" } }, DialogResult.OK, messages));
+            Assert.Equal(DialogResult.OK, Fill(setup, new Dictionary<string, string> { { "txtPassword", "admin" } }, DialogResult.OK, messages));
             Assert.Empty(messages);
-            Assert.Equal(1, DBAccess.GetCount("Users", "Name = 'boss' AND Password = 'pw1'"));
 
             Login login = new Login("default");
             login.SetLogon(setup.UserName, setup.Password);
             DialogResult result = DialogResult.None;
             Dialogs.Answer(() => result = login.ShowDialog(), form => DialogResult.Cancel);
             Assert.Equal(DialogResult.OK, result);
-            Assert.Equal("boss", login.User.Name);
-        }
-
-        [Fact]
-        public void QuickSetupRefusesPasswordsThatDiffer()
-        {
-            TestDatabase.Prepare();
-            List<string> messages = new List<string>();
-            Assert.Equal(DialogResult.Cancel, Fill(new QuickSetup(), new Dictionary<string, string> { { "txtUserName", "boss" }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw2" } }, DialogResult.OK, messages));
-            Assert.Single(messages);
-            Assert.Equal(1, DBAccess.GetCount("Users", "Name = 'admin'"));
+            Assert.Equal("admin", login.User.Name);
         }
 
         [Fact]
