@@ -1,5 +1,5 @@
 -- Rows a new database needs; run on every validation, so each insert is guarded.
--- The first user is admin / admin in the administrators' profile; QuickSetup renames it.
+-- The first user is admin / admin in the administrators' profile.
 IF NOT EXISTS (SELECT * FROM Profiles)
     INSERT INTO Profiles (Name, IsAdministrator, RecordCreated, RecordEdited, RecordDeleted)
     VALUES ('Administrators', 1, getdate(), getdate(), 0)
