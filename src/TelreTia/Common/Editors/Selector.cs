@@ -16,46 +16,46 @@ namespace TelreTia.Common.Editors
     public static class Selector
     {
         /// <summary>
-        /// The table of each editor, the business object of its rows (null: a plain TableRow),
+        /// The table of each editor (its rows are objects of the table's business-object class),
         /// the parent that scopes it (Company: CompanyID column, Department: DepartmentID column, null: none),
         /// the window name (its persist string) and the caption.
         /// </summary>
         internal static readonly Dictionary<Editors, SelectorTable> Tables = new Dictionary<Editors, SelectorTable>
         {
-            { Editors.Products, new SelectorTable("Products", typeof(Product), typeof(Company), "Products", "Products") },
-            { Editors.ProductGroups, new SelectorTable("ProductGroups", typeof(ProductGroup), typeof(Company), "ProductGroups", "Product groups") },
-            { Editors.ProductTypes, new SelectorTable("ProductTypes", typeof(ProductType), typeof(Company), "ProductTypes", "Product types") },
-            { Editors.Clients, new SelectorTable("Clients", typeof(Client), typeof(Company), "Clients", "Clients") },
-            { Editors.ClientGroups, new SelectorTable("ClientGroups", typeof(ClientGroup), typeof(Company), "ClientGroups", "Client groups") },
-            { Editors.CreditLimits, new SelectorTable("CreditLimits", null, typeof(Company), "CreditLimits", "Credit limits") },
-            { Editors.PostalRegions, new SelectorTable("PostRegions", null, null, "PostRegions", "Post regions") },
-            { Editors.TransportZones, new SelectorTable("TransportZones", null, typeof(Company), "TransportZones", "Transport zones") },
-            { Editors.TransportRoutes, new SelectorTable("TransportRoutes", null, typeof(Company), "TransportRoutes", "Transport routes") },
-            { Editors.Orders, new SelectorTable("Orders", typeof(Order), typeof(Department), "OrdersView", "Orders") },
-            { Editors.OrdersView, new SelectorTable("Orders", typeof(Order), typeof(Department), "OrdersView", "Orders") },
-            { Editors.UserProfiles, new SelectorTable("Profiles", typeof(Profile), null, "Profiles", "Profiles") },
-            { Editors.Users, new SelectorTable("Users", typeof(User), null, "Users", "Users") },
-            { Editors.Modules, new SelectorTable("Modules", null, null, "Modules", "Modules") },
-            { Editors.CustomFields, new SelectorTable("CustomFields", null, typeof(Department), "CustomFields", "Custom fields") },
-            { Editors.Invoice, new SelectorTable("Invoices", null, typeof(Department), "Invoices", "Invoices") },
-            { Editors.SimpleInventory, new SelectorTable("SimpleInventory", null, typeof(Department), "SimpleInventory", "Inventory") },
-            { Editors.Cashdrawers, new SelectorTable("CashDrawer", typeof(CashDrawer), typeof(Department), "CashDrawers", "Cash drawers") },
-            { Editors.CTCEditor, new SelectorTable("CTCApplications", null, typeof(Company), "CTCApplications", "CTC applications") },
-            { Editors.Projects, new SelectorTable("Projects", typeof(Project), typeof(Company), "Projects", "Projects") },
-            { Editors.ProjectTypes, new SelectorTable("ProjectTypes", null, typeof(Company), "ProjectTypes", "Project types") },
-            { Editors.VehiclePurchased, new SelectorTable("VehiclesPurchased", null, typeof(Company), "VehiclesPurchased", "Vehicles purchased") },
-            { Editors.Storages, new SelectorTable("Storages", null, null, "StoragesView", "Storages") },
-            { Editors.ExternalOrders, new SelectorTable("ExternalOrders", null, null, "ExternalOrders", "External orders") },
-            { Editors.Units, new SelectorTable("Units", typeof(Unit), null, "Units", "Units") },
-            { Editors.Companies, new SelectorTable("Companies", typeof(Company), null, "Companies", "Companies") },
-            { Editors.Departments, new SelectorTable("Departments", typeof(Department), typeof(Company), "Departments", "Departments") },
-            { Editors.PriceLists, new SelectorTable("PriceLists", null, typeof(Company), "PriceLists", "Price lists") },
-            { Editors.VehicleGroups, new SelectorTable("VehicleGroups", typeof(VehicleGroup), typeof(Company), "VehicleGroups", "Vehicle groups") },
-            { Editors.VehicleTypes, new SelectorTable("VehicleTypes", null, typeof(Company), "VehicleTypes", "Vehicle types") },
-            { Editors.Vehicles, new SelectorTable("Vehicles", typeof(Vehicle), typeof(Company), "Vehicles", "Vehicles") },
-            { Editors.Cards, new SelectorTable("Cards", null, typeof(Company), "CardsView", "Cards") },
-            { Editors.ProductLimits, new SelectorTable("ProductLimits", null, typeof(Company), "ProductLimits", "Product limits") },
-            { Editors.CheckIn, new SelectorTable("CheckIns", null, typeof(Department), "CheckIn", "Check-in") }
+            { Editors.Products, new SelectorTable("Products", typeof(Company), "Products", "Products") },
+            { Editors.ProductGroups, new SelectorTable("ProductGroups", typeof(Company), "ProductGroups", "Product groups") },
+            { Editors.ProductTypes, new SelectorTable("ProductTypes", typeof(Company), "ProductTypes", "Product types") },
+            { Editors.Clients, new SelectorTable("Clients", typeof(Company), "Clients", "Clients") },
+            { Editors.ClientGroups, new SelectorTable("ClientGroups", typeof(Company), "ClientGroups", "Client groups") },
+            { Editors.CreditLimits, new SelectorTable("CreditLimits", typeof(Company), "CreditLimits", "Credit limits") },
+            { Editors.PostalRegions, new SelectorTable("PostRegions", null, "PostRegions", "Post regions") },
+            { Editors.TransportZones, new SelectorTable("TransportZones", typeof(Company), "TransportZones", "Transport zones") },
+            { Editors.TransportRoutes, new SelectorTable("TransportRoutes", typeof(Company), "TransportRoutes", "Transport routes") },
+            { Editors.Orders, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") },
+            { Editors.OrdersView, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") },
+            { Editors.UserProfiles, new SelectorTable("Profiles", null, "Profiles", "Profiles") },
+            { Editors.Users, new SelectorTable("Users", null, "Users", "Users") },
+            { Editors.Modules, new SelectorTable("Modules", null, "Modules", "Modules") },
+            { Editors.CustomFields, new SelectorTable("CustomFields", typeof(Department), "CustomFields", "Custom fields") },
+            { Editors.Invoice, new SelectorTable("Invoices", typeof(Department), "Invoices", "Invoices") },
+            { Editors.SimpleInventory, new SelectorTable("SimpleInventory", typeof(Department), "SimpleInventory", "Inventory") },
+            { Editors.Cashdrawers, new SelectorTable("CashDrawer", typeof(Department), "CashDrawers", "Cash drawers") },
+            { Editors.CTCEditor, new SelectorTable("CTCApplications", typeof(Company), "CTCApplications", "CTC applications") },
+            { Editors.Projects, new SelectorTable("Projects", typeof(Company), "Projects", "Projects") },
+            { Editors.ProjectTypes, new SelectorTable("ProjectTypes", typeof(Company), "ProjectTypes", "Project types") },
+            { Editors.VehiclePurchased, new SelectorTable("VehiclesPurchased", typeof(Company), "VehiclesPurchased", "Vehicles purchased") },
+            { Editors.Storages, new SelectorTable("Storages", null, "StoragesView", "Storages") },
+            { Editors.ExternalOrders, new SelectorTable("ExternalOrders", null, "ExternalOrders", "External orders") },
+            { Editors.Units, new SelectorTable("Units", null, "Units", "Units") },
+            { Editors.Companies, new SelectorTable("Companies", null, "Companies", "Companies") },
+            { Editors.Departments, new SelectorTable("Departments", typeof(Company), "Departments", "Departments") },
+            { Editors.PriceLists, new SelectorTable("PriceLists", typeof(Company), "PriceLists", "Price lists") },
+            { Editors.VehicleGroups, new SelectorTable("VehicleGroups", typeof(Company), "VehicleGroups", "Vehicle groups") },
+            { Editors.VehicleTypes, new SelectorTable("VehicleTypes", typeof(Company), "VehicleTypes", "Vehicle types") },
+            { Editors.Vehicles, new SelectorTable("Vehicles", typeof(Company), "Vehicles", "Vehicles") },
+            { Editors.Cards, new SelectorTable("Cards", typeof(Company), "CardsView", "Cards") },
+            { Editors.ProductLimits, new SelectorTable("ProductLimits", typeof(Company), "ProductLimits", "Product limits") },
+            { Editors.CheckIn, new SelectorTable("CheckIns", typeof(Department), "CheckIn", "Check-in") }
         };
 
         /// <summary>
@@ -83,18 +83,15 @@ namespace TelreTia.Common.Editors
     /// </summary>
     internal class SelectorTable
     {
-        public SelectorTable(string table, Type objectType, Type parentType, string name, string caption)
+        public SelectorTable(string table, Type parentType, string name, string caption)
         {
             Table = table;
-            ObjectType = objectType;
             ParentType = parentType;
             Name = name;
             Caption = caption;
         }
 
         public string Table { get; private set; }
-
-        public Type ObjectType { get; private set; }
 
         public Type ParentType { get; private set; }
 
@@ -107,7 +104,7 @@ namespace TelreTia.Common.Editors
         /// </summary>
         public PersistentObject NewObject()
         {
-            return ObjectType == null ? new TableRow(Table) : (PersistentObject)Activator.CreateInstance(ObjectType);
+            return PersistentObject.Create(Table);
         }
     }
 

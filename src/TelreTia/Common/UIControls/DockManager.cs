@@ -37,14 +37,6 @@ namespace TelreTia.Common.UIControls
         public Size DefaultFloatWindowSize { get; set; }
 
         /// <summary>
-        /// The content of the selected document tab, or null.
-        /// </summary>
-        public Content ActiveDocument
-        {
-            get { return m_Documents.SelectedContent; }
-        }
-
-        /// <summary>
         /// Closes every content.
         /// </summary>
         public void Clear()
