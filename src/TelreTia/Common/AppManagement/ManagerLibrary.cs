@@ -73,7 +73,7 @@ namespace TelreTia.Common.AppManagement
         /// </summary>
         public static void LogEventIntoDatabase(EventLogEntryType type, string title, string text, string reference, Department department, User user, string computerName)
         {
-            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlConnection connection = DBAccess.OpenConnection())
             using (SqlCommand command = connection.CreateCommand())
             {
                 command.CommandText = "INSERT INTO Events (Type, Title, Text, Reference, ComputerName, UserName, DepartmentID, RecordCreated, RecordDeleted) VALUES (@Type, @Title, @Text, @Reference, @ComputerName, @UserName, @DepartmentID, @RecordCreated, 0)";
@@ -85,7 +85,6 @@ namespace TelreTia.Common.AppManagement
                 command.Parameters.AddWithValue("@UserName", user == null ? string.Empty : user.Name);
                 command.Parameters.AddWithValue("@DepartmentID", department == null || department.IsNew ? (object)DBNull.Value : department.ID);
                 command.Parameters.AddWithValue("@RecordCreated", DateTime.Now);
-                connection.Open();
                 command.ExecuteNonQuery();
             }
         }

@@ -34,10 +34,9 @@ namespace TelreTia.Common.DBEngine
         /// <summary>Runs the SQL and returns the first column of the first row as text (empty when none).</summary>
         public static string ExtecuteSQLReturnResult(string sql)
         {
-            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
+            using (SqlConnection connection = DBAccess.OpenConnection())
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
-                connection.Open();
                 object result = command.ExecuteScalar();
                 return result == null || result == DBNull.Value ? string.Empty : Convert.ToString(result);
             }

@@ -1,5 +1,5 @@
 using System;
-using System.Data.SqlClient;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
@@ -93,19 +93,9 @@ namespace TelreTia.Common.Editors
         /// </summary>
         private static int FindUserID(string userName, string password)
         {
-            using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
-            using (SqlCommand command = connection.CreateCommand())
-            {
-                command.CommandText = "SELECT ID, Password FROM Users WHERE Name = @Name AND (RecordDeleted = 0 OR RecordDeleted IS NULL)";
-                command.Parameters.AddWithValue("@Name", userName);
-                connection.Open();
-                using (SqlDataReader reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                        if (Convert.ToString(reader["Password"]) == password)
-                            return Convert.ToInt32(reader["ID"]);
-                }
-            }
+            foreach (DataRow row in EDLibrary.ReadTable("SELECT ID, Password FROM Users WHERE Name = @Name AND (RecordDeleted = 0 OR RecordDeleted IS NULL)", "@Name", userName).Rows)
+                if (Convert.ToString(row["Password"]) == password)
+                    return Convert.ToInt32(row["ID"]);
             return 0;
         }
     }
