@@ -9,28 +9,11 @@ namespace Weighing_System.Tests
     {
         private static List<string> EnterConnection(string name, string server, string database, DialogResult messageAnswer, out DialogResult result)
         {
-            ConnectionStringEditor editor = new ConnectionStringEditor(new DBConnectionStringSetting());
-            bool entered = false;
-            DialogResult shown = DialogResult.None;
-            List<string> messages = Dialogs.Answer(() => shown = editor.ShowDialog(), form =>
+            List<string> messages = new List<string>();
+            result = Dialogs.Fill(new ConnectionStringEditor(new DBConnectionStringSetting()), new Dictionary<string, string>
             {
-                if (Dialogs.IsMessageBox(form))
-                    return messageAnswer;
-                if (form == editor && !entered)
-                {
-                    entered = true;
-                    Dialogs.Field<TextBox>(editor, "txtName").Text = name;
-                    Dialogs.Field<TextBox>(editor, "txtUserID").Text = "sa";
-                    Dialogs.Field<TextBox>(editor, "txtPassword").Text = "pw";
-                    Dialogs.Field<TextBox>(editor, "txtServer").Text = server;
-                    Dialogs.Field<ComboBox>(editor, "cboDatabase").Text = database;
-                    editor.BeginInvoke(new System.Action(Dialogs.Field<Button>(editor, "btnOK").PerformClick));
-                }
-                else if (form == editor)
-                    return DialogResult.Cancel;
-                return DialogResult.None;
-            });
-            result = shown;
+                { "txtName", name }, { "txtUserID", "sa" }, { "txtPassword", "pw" }, { "txtServer", server }, { "cboDatabase", database }
+            }, messageAnswer, messages);
             return messages;
         }
 

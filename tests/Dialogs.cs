@@ -51,6 +51,30 @@ namespace Weighing_System.Tests
             return messages;
         }
 
+        /// <summary>
+        /// Shows the dialog, types the texts into its controls of those names, in order, and clicks
+        /// its btnOK; message boxes get messageAnswer, and the dialog is cancelled if it is still open
+        /// afterwards.
+        /// </summary>
+        public static DialogResult Fill(Form dialog, IEnumerable<KeyValuePair<string, string>> texts, DialogResult messageAnswer, List<string> messages)
+        {
+            DialogResult result = DialogResult.None;
+            bool filled = false;
+            messages.AddRange(Answer(() => result = dialog.ShowDialog(), form =>
+            {
+                if (Dialogs.IsMessageBox(form))
+                    return messageAnswer;
+                if (filled)
+                    return DialogResult.Cancel;
+                filled = true;
+                foreach (KeyValuePair<string, string> text in texts)
+                    dialog.Controls.Find(text.Key, true)[0].Text = text.Value;
+                dialog.BeginInvoke(new Action(((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick));
+                return DialogResult.None;
+            }));
+            return result;
+        }
+
         public static bool IsMessageBox(Form form)
         {
             return form.GetType().Name == "MessageBoxForm";

@@ -12,32 +12,13 @@ namespace Weighing_System.Tests
 {
     public class StartTests
     {
-        private static DialogResult Fill(Form dialog, IDictionary<string, string> texts, DialogResult messageAnswer, List<string> messages)
-        {
-            DialogResult result = DialogResult.None;
-            bool filled = false;
-            messages.AddRange(Dialogs.Answer(() => result = dialog.ShowDialog(), form =>
-            {
-                if (Dialogs.IsMessageBox(form))
-                    return messageAnswer;
-                if (filled)
-                    return DialogResult.Cancel;
-                filled = true;
-                foreach (KeyValuePair<string, string> text in texts)
-                    dialog.Controls.Find(text.Key, true)[0].Text = text.Value;
-                dialog.BeginInvoke(new Action(((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick));
-                return DialogResult.None;
-            }));
-            return result;
-        }
-
         [Fact]
         public void QuickSetupHandsTheOneUsersLogonToTheLogin()
         {
             TestDatabase.Prepare();
             QuickSetup setup = new QuickSetup();
             List<string> messages = new List<string>();
-            Assert.Equal(DialogResult.OK, Fill(setup, new Dictionary<string, string> { { "txtPassword", "admin" } }, DialogResult.OK, messages));
+            Assert.Equal(DialogResult.OK, Dialogs.Fill(setup, new Dictionary<string, string> { { "txtPassword", "admin" } }, DialogResult.OK, messages));
             Assert.Empty(messages);
 
             Login login = new Login("default");
@@ -54,7 +35,7 @@ namespace Weighing_System.Tests
             TestDatabase.Prepare();
             List<string> messages = new List<string>();
             Login login = new Login("default");
-            Assert.Equal(DialogResult.Cancel, Fill(login, new Dictionary<string, string> { { "txtUserName", "admin" }, { "txtPassword", "wrong" } }, DialogResult.OK, messages));
+            Assert.Equal(DialogResult.Cancel, Dialogs.Fill(login, new Dictionary<string, string> { { "txtUserName", "admin" }, { "txtPassword", "wrong" } }, DialogResult.OK, messages));
             Assert.Equal("The user name or the password is wrong.", messages.Single());
             Assert.Null(login.User);
         }
