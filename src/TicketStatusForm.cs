@@ -14,6 +14,13 @@ namespace Weighing_System
         {
             RequiredList = requiredList;
             Text = "Ticket Status";
+            ListBox list = new ListBox { Name = "lstRequired", Dock = DockStyle.Fill };
+            list.Items.AddRange(requiredList.Count == 0 ? new object[] { "Nothing is missing." } : requiredList.ToArray());
+            Button ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            Controls.Add(list);
+            Controls.Add(ok);
+            AcceptButton = ok;
+            StartPosition = FormStartPosition.CenterScreen;
         }
     }
 }

@@ -13,6 +13,12 @@ namespace Weighing_System
         {
             Message = message;
             Text = "Warning";
+            Button ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            Controls.Add(new Label { Name = "lblMessage", Text = message, Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            Controls.Add(ok);
+            AcceptButton = ok;
+            Height = 150;
+            StartPosition = FormStartPosition.CenterScreen;
         }
     }
 }

@@ -13,12 +13,15 @@ namespace Weighing_System.Tests
     public class MainWindowTests
     {
         /// <summary>The main window of a new database, opened for the user with that ID as Program opens it.</summary>
-        private static MainForm Open(int userID)
+        internal static MainForm Open(int userID)
         {
             EDLibrary.CurrentUser = new User();
             EDLibrary.CurrentUser.Read(userID);
             AppLibrary.CurrentCompany = new Company();
             AppLibrary.CurrentDepartment = new Department();
+            // The program has one main window: the handlers of the windows of earlier tests are dropped.
+            foreach (FieldInfo handler in typeof(EditedOrdersCollection).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handler.SetValue(EDLibrary.EditedOrdersCollections, null);
             MainForm form = new MainForm();
             form.Show();
             Application.DoEvents();

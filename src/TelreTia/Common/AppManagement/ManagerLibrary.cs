@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Editors;
@@ -131,54 +132,88 @@ namespace TelreTia.Common.AppManagement
         /// </summary>
         public static class LicenseManagerEx
         {
+            /// <summary>
+            /// The licence registered with the licence server, or null: nothing is registered, and
+            /// the program runs in its two-week trial. Only a registration accepted by the server sets it.
+            /// </summary>
+            private static AppConstants.LicenseType? s_License;
+            private static DateTime s_LicenseExpires;
+            private static int s_LicensePurchased;
+
+            /// <summary>The tickets bought with a prepaid licence.</summary>
             public static int Purchased
             {
-                get { throw new NotImplementedException(); }
+                get { return s_License == null ? 0 : s_LicensePurchased; }
             }
 
             public static bool IsYearly
             {
-                get { throw new NotImplementedException(); }
+                get { return s_License == AppConstants.LicenseType._3MONTHS || s_License == AppConstants.LicenseType._1YEAR; }
             }
 
             public static bool IsDealerKey
             {
-                get { throw new NotImplementedException(); }
+                get { return s_License == AppConstants.LicenseType._1DAY; }
             }
 
             public static bool IsTwoWeekTrial
             {
-                get { throw new NotImplementedException(); }
+                get { return s_License == null; }
             }
 
+            /// <summary>The tickets left of those bought.</summary>
             public static int AvailableWeighings
             {
-                get { throw new NotImplementedException(); }
+                get { return Math.Max(0, Purchased - Convert.ToInt32(DBAccess.GetAppSetting("WeighingsDone", 0, null, null, null).Value)); }
             }
 
+            /// <summary>The days left of the subscription, the dealer key or the trial.</summary>
             public static int AvailableYearlyWeighings
             {
-                get { throw new NotImplementedException(); }
+                get { return Math.Max(0, ((IsTwoWeekTrial ? TrialEnd : s_LicenseExpires) - DateTime.Today).Days); }
             }
 
             public static bool LicenseIW8Enabled
             {
-                get { throw new NotImplementedException(); }
+                get { return IsYearly; }
             }
 
+            /// <summary>
+            /// The end of the two-week trial, counted from the database's first use (the day the
+            /// first ticket was started), which the database keeps.
+            /// </summary>
+            public static DateTime TrialEnd
+            {
+                get
+                {
+                    AppSetting start = DBAccess.GetAppSetting("TrialStart", DateTime.Today.ToString("yyyy-MM-dd"), null, null, null);
+                    if (start.IsNew)
+                        start.Write();
+                    return DateTime.ParseExact(start.Value, "yyyy-MM-dd", CultureInfo.InvariantCulture).AddDays(14);
+                }
+            }
+
+            /// <summary>Refuses a new ticket once the trial or subscription is over, or the bought tickets are used up.</summary>
             public static void WeighingAdd()
             {
-                throw new NotImplementedException();
+                CheckTrialPeriod();
+                if (s_License != null && !IsYearly && !IsDealerKey && AvailableWeighings <= 0)
+                    throw new Exception("All the tickets of your licence have been used. Please renew your subscription to add new tickets.");
             }
 
+            /// <summary>Counts a finished ticket against the tickets bought.</summary>
             public static void WeighingDone(Order order)
             {
-                throw new NotImplementedException();
+                AppSetting done = DBAccess.GetAppSetting("WeighingsDone", 0, null, null, null);
+                done.Value = (Convert.ToInt32(done.Value) + 1).ToString();
+                done.Write();
             }
 
             public static void CheckTrialPeriod()
             {
-                throw new NotImplementedException();
+                if ((IsTwoWeekTrial || IsYearly || IsDealerKey) && AvailableYearlyWeighings <= 0)
+                    throw new Exception(IsTwoWeekTrial ? "Your trial period has ended. Please register the program to add new tickets."
+                        : "Your subscription has ended. Please renew it to add new tickets.");
             }
 
             public static DataSet GetSubscriptionPrices()

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
 
 namespace TelreTia.Common.BusinessObjects
 {
@@ -242,20 +244,79 @@ namespace TelreTia.Common.BusinessObjects
             }
         }
 
+        /// <summary>
+        /// True for a ticket not finished or deleted whose lines are all complete: a product sold
+        /// by count has its quantity, any other has both weighings (the rule of the ticket status check).
+        /// </summary>
         public bool IsValidToClose
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                if (Status == OrderStatuses.Finished || IsDeleted || !m_Lines.Exists(line => !line.IsDeleted))
+                    return false;
+                return m_Lines.TrueForAll(line => line.IsDeleted || (line.IsCounted ? line.M3stk != 0
+                    : line.S1_Datetime != DateTime.MinValue && line.S2_Datetime != DateTime.MinValue));
+            }
         }
 
+        /// <summary>
+        /// True for a finished ticket, not deleted, that has paid out nothing: no check issued and
+        /// no cash dispensed.
+        /// </summary>
         public bool IsValidToUnCloseUSA
         {
-            get { throw new NotImplementedException(); }
+            get { return Status == OrderStatuses.Finished && !IsDeleted && CheckIssuedDate == DateTime.MinValue && !CashMachineUsed; }
         }
 
-        /// <summary>Writes the order; false writes the order's own row only, without its lines.</summary>
+        /// <summary>Reads the order with its lines that are not deleted.</summary>
+        public override void Read(int id)
+        {
+            base.Read(id);
+            m_Lines.Clear();
+            GenericCollection lines = new GenericCollection("OrderLines") { Criteria = "RecordDeleted = 0 AND OrderID = " + id, OrderBy = "ID" };
+            lines.ReadCollection();
+            foreach (OrderLine line in lines)
+            {
+                line.Order = this;
+                m_Lines.Add(line);
+            }
+        }
+
+        public override void Write()
+        {
+            Write(true);
+        }
+
+        /// <summary>
+        /// Writes the order; false writes the order's own row only, without its lines. A new order
+        /// takes the department's next running number; lines deleted before they were saved are dropped.
+        /// </summary>
         public void Write(bool writeLines)
         {
-            throw new NotImplementedException();
+            if (IsNew)
+                DepRunningNo = NextRunningNo(Department);
+            base.Write();
+            if (!writeLines)
+                return;
+            m_Lines.RemoveAll(line => line.IsNew && line.IsDeleted);
+            foreach (OrderLine line in m_Lines)
+            {
+                line.Order = this;
+                line.Calculate();
+                line.Write();
+            }
+        }
+
+        /// <summary>The department's next ticket number.</summary>
+        public static int NextRunningNo(Department department)
+        {
+            using (SqlConnection connection = DBAccess.OpenConnection())
+            using (SqlCommand command = new SqlCommand("SELECT MAX(DepRunningNo) FROM Orders WHERE DepartmentID = @ID", connection))
+            {
+                command.Parameters.AddWithValue("@ID", department.ID);
+                object max = command.ExecuteScalar();
+                return max == DBNull.Value ? 1 : Convert.ToInt32(max) + 1;
+            }
         }
 
         /// <summary>The order as sent to a terminal: its ID.</summary>
@@ -268,29 +329,39 @@ namespace TelreTia.Common.BusinessObjects
     /// <summary>The lines of an order, with the order's totals.</summary>
     public class OrderLines : List<OrderLine>
     {
+        /// <summary>True when the order has a line to print.</summary>
         public bool PrintTicket
         {
-            get { throw new NotImplementedException(); }
+            get { return Exists(line => !line.IsDeleted); }
         }
 
+        /// <summary>The net weight of the lines.</summary>
         public decimal TotalNet()
         {
-            throw new NotImplementedException();
+            return Live().Sum(line => line.NetWeight);
         }
 
+        /// <summary>The amount of the lines without VAT.</summary>
         public decimal TotalNetPrice()
         {
-            throw new NotImplementedException();
+            return Live().Sum(line => line.BaseAmount);
         }
 
+        /// <summary>The amount of the lines with VAT.</summary>
         public decimal TotalOrder()
         {
-            throw new NotImplementedException();
+            return Live().Sum(line => line.BaseAmount + line.BaseAmount * line.VATPercent / 100);
         }
 
+        /// <summary>The amount of a recycling (waste) ticket: bought scrap carries no VAT.</summary>
         public decimal TotalOrderWaste()
         {
-            throw new NotImplementedException();
+            return TotalNetPrice();
+        }
+
+        private IEnumerable<OrderLine> Live()
+        {
+            return this.Where(line => !line.IsDeleted);
         }
     }
 }

@@ -49,6 +49,61 @@ namespace TelreTia.Common.BusinessObjects
             set { SetValue("S2_Datetime", value); }
         }
 
+        public decimal S1_Weight
+        {
+            get { return GetDecimal("S1_Weight"); }
+            set { SetValue("S1_Weight", value); }
+        }
+
+        public decimal S2_Weight
+        {
+            get { return GetDecimal("S2_Weight"); }
+            set { SetValue("S2_Weight", value); }
+        }
+
+        public decimal NetWeight
+        {
+            get { return GetDecimal("NetWeight"); }
+        }
+
+        public decimal UnitPrice
+        {
+            get { return GetDecimal("UnitPrice"); }
+            set { SetValue("UnitPrice", value); }
+        }
+
+        public decimal VATPercent
+        {
+            get { return GetDecimal("VATPercent"); }
+            set { SetValue("VATPercent", value); }
+        }
+
+        public decimal BaseAmount
+        {
+            get { return GetDecimal("BaseAmount"); }
+        }
+
+        /// <summary>
+        /// True for a product sold by count (its unit, second unit or own category above zero):
+        /// its quantity is M3stk; any other is sold by its net weight.
+        /// </summary>
+        public bool IsCounted
+        {
+            get { return Product.Unit.Category > 0 | Product.Unit2.Category > 0 || (int)Product.Category > 0; }
+        }
+
+        /// <summary>
+        /// Works out the net weight (between the two weighings, once both are taken), the quantity
+        /// and the amount (quantity times unit price).
+        /// </summary>
+        public void Calculate()
+        {
+            decimal net = S1_Datetime == DateTime.MinValue || S2_Datetime == DateTime.MinValue ? 0 : Math.Abs(S2_Weight - S1_Weight);
+            SetValue("NetWeight", net);
+            SetValue("Quantity", IsCounted ? M3stk : net);
+            SetValue("BaseAmount", GetDecimal("Quantity") * UnitPrice);
+        }
+
         public List<OrderMedia> Media
         {
             get { return m_Media; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
 
 namespace TelreTia.Common.Editors
@@ -51,9 +52,7 @@ namespace TelreTia.Common.Editors
         {
             get
             {
-                if (m_Editors.Count == 0)
-                    return false;
-                throw new NotImplementedException();
+                return m_Editors.Any(editor => editor.EditorControl.IsDirty);
             }
         }
 
@@ -65,14 +64,35 @@ namespace TelreTia.Common.Editors
             get { return m_Editors.FirstOrDefault(editor => editor.ContentEditor != null && editor.ContentEditor.IsActivated); }
         }
 
+        /// <summary>Opens a new order of the current department.</summary>
         public void AddNewOrder()
         {
-            throw new NotImplementedException();
+            AddNewOrder(new Order());
         }
 
+        /// <summary>
+        /// Opens the order in an editor window of the main dock manager, or brings forward the
+        /// window already editing it. A new order gets the current department and its next running number.
+        /// </summary>
         public void AddNewOrder(Order order)
         {
-            throw new NotImplementedException();
+            MainOrderEditor editor = m_Editors.FirstOrDefault(e => !order.IsNew && e.EditedOrder.ID == order.ID);
+            if (editor == null)
+            {
+                if (order.IsNew)
+                {
+                    order.Status = OrderStatuses.New;
+                    order.Department = BOLibrary.CurrentDepartment;
+                    order.DepRunningNo = Order.NextRunningNo(order.Department);
+                }
+                editor = new MainOrderEditor { EditedOrder = order };
+                editor.EditorControl = new OrderEditorControl(this, order) { Dock = DockStyle.Fill };
+                editor.ContentEditor = new OrderEditorForm(editor);
+                editor.ContentEditor.Disposed += delegate { m_Editors.Remove(editor); };
+                m_Editors.Add(editor);
+            }
+            editor.ContentEditor.Show(EDLibrary.MainDockManager);
+            OnActiveOrderChanged(order);
         }
 
         /// <summary>
@@ -80,9 +100,12 @@ namespace TelreTia.Common.Editors
         /// </summary>
         public void SaveAll()
         {
-            if (m_Editors.Count == 0)
-                return;
-            throw new NotImplementedException();
+            foreach (MainOrderEditor editor in m_Editors.ToList())
+            {
+                editor.EditorControl.SaveObject();
+                if (editor.EditedOrder.Status == OrderStatuses.Finished)
+                    editor.EditorControl.CloseOrder();
+            }
         }
 
         /// <summary>
@@ -90,9 +113,32 @@ namespace TelreTia.Common.Editors
         /// </summary>
         public void CloseAll()
         {
-            if (m_Editors.Count == 0)
-                return;
-            throw new NotImplementedException();
+            foreach (MainOrderEditor editor in m_Editors.ToList())
+                editor.ContentEditor.Close();
+        }
+
+        internal void OnActiveOrderChanged(Order order)
+        {
+            if (ActiveOrderChanged != null)
+                ActiveOrderChanged(order, EventArgs.Empty);
+        }
+
+        internal void OnActiveOrderFinished(Order order)
+        {
+            if (ActiveOrderFinished != null)
+                ActiveOrderFinished(order, EventArgs.Empty);
+        }
+
+        internal void OnShowMessage(string message, int displayMiliseconds)
+        {
+            if (ShowMessage != null)
+                ShowMessage(this, new MessageEventArgs(message, displayMiliseconds));
+        }
+
+        internal void OnActiveOrderPictureRequestSave(Order order)
+        {
+            if (ActiveOrderPictureRequestSave != null)
+                ActiveOrderPictureRequestSave(order, EventArgs.Empty);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
@@ -31,8 +32,8 @@ namespace TelreTia.Common.Editors
             { Editors.PostalRegions, new SelectorTable("PostRegions", null, "PostRegions", "Post regions") },
             { Editors.TransportZones, new SelectorTable("TransportZones", typeof(Company), "TransportZones", "Transport zones") },
             { Editors.TransportRoutes, new SelectorTable("TransportRoutes", typeof(Company), "TransportRoutes", "Transport routes") },
-            { Editors.Orders, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") },
-            { Editors.OrdersView, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") },
+            { Editors.Orders, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") { Columns = OrderColumns } },
+            { Editors.OrdersView, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") { Columns = OrderColumns } },
             { Editors.UserProfiles, new SelectorTable("Profiles", null, "Profiles", "Profiles") },
             { Editors.Users, new SelectorTable("Users", null, "Users", "Users") },
             { Editors.Modules, new SelectorTable("Modules", null, "Modules", "Modules") },
@@ -57,6 +58,10 @@ namespace TelreTia.Common.Editors
             { Editors.ProductLimits, new SelectorTable("ProductLimits", typeof(Company), "ProductLimits", "Product limits") },
             { Editors.CheckIn, new SelectorTable("CheckIns", typeof(Department), "CheckIn", "Check-in") }
         };
+
+        /// <summary>The orders' columns and their lines' net weight and amount.</summary>
+        private const string OrderColumns = "*, (SELECT SUM(NetWeight) FROM OrderLines WHERE OrderID = Orders.ID AND RecordDeleted = 0) AS NetWeight, "
+            + "(SELECT SUM(BaseAmount) FROM OrderLines WHERE OrderID = Orders.ID AND RecordDeleted = 0) AS Amount";
 
         /// <summary>
         /// A document window listing the editor's rows, for the parent (a Company or Department) or,
@@ -98,6 +103,9 @@ namespace TelreTia.Common.Editors
         public string Name { get; private set; }
 
         public string Caption { get; private set; }
+
+        /// <summary>The columns listed: all of the table's when null.</summary>
+        public string Columns { get; set; }
 
         /// <summary>
         /// A new business object of the table.
@@ -193,7 +201,7 @@ namespace TelreTia.Common.Editors
         private void Reload(int selectID)
         {
             string column = ParentColumn;
-            string sql = "SELECT * FROM [" + m_Table.Table + "] WHERE RecordDeleted = 0";
+            string sql = "SELECT " + (m_Table.Columns ?? "*") + " FROM [" + m_Table.Table + "] WHERE RecordDeleted = 0";
             if (column != null)
                 sql += " AND [" + column + "] = @ParentID";
             sql += " ORDER BY ID";
@@ -239,6 +247,19 @@ namespace TelreTia.Common.Editors
         public void AddObject()
         {
             PersistentObject obj = m_Table.NewObject();
+            if (obj is Order)
+            {
+                try
+                {
+                    ManagerLibrary.LicenseManagerEx.WeighingAdd();
+                    EDLibrary.EditedOrdersCollections.AddNewOrder();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                return;
+            }
             string column = ParentColumn;
             if (column != null)
                 obj[column].Value = ((PersistentObject)ParentObject).ID;
@@ -253,7 +274,9 @@ namespace TelreTia.Common.Editors
                 return;
             PersistentObject obj = m_Table.NewObject();
             obj.Read(id);
-            if (new RecordForm(m_Table.Caption, m_Rows, obj, ParentColumn).ShowDialog(this) == DialogResult.OK)
+            if (obj is Order)
+                EDLibrary.EditedOrdersCollections.AddNewOrder((Order)obj);
+            else if (new RecordForm(m_Table.Caption, m_Rows, obj, ParentColumn).ShowDialog(this) == DialogResult.OK)
                 Reload(obj.ID);
         }
 
