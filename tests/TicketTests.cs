@@ -153,7 +153,7 @@ namespace Weighing_System.Tests
 
                 Member<ToolStripMenuItem>(form, "tsmOrderWindows").PerformClick();
                 ListBox windows = EDLibrary.MainDockManager.Contents.OfType<OrderEditorDockForm>().Single().Controls.OfType<ListBox>().Single();
-                Assert.Equal(new[] { "Ticket 1", "Ticket 1" }, windows.Items.Cast<Form>().Select(f => f.Text));
+                Assert.Equal(new[] { "Ticket 1", "Ticket 2" }, windows.Items.Cast<Form>().Select(f => f.Text));
                 windows.SelectedIndex = 0;
                 Assert.Same(first, EDLibrary.EditedOrdersCollections.GetActiveOrderEditor);
 

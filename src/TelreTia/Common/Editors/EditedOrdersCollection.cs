@@ -72,7 +72,8 @@ namespace TelreTia.Common.Editors
 
         /// <summary>
         /// Opens the order in an editor window of the main dock manager, or brings forward the
-        /// window already editing it. A new order gets the current department and its next running number.
+        /// window already editing it. A new order gets the current department and its next running
+        /// number, after those of the new orders open.
         /// </summary>
         public void AddNewOrder(Order order)
         {
@@ -83,7 +84,8 @@ namespace TelreTia.Common.Editors
                 {
                     order.Status = OrderStatuses.New;
                     order.Department = BOLibrary.CurrentDepartment;
-                    order.DepRunningNo = Order.NextRunningNo(order.Department);
+                    order.DepRunningNo = Math.Max(Order.NextRunningNo(order.Department),
+                        m_Editors.Where(e => e.EditedOrder.IsNew).Select(e => e.EditedOrder.DepRunningNo + 1).DefaultIfEmpty().Max());
                 }
                 editor = new MainOrderEditor { EditedOrder = order };
                 editor.EditorControl = new OrderEditorControl(this, order) { Dock = DockStyle.Fill };
