@@ -33,6 +33,7 @@ namespace Weighing_System
         private MoistureReadersForm m_MoistureReaderForm;
         private RFIDReadersForm m_RFIDReaders;
         private EventLogViewer m_LogViewer;
+        private QuickViewTotals m_QuickViewTotals;
 
         private GenericCollection m_ColCompanies;
         private GenericCollection m_ColDepartments;
@@ -59,6 +60,21 @@ namespace Weighing_System
             m_MoistureReaderForm = new MoistureReadersForm();
             m_RFIDReaders = new RFIDReadersForm();
             m_LogViewer = new EventLogViewer();
+
+            saveAndPrintOrderToolStripMenuItem.Click += delegate
+            {
+                Order order = m_CurrentOrder;
+                tsbSaveOrder_Click(null, null);
+                m_CurrentOrder = order;
+                tsbPrintOrder_Click(null, null);
+            };
+            toolsToolStripMenuItem.DropDownItems.Add("Batch print tickets", null, delegate { new TelreTia.Common.Editors.Forms.batchPrintTicketsForm().Show(this); });
+            toolsToolStripMenuItem.DropDownItems.Add("Daily totals", null, delegate { (m_QuickViewTotals ?? (m_QuickViewTotals = new QuickViewTotals())).Show(this); });
+            toolsToolStripMenuItem.DropDownItems.Add("E-mail today's tickets", null, delegate
+            {
+                using (OrderTicketEmail email = new OrderTicketEmail { LastDateEmail = DateTime.Today })
+                    email.SendEmail();
+            });
         }
 
         private void MainForm_Load(object sender, EventArgs e)

@@ -27,7 +27,8 @@ namespace Weighing_System
             try
             {
                 Cursor = Cursors.WaitCursor;
-                if (EDLibrary.GetPermission(Editors.MainMenu) != Permissions.ReadWrite)
+                Permissions permission = EDLibrary.GetPermission(Editors.MainMenu);
+                if (permission != Permissions.ReadWrite && permission != Permissions.FullControl)
                 {
                     return;
                 }

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using TelreTia.Common.Editors;
 using TelreTia.Common.UIControls;
 
 namespace Weighing_System
@@ -7,10 +9,17 @@ namespace Weighing_System
     /// </summary>
     public partial class OrderReceiptViewer : Content
     {
+        private readonly TextBox m_Text = OrderTicketViewer.NewText();
+
         public OrderReceiptViewer()
         {
+            Controls.Add(m_Text);
         }
 
-        public string TextToDisplay { get; set; }
+        public string TextToDisplay
+        {
+            get { return m_Text.Text; }
+            set { m_Text.Text = value; }
+        }
     }
 }

@@ -343,7 +343,7 @@ namespace Weighing_System
                 return -1;
 
             //smtp info
-            m_SmtpClient.Port = 587;
+            m_SmtpClient.Port = Convert.ToInt32(BusinessObjects.DBAccess.GetAppSetting("ExchangePort", 587, null, m_Departament, null).Value);
             m_SmtpClient.Host = exchangeServer;
             m_SmtpClient.UseDefaultCredentials = false;
             m_SmtpClient.Credentials = new NetworkCredential(user, password);
@@ -506,7 +506,9 @@ namespace Weighing_System
                 // If disposing is false, 
                 // only the following code is executed.
 
-                CloseHandle(handle);
+                // The handle is never opened; Kernel32 is not there under Mono.
+                if (handle != IntPtr.Zero)
+                    CloseHandle(handle);
                 handle = IntPtr.Zero;
                 disposed = true;
             }

@@ -1,9 +1,17 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Net;
 using System.Net.Mail;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Stimulsoft.Report;
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
+using Weighing_System;
 
 namespace TelreTia.Common.Editors
 {
@@ -126,14 +134,79 @@ namespace TelreTia.Common.Editors
             client.SendAsync(message, null);
         }
 
+        /// <summary>
+        /// Mails the order's ticket, rendered from the template of that setting (a report template,
+        /// .mrt, as a PDF file; any other as text), with the text as body, to the client's e-mail
+        /// address. A mail that can't be sent is reported with the message of the daily ticket e-mail.
+        /// </summary>
         public static void SendEmailsWithAttchamentFile(Order order, AppSetting ticketTemplate, string text)
         {
-            throw new NotImplementedException();
+            MemoryStream file = new MemoryStream();
+            string name = "Ticket " + order.DepRunningNo;
+            if (ticketTemplate.Value.EndsWith("mrt"))
+            {
+                OrderTicketViewer.Render(ticketTemplate.Value, ManagerLibrary.LicenseManagerEx.Purchased > 0, "@WeighingID", order.ID).ExportDocument(StiExportFormat.Pdf, file);
+                name += ".pdf";
+            }
+            else
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(new OrderPrint(order).PrintPreviewOrder(ticketTemplate.Value, null));
+                file.Write(bytes, 0, bytes.Length);
+                name += ".txt";
+            }
+            file.Position = 0;
+            try
+            {
+                Mail(order.Department, order.Client.Email, name, text, new Attachment(file, name));
+            }
+            catch
+            {
+                MessageBox.Show("Ticket file was created but the email submission failed. Please make sure that you have an internet connection and verify that your email settings are correct.");
+            }
         }
 
+        /// <summary>
+        /// Sends the order's receipt by SMS to the client's phone (Tel1): the text, or else the
+        /// department's SMSTemplate filled for the order. The SMS gateway is reached by e-mail, at
+        /// phone@SMSGateway (the department's setting).
+        /// </summary>
         public static void SendSMS(Order order, string text)
         {
-            throw new NotImplementedException();
+            string phone = Regex.Replace(order.Client.Tel1, @"[^0-9+]", string.Empty);
+            if (phone == string.Empty)
+                return;
+            if (text == string.Empty)
+                text = new OrderPrint(order).FillLine(DBAccess.GetAppSetting("SMSTemplate", "Ticket {Nr} {Veh} {Date} {Time} net {Net}", null, order.Department, null).Value, null);
+            try
+            {
+                Mail(order.Department, phone + "@" + DBAccess.GetAppSetting("SMSGateway", string.Empty, null, order.Department, null).Value, "SMS", text, null);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Sends a mail from the department's MailFrom address (its own by default) through the SMTP
+        /// server of its ExchangeServer, ExchangePort, ExchangeUser, ExchangePassword and UseSSL settings.
+        /// </summary>
+        private static void Mail(Department department, string to, string subject, string body, Attachment attachment)
+        {
+            string user = DBAccess.GetAppSetting("ExchangeUser", string.Empty, null, department, null).Value;
+            using (MailMessage message = new MailMessage { From = new MailAddress(DBAccess.GetAppSetting("MailFrom", department.Email, null, department, null).Value), Subject = subject, Body = body })
+            using (SmtpClient client = new SmtpClient(DBAccess.GetAppSetting("ExchangeServer", string.Empty, null, department, null).Value,
+                Convert.ToInt32(DBAccess.GetAppSetting("ExchangePort", 587, null, department, null).Value)))
+            {
+                if (to != string.Empty)
+                    message.To.Add(to);
+                if (attachment != null)
+                    message.Attachments.Add(attachment);
+                if (user != string.Empty)
+                    client.Credentials = new NetworkCredential(user, DBAccess.GetAppSetting("ExchangePassword", string.Empty, null, department, null).Value);
+                client.EnableSsl = Convert.ToBoolean(DBAccess.GetAppSetting("UseSSL", false, null, department, null).Value);
+                client.Send(message);
+            }
         }
 
         /// <summary>

@@ -1,8 +1,17 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
+using Stimulsoft.Report;
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
+using Weighing_System;
 
 namespace TelreTia.Common.Editors
 {
@@ -11,9 +20,16 @@ namespace TelreTia.Common.Editors
     /// </summary>
     public class OrderTicketViewer : Content
     {
+        /// <summary>The program's folder, which holds the templates that ship with it.</summary>
+        internal static readonly string Folder = Path.GetDirectoryName(typeof(OrderTicketViewer).Assembly.Location);
+
+        private readonly TextBox m_Text = NewText();
+
         public OrderTicketViewer()
         {
-            throw new NotImplementedException();
+            Name = "OrderTicketViewer";
+            Copies = 1;
+            Controls.Add(m_Text);
         }
 
         public bool Registered { get; set; }
@@ -33,6 +49,78 @@ namespace TelreTia.Common.Editors
         public string TicketTemplatePath { get; set; }
 
         public short Copies { get; set; }
+
+        /// <summary>
+        /// Shown, the viewer renders the ticket; unless it is a preview (Shift held) it prints it
+        /// and mails it as asked.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible || m_Text.Text.Length > 0)
+                return;
+            StiReport report = Render(TicketTemplatePath, Registered, "@WeighingID", Order.ID);
+            m_Text.Text = RenderedText(report);
+            if (MustPrint && !ShiftPressed)
+                Print(report, Printer, Copies);
+            if (MustSendEmails && !ShiftPressed)
+                EDLibrary.SendEmailsWithAttchamentFile(Order, new AppSetting { Value = Template(TicketTemplatePath) }, string.Empty);
+        }
+
+        /// <summary>
+        /// The report of a template over the rows of OrdersDetails for those parameters (name, value pairs).
+        /// </summary>
+        internal static StiReport Render(string template, bool registered, params object[] parameters)
+        {
+            DataSet data = new DataSet("DataSource1");
+            using (SqlConnection connection = DBAccess.OpenConnection())
+            using (SqlDataAdapter adapter = new SqlDataAdapter("OrdersDetails", connection))
+            {
+                adapter.SelectCommand.CommandType = CommandType.StoredProcedure;
+                for (int i = 0; i < parameters.Length; i += 2)
+                    adapter.SelectCommand.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
+                adapter.Fill(data);
+            }
+            StiReport report = new StiReport();
+            report.Load(Template(template));
+            report.RegData(data);
+            report.Compile();
+            report["WeightsFormat"] = "###,###,##0." + new string('0', EDLibrary.DefaultUnitDecimals);
+            report["CurrencyFormat"] = "###,###,##0." + new string('0', EDLibrary.DefaultCurrencyDecimals);
+            report["CustomDateFormat"] = EDLibrary.CustomDateFormat;
+            report["Unregistered"] = registered ? string.Empty : "UNREGISTERED COPY";
+            report.Render(false);
+            return report;
+        }
+
+        /// <summary>The template; the ticket that ships with the program when none is given.</summary>
+        internal static string Template(string template)
+        {
+            return string.IsNullOrEmpty(template) ? Path.Combine(Folder, "Recipts", "Ticket.mrt") : template;
+        }
+
+        internal static string RenderedText(StiReport report)
+        {
+            using (MemoryStream text = new MemoryStream())
+            {
+                report.ExportDocument(StiExportFormat.Text, text);
+                return Encoding.UTF8.GetString(text.ToArray());
+            }
+        }
+
+        /// <summary>Prints on that printer (the default one when none is named).</summary>
+        internal static void Print(StiReport report, string printer, short copies)
+        {
+            PrinterSettings settings = new PrinterSettings { Copies = copies };
+            if (!string.IsNullOrEmpty(printer))
+                settings.PrinterName = printer;
+            report.Print(false, settings);
+        }
+
+        internal static TextBox NewText()
+        {
+            return new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 9) };
+        }
     }
 
     /// <summary>
@@ -40,31 +128,81 @@ namespace TelreTia.Common.Editors
     /// </summary>
     public class OrderMediaViewer : Content
     {
+        private readonly TextBox m_Text = OrderTicketViewer.NewText();
+
         public OrderMediaViewer()
         {
-            throw new NotImplementedException();
+            Name = "OrderMediaViewer";
+            Text = "Media";
+            Controls.Add(m_Text);
         }
 
         public Order Order { get; set; }
 
         public string MediaTicketTemplatePath { get; set; }
 
-        public string TextToDisplay { get; set; }
+        public string TextToDisplay
+        {
+            get { return m_Text.Text; }
+            set { m_Text.Text = value; }
+        }
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && m_Text.Text.Length == 0)
+                m_Text.Text = OrderTicketViewer.RenderedText(OrderTicketViewer.Render(MediaTicketTemplatePath, true, "@WeighingID", Order.ID));
+        }
+
+        /// <summary>Prints what the viewer shows on the department's media printer, MediaCopies times.</summary>
         public void PrintMedia(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            Department department = Order == null ? BOLibrary.CurrentDepartment : Order.Department;
+            OrderPrint.PrintText(m_Text.Text, DBAccess.GetAppSetting("MediaPrinterName", string.Empty, null, department, null).Value,
+                Convert.ToInt16(DBAccess.GetAppSetting("MediaCopies", 1, null, department, null).Value));
         }
     }
 
     /// <summary>
-    /// The reports window.
+    /// The reports window: the report templates that ship with the program (Reports\*.mrt),
+    /// rendered over the current department's tickets of a date range to the screen, a PDF file or
+    /// the printer.
     /// </summary>
     public class ReportsViewer : Content
     {
+        private readonly ListBox m_Reports = new ListBox { Name = "lstReports", Dock = DockStyle.Left, Width = 250 };
+        private readonly DateTimePicker m_From = new DateTimePicker { Name = "dtpFrom", Format = DateTimePickerFormat.Short };
+        private readonly DateTimePicker m_To = new DateTimePicker { Name = "dtpTo", Format = DateTimePickerFormat.Short };
+        private readonly TextBox m_File = new TextBox { Name = "txtFile", Width = 400 };
+        private readonly TextBox m_Text = OrderTicketViewer.NewText();
+
         public ReportsViewer()
         {
-            throw new NotImplementedException();
+            Text = "Reports";
+            FlowLayoutPanel bar = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            bar.Controls.AddRange(new Control[] { m_From, m_To, Button("Show", delegate { m_Text.Text = OrderTicketViewer.RenderedText(Render()); }), m_File,
+                Button("PDF", delegate { Render().ExportDocument(StiExportFormat.Pdf, m_File.Text); }),
+                Button("Print", delegate { OrderTicketViewer.Print(Render(), SetLibrary.GetAppSetting(AppSettingsItems.PrinterName).Value, 1); }) });
+            Controls.Add(m_Text);
+            Controls.Add(m_Reports);
+            Controls.Add(bar);
+            m_Reports.SelectedIndexChanged += delegate { m_File.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), m_Reports.Text + ".pdf"); };
+            foreach (string file in Directory.GetFiles(Path.Combine(OrderTicketViewer.Folder, "Reports"), "*.mrt"))
+                m_Reports.Items.Add(Path.GetFileNameWithoutExtension(file));
+            m_Reports.SelectedIndex = m_Reports.Items.Count > 0 ? 0 : -1;
+        }
+
+        private StiReport Render()
+        {
+            return OrderTicketViewer.Render(Path.Combine(OrderTicketViewer.Folder, "Reports", m_Reports.Text + ".mrt"), ManagerLibrary.LicenseManagerEx.Purchased > 0,
+                "@StartDate", m_From.Value.Date, "@EndDate", m_To.Value.Date.AddDays(1), "@DepartmentID", BOLibrary.CurrentDepartment.ID.ToString());
+        }
+
+        private static Button Button(string text, EventHandler click)
+        {
+            Button button = new Button { Name = "btn" + text, Text = text, AutoSize = true };
+            button.Click += click;
+            return button;
         }
     }
 

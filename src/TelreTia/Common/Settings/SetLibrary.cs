@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
@@ -47,6 +48,8 @@ namespace TelreTia.Common.Settings
                     return 0;
                 case AppSettingsItems.PrintSecondReceipt:
                     return false;
+                case AppSettingsItems.ReceiptTemplatePath:
+                    return Path.Combine(Path.GetDirectoryName(typeof(SetLibrary).Assembly.Location), "Recipts", "Ticket.mrt");
                 default:
                     return string.Empty;
             }

@@ -233,7 +233,7 @@ namespace TelreTia.Common.Editors.Forms
                     {
                         object objData = dataGridView1.Rows[i].Cells[0].Value;
                         ID = System.Convert.ToInt32(objData);
-                        order.ID = ID;
+                        order.Read(ID);
                         PrintOrderInStimulSoftFormat(order, true, false, "recipt");
                     }
                 }
