@@ -143,21 +143,19 @@ namespace TelreTia.Common.Editors
         {
             MemoryStream file = new MemoryStream();
             string name = "Ticket " + order.DepRunningNo;
+            string type = ".pdf";
             if (ticketTemplate.Value.EndsWith("mrt"))
-            {
                 OrderTicketViewer.Render(ticketTemplate.Value, ManagerLibrary.LicenseManagerEx.Purchased > 0, "@WeighingID", order.ID).ExportDocument(StiExportFormat.Pdf, file);
-                name += ".pdf";
-            }
             else
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(new OrderPrint(order).PrintPreviewOrder(ticketTemplate.Value, null));
                 file.Write(bytes, 0, bytes.Length);
-                name += ".txt";
+                type = ".txt";
             }
             file.Position = 0;
             try
             {
-                Mail(order.Department, order.Client.Email, name, text, new Attachment(file, name));
+                Mail(order.Department, order.Client.Email, name, text, new Attachment(file, name + type));
             }
             catch
             {
