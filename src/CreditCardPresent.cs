@@ -4,24 +4,22 @@ using TelreTia.Common.BusinessObjects;
 namespace Weighing_System
 {
     /// <summary>
-    /// Charges a card that is present (swiped at a terminal), for an order or on its own.
+    /// Charges a card that is present, for an order or on its own: the payment form of a card not
+    /// present, whose card is swiped (the reader types into the form, or into its Swipe dialog).
     /// </summary>
-    public partial class CreditCardPresent : Form
+    public partial class CreditCardPresent : CreditCardNotPresent
     {
-        public bool Successful = false;
-        public decimal AmountCharged = 0;
-
+        /// <summary>A payment on its own: the amount is typed.</summary>
         public CreditCardPresent()
+            : this(new Order { Department = BOLibrary.CurrentDepartment })
         {
-            Text = "Credit Card";
+            ((TextBox)Controls["txtTotalAmount"]).ReadOnly = false;
         }
 
         public CreditCardPresent(Order order)
-            : this()
+            : base(order)
         {
-            Order = order;
+            Text = "Credit Card";
         }
-
-        public Order Order { get; private set; }
     }
 }

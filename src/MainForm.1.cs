@@ -55,6 +55,11 @@ namespace Weighing_System
 
             iW8BackGroundWorker.DoWork += new DoWorkEventHandler(iW8BackGroundWorker_DoWork);
 
+            // The cash drawer balance in the status bar is refreshed every 10 s.
+            Timer cashDrawerTimer = new Timer(components) { Interval = 10000 };
+            cashDrawerTimer.Tick += delegate { CheckTimeAndRefresh(null); };
+            cashDrawerTimer.Start();
+
             m_ScalesForm = new ScalesForm();
             m_MoistureReaderForm = new MoistureReadersForm();
             m_RFIDReaders = new RFIDReadersForm();

@@ -265,6 +265,7 @@ namespace Weighing_System
                 {
                     m_CurrentOrder.AmountTendered = pos.AmountTendered;
                     m_CurrentOrder.AmountPaidCash = pos.AmountCharged;
+                    m_CurrentOrder.Write();
 
                     if (BOLibrary.AllowMultiplePayments)
                     {

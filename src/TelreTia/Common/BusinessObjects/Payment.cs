@@ -7,7 +7,8 @@ namespace TelreTia.Common.BusinessObjects
     {
         public enum PaymentTypes
         {
-            CreditCard
+            CreditCard,
+            Cash
         }
 
         public Payment()

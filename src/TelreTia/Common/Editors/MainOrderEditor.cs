@@ -38,6 +38,7 @@ namespace TelreTia.Common.Editors
         private readonly DataGridView m_Grid = new DataGridView { Name = "Lines", Dock = DockStyle.Fill, ReadOnly = true, DefaultCellStyle = { Format = "0.####" }, AllowUserToAddRows = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
         private readonly List<ComboBox> m_Lists = new List<ComboBox>();
         private readonly Dictionary<string, TextBox> m_Texts = new Dictionary<string, TextBox>();
+        private readonly List<CheckBox> m_Checks = new List<CheckBox>();
         private readonly ComboBox m_Product;
         private readonly ComboBox m_Scales = new ComboBox { Name = "cmbScale", DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
         private readonly CheckBox m_Finish = new CheckBox { Name = "chkFinished", Text = "Finished", AutoSize = true };
@@ -60,6 +61,8 @@ namespace TelreTia.Common.Editors
             AddText("Notes", "Notes");
             for (int i = 1; i <= 5; i++)
                 AddText("Custom " + i, "Custom" + i);
+            AddCheck("Paid in cash", "Payment");
+            AddCheck("Paid by card", "PaymentCard");
             m_Fields.Controls.Add(m_Finish);
             m_Finish.CheckedChanged += delegate { Changed(false); };
 
@@ -192,6 +195,14 @@ namespace TelreTia.Common.Editors
             AddField(caption, text);
         }
 
+        private void AddCheck(string caption, string column)
+        {
+            CheckBox check = new CheckBox { Name = column, Text = caption, AutoSize = true };
+            check.CheckedChanged += delegate { if (!m_Loading) { m_Order[column].Value = check.Checked; IsDirty = true; } };
+            m_Checks.Add(check);
+            m_Fields.Controls.Add(check);
+        }
+
         private void AddField(string caption, Control control)
         {
             m_Fields.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
@@ -299,6 +310,8 @@ namespace TelreTia.Common.Editors
             foreach (TextBox text in m_Texts.Values)
                 if (text.Parent == m_Fields)
                     text.Text = Convert.ToString(m_Order[text.Name].Value);
+            foreach (CheckBox check in m_Checks)
+                check.Checked = Equals(m_Order[check.Name].Value, true);
             m_Loading = false;
             ShowLines();
             Text = "Ticket " + m_Order.DepRunningNo;

@@ -1,5 +1,6 @@
 // Stand-in for TelreTia.Devices.Controller (the device controller library): no device is attached;
-// it holds one scale stand-in, "Scale 1", whose reading is the file scale1.txt beside the program.
+// it holds one scale stand-in, "Scale 1", whose reading is the file scale1.txt beside the program,
+// and one cash machine stand-in, "Cash machine 1", whose settings are the file cashmachine1.txt there.
 
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,8 @@ namespace TelreTia.Devices.Controller
     {
         public static List<Device> Devices { get; } = new List<Device>
         {
-            new Scale { Name = "Scale 1", ReadingFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scale1.txt") }
+            new Scale { Name = "Scale 1", ReadingFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scale1.txt") },
+            new CashMachine { Name = "Cash machine 1", SettingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cashmachine1.txt") }
         };
     }
 }
