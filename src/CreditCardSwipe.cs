@@ -28,7 +28,7 @@ namespace Weighing_System
             Text = "Swipe Card";
             ClientSize = new Size(384, 100);
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             Button btnOK = new Button { Name = "btnOK", Text = "OK", Location = new Point(216, 64) };
             Button btnCancel = new Button { Name = "btnCancel", Text = "Cancel", Location = new Point(297, 64), DialogResult = DialogResult.Cancel };
             btnOK.Click += delegate

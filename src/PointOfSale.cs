@@ -27,7 +27,7 @@ namespace Weighing_System
             Text = "Point of Sale";
             ClientSize = new Size(300, 140);
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             decimal total = BOLibrary.CurrentDepartment.BusinessType == BusinessTypes.Recycling ? order.Lines.TotalOrderWaste() : order.Lines.TotalOrder();
             if (BOLibrary.AllowMultiplePayments)
                 total -= DBAccess.GetSum("Payments", "Value", "RecordDeleted = 0 AND OrderId = " + order.ID);
