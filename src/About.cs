@@ -1,4 +1,6 @@
+using System.Reflection;
 using System.Windows.Forms;
+using Weighing_System.Properties;
 
 namespace Weighing_System
 {
@@ -9,7 +11,21 @@ namespace Weighing_System
     {
         public About()
         {
-            Text = "About";
+            Text = Resources.MenuAbout;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new System.Drawing.Size(320, 120);
+            Button btnOK = new Button { Name = "btnOK", Text = Resources.OK, DialogResult = DialogResult.OK, Location = new System.Drawing.Point(232, 85) };
+            Controls.Add(new Label
+            {
+                Name = "lblVersion",
+                Location = new System.Drawing.Point(12, 12),
+                AutoSize = true,
+                Text = Resources.SoftwareVersion + ": " + Assembly.GetExecutingAssembly().GetName().Version + "\r\n" + Application.CompanyName
+            });
+            Controls.Add(btnOK);
+            AcceptButton = CancelButton = btnOK;
         }
     }
 }

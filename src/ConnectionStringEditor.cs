@@ -1062,7 +1062,7 @@ namespace Weighing_System
             // ConnectionStringEditor
             // 
             this.AutoScaleDimensions = new SizeF(7F, 15F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.None;
             this.ClientSize = new Size(326, 332);
             this.Controls.Add(this.btnDelete);
             this.Controls.Add(this.btnReset);

@@ -33,5 +33,11 @@ namespace Weighing_System.Properties {
         public string WSConnectivity {
             get { return ((string)(this["WSConnectivity"])); }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8733/Help/")]
+        public string HelpURL {
+            get { return ((string)(this["HelpURL"])); }
+        }
     }
 }

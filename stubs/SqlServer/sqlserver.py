@@ -13,7 +13,7 @@ Initial Catalog fails with 4060), SQL batches with or without semicolons, RPC (s
 sp_prepexec/sp_execute, stored procedures by name) with parameters of every common type including
 nvarchar(max)/varbinary(max), CREATE/ALTER/DROP PROCEDURE (kept in the table __procs of the
 database file; the body is T-SQL with IF/ELSE, BEGIN/END, DECLARE, SET, SELECT, DML, EXEC, RETURN),
-IDENTITY and SCOPE_IDENTITY()/@@IDENTITY, CREATE/DROP DATABASE, USE, CREATE/ALTER/DROP TABLE/INDEX/
+IDENTITY and SCOPE_IDENTITY()/@@IDENTITY, CREATE/DROP DATABASE, BACKUP DATABASE (a copy of its file), USE, CREATE/ALTER/DROP TABLE/INDEX/
 VIEW, transactions (BEGIN TRAN/COMMIT/ROLLBACK and the client's transaction-manager requests), errors
 as ERROR tokens (the connection stays usable), SET NOCOUNT/FMTONLY/NO_BROWSETABLE (key information
 for SqlCommandBuilder), catalog views (sysobjects, sysdatabases, sys.objects/tables/procedures/
@@ -563,6 +563,8 @@ class Session:
                 scope.declare(key(part[0]), type_text(rest[:eq]), self.scalar(rest[eq + 1:], scope) if eq < len(rest) else None)
         elif w == 'USE':
             self.use(toks[1].text)
+        elif w == 'BACKUP':
+            self.backup(toks, scope)
         elif w in ('EXEC', 'EXECUTE'):
             self.exec_(toks[1:], scope)
         elif w in ('BEGIN', 'COMMIT', 'ROLLBACK', 'SAVE'):
@@ -702,6 +704,19 @@ class Session:
         old = self.db
         self.open_db(name)
         self.out += [env(1, self.db, old), message(0xAB, 5701, "Changed database context to '%s'." % self.db, 0)]
+
+    def backup(self, toks, scope):
+        """BACKUP DATABASE name TO DISK = file [WITH ...]: a copy of the database's SQLite file."""
+        disk = next(i for i, t in enumerate(toks) if t.up == 'DISK')
+        end = next((i for i, t in enumerate(toks) if t.up == 'WITH'), len(toks))
+        name = self.scalar(toks[2:3], scope) if toks[2].kind == 'var' else toks[2].text
+        found = self.srv.db_path(name)
+        if not found:
+            raise TsqlError(911, "Database '%s' does not exist. Make sure that the name is entered correctly." % name)
+        target = sqlite3.connect(self.scalar(toks[disk + 2:end], scope))
+        with sqlite3.connect(found[0]) as source:
+            source.backup(target)
+        target.close()
 
     def raise_error(self, w, toks, scope):
         if toks and toks[0].is_('('):

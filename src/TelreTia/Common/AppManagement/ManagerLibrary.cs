@@ -115,14 +115,34 @@ namespace TelreTia.Common.AppManagement
         /// </summary>
         public static class LicenseManager
         {
+            /// <summary>
+            /// True while the database holds no licence from the registration service.
+            /// </summary>
             public static bool CanRegister
             {
-                get { throw new NotImplementedException(); }
+                get { return string.IsNullOrEmpty(DBAccess.GetAppSetting("DBLicense", string.Empty, null, null, null).Value); }
             }
 
+            /// <summary>
+            /// Registers the installation with the licence service and keeps the licence it gives in
+            /// the database; a refusal is shown and gives false.
+            /// </summary>
             public static bool Register()
             {
-                throw new NotImplementedException();
+                try
+                {
+                    string license = new licensing.Registration().RegisterDatabase(Environment.MachineName + DateTime.Now.ToString(), BOLibrary.CurrentCompany.Name,
+                        EDLibrary.CurrentUser == null ? string.Empty : EDLibrary.CurrentUser.Name, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                    AppSetting setting = DBAccess.GetAppSetting("DBLicense", string.Empty, null, null, null);
+                    setting.Value = license;
+                    setting.Write();
+                    return true;
+                }
+                catch (System.Net.WebException ex)
+                {
+                    MessageBox.Show(ex.Message, "Register", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return false;
+                }
             }
         }
 
@@ -183,22 +203,52 @@ namespace TelreTia.Common.AppManagement
 
             public static DataSet GetSubscriptionPrices()
             {
-                throw new NotImplementedException();
+                try
+                {
+                    return new licensing.Registration().GetSubscriptionPrices();
+                }
+                catch (System.Net.WebException)
+                {
+                    DataSet prices = new DataSet();
+                    prices.Tables.Add();
+                    return prices;
+                }
             }
 
             public static int GetCurrentLicense()
             {
-                throw new NotImplementedException();
+                try
+                {
+                    return new licensing.Registration().GetCurrentLicense(Environment.MachineName);
+                }
+                catch (System.Net.WebException)
+                {
+                    return -1;
+                }
             }
 
             public static int CreateNewSubscription(string customerName, int licenseType, decimal amount)
             {
-                throw new NotImplementedException();
+                try
+                {
+                    return new licensing.Registration().CreateNewSubscription(Environment.MachineName, customerName, licenseType, amount);
+                }
+                catch (System.Net.WebException)
+                {
+                    return -1;
+                }
             }
 
             public static int RegisterNewLicense()
             {
-                throw new NotImplementedException();
+                try
+                {
+                    return new licensing.Registration().RegisterNewLicense(Environment.MachineName);
+                }
+                catch (System.Net.WebException)
+                {
+                    return 0;
+                }
             }
         }
     }

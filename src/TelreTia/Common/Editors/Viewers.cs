@@ -73,9 +73,17 @@ namespace TelreTia.Common.Editors
     /// </summary>
     public class Browser : Content
     {
+        /// <summary>
+        /// The topic's page at the help address of the settings (HelpURL), the address as its title.
+        /// </summary>
         public Browser(Icon icon, string topic, string page)
         {
-            throw new NotImplementedException();
+            Icon = icon;
+            Text = Weighing_System.Properties.Settings.Default.HelpURL.TrimEnd('/') + "/" + topic + "/" + page;
+            TabText = topic;
+            WebBrowser browser = new WebBrowser { Dock = DockStyle.Fill };
+            Controls.Add(browser);
+            browser.Navigate(Text);
         }
     }
 
