@@ -19,6 +19,9 @@ namespace Weighing_System.Tests
             EDLibrary.CurrentUser.Read(userID);
             AppLibrary.CurrentCompany = new Company();
             AppLibrary.CurrentDepartment = new Department();
+            // The program has one main window: the handlers of the windows of earlier tests are dropped.
+            foreach (FieldInfo handler in typeof(EditedOrdersCollection).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handler.SetValue(EDLibrary.EditedOrdersCollections, null);
             MainForm form = new MainForm();
             form.Show();
             Application.DoEvents();
