@@ -64,7 +64,8 @@ namespace Weighing_System
 
         /// <summary>
         /// Applies the current department's settings (AppSettings rows, their defaults when missing)
-        /// to the editors and the business layer, and the cash drawer of this computer.
+        /// to the editors and the business layer, the company's reports address, and the cash drawer
+        /// of this computer.
         /// </summary>
         public static void SetApplicationSettings()
         {
@@ -84,6 +85,7 @@ namespace Weighing_System
             EDLibrary.SingleWeighingInterface = BoolSetting("SingleWeighingInterface");
             EDLibrary.TelretiaSyncEnabled = BoolSetting("TelretiaSyncEnabled");
             EDLibrary.UseInventory = BoolSetting("UseInventory");
+            ReportsURL = DBAccess.GetAppSetting("ReportsURL", string.Empty, CurrentCompany, null, null).Value;
 
             BOLibrary.MediaPath = Setting("MediaPath", Path.Combine(Application.StartupPath, "Media"));
             BOLibrary.AutoDeletePdfTicketFiles = BoolSetting("AutoDeletePdfTicketFiles");

@@ -17,6 +17,16 @@ IF NOT EXISTS (SELECT * FROM Departments)
         UseCreditCardProcessing, CardProcessingType, RecordCreated, RecordEdited, RecordDeleted)
     SELECT 'Main Department', 1, MIN(ID), 0, 0, 0, 0, 0, 0, 0, getdate(), getdate(), 0 FROM Companies
 GO
+-- The groups and type (ID 1) that imported clients, products and vehicles go into.
+IF NOT EXISTS (SELECT * FROM ClientGroups)
+    INSERT INTO ClientGroups (Name, RefNo, CompanyID, RecordCreated, RecordEdited, RecordDeleted) SELECT 'General', 1, MIN(ID), getdate(), getdate(), 0 FROM Companies
+IF NOT EXISTS (SELECT * FROM ProductGroups)
+    INSERT INTO ProductGroups (Name, RefNo, CompanyID, RecordCreated, RecordEdited, RecordDeleted) SELECT 'General', 1, MIN(ID), getdate(), getdate(), 0 FROM Companies
+IF NOT EXISTS (SELECT * FROM ProductTypes)
+    INSERT INTO ProductTypes (Name, RefNo, CompanyID, RecordCreated, RecordEdited, RecordDeleted) SELECT 'General', 1, MIN(ID), getdate(), getdate(), 0 FROM Companies
+IF NOT EXISTS (SELECT * FROM VehicleGroups)
+    INSERT INTO VehicleGroups (Name, RefNo, CompanyID, RecordCreated, RecordEdited, RecordDeleted) SELECT 'General', 1, MIN(ID), getdate(), getdate(), 0 FROM Companies
+GO
 -- A user sees the departments (and their companies) that ProfilePermissions rows with UserID and
 -- DepartmentID give; the first user gets the first department.
 IF NOT EXISTS (SELECT * FROM ProfilePermissions)

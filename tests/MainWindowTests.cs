@@ -13,7 +13,7 @@ namespace Weighing_System.Tests
     public class MainWindowTests
     {
         /// <summary>The main window of a new database, opened for the user with that ID as Program opens it.</summary>
-        private static MainForm Open(int userID)
+        internal static MainForm Open(int userID)
         {
             EDLibrary.CurrentUser = new User();
             EDLibrary.CurrentUser.Read(userID);

@@ -70,7 +70,8 @@ namespace TelreTia.Common.Editors
         public static bool UseInventory { get; set; }
 
         /// <summary>
-        /// The current user's permission on an editor.
+        /// The current user's permission on an editor; an administrator's is full control, and on the
+        /// main menu, which has nothing to delete, read and write.
         /// </summary>
         public static Permissions GetPermission(Editors editor)
         {
@@ -78,7 +79,7 @@ namespace TelreTia.Common.Editors
                 return Permissions.NoAccess;
             Profile profile = CurrentUser.Profile;
             if (profile.IsAdministrator)
-                return Permissions.FullControl;
+                return editor == Editors.MainMenu ? Permissions.ReadWrite : Permissions.FullControl;
 
             DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND RecordDeleted = 0",
                 "@ProfileID", profile.ID, "@Editor", (int)editor);

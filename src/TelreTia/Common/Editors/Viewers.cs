@@ -84,9 +84,16 @@ namespace TelreTia.Common.Editors
     /// </summary>
     public class InventoryDefinition : Content
     {
+        /// <summary>
+        /// Lists the products of the current company with their inventory amounts and costs, each
+        /// edited in the products' record form.
+        /// </summary>
         public InventoryDefinition()
         {
-            throw new NotImplementedException();
+            Text = "Inventory";
+            SelectorControl products = new SelectorControl(Editors.Products) { Dock = DockStyle.Fill, ParentObject = BOLibrary.CurrentCompany };
+            Controls.Add(products);
+            products.RefreshFindObjects();
         }
     }
 
@@ -95,9 +102,50 @@ namespace TelreTia.Common.Editors
     /// </summary>
     public class SqlQueryAnalyzer : Content
     {
+        private readonly TextBox m_Query = new TextBox { Name = "txtQuery", Multiline = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Top, Height = 120 };
+        private readonly DataGridView m_Rows = new DataGridView { Name = "grdRows", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
+        private readonly Label m_Message = new Label { Name = "lblMessage", Dock = DockStyle.Bottom, Height = 40 };
+
         public SqlQueryAnalyzer()
         {
-            throw new NotImplementedException();
+            Text = "SQL query analyzer";
+            ToolStrip tools = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
+            tools.Items.Add(new ToolStripButton("Execute", null, delegate { Execute(); }) { Name = "tsbExecute" });
+            Controls.Add(m_Rows);
+            Controls.Add(m_Message);
+            Controls.Add(m_Query);
+            Controls.Add(tools);
+        }
+
+        /// <summary>
+        /// Runs the typed statement on the current connection and shows the rows it gives, or the
+        /// count of rows it affected, or the server's error.
+        /// </summary>
+        private void Execute()
+        {
+            m_Rows.DataSource = null;
+            try
+            {
+                using (System.Data.SqlClient.SqlConnection connection = DBAccess.OpenConnection())
+                using (System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(m_Query.Text, connection))
+                using (System.Data.SqlClient.SqlDataReader reader = command.ExecuteReader())
+                {
+                    if (reader.FieldCount == 0)
+                    {
+                        reader.Close();
+                        m_Message.Text = reader.RecordsAffected + " row(s) affected";
+                        return;
+                    }
+                    System.Data.DataTable rows = new System.Data.DataTable();
+                    rows.Load(reader);
+                    m_Rows.DataSource = rows;
+                    m_Message.Text = rows.Rows.Count + " row(s)";
+                }
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                m_Message.Text = ex.Message;
+            }
         }
     }
 
