@@ -675,6 +675,9 @@ namespace Weighing_System
                         (cam as Camera).MovePictures();
                     }
                 }
+                foreach (OrderLine o in order.Lines)
+                    foreach (OrderMedia m in o.Media)
+                        m.Rename(order.DepRunningNo.ToString());
             }
             catch (Exception)
             {

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using TelreTia.Common.AppManagement;
+using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Editors;
 using TelreTia.Common.UIControls;
 using TelreTia.Devices.Controller;
 
@@ -53,9 +55,22 @@ namespace Weighing_System
             }
         }
 
+        /// <summary>
+        /// Takes a message of the device controller or a terminal, its fields separated by '|' and
+        /// its kind last. "target|ticket no|line|picture|PictureAquired" makes the picture the media
+        /// of that line of the open ticket.
+        /// </summary>
         public void OnSocketEventHandler(object sender, SocketMessageEventArgs e)
         {
-            throw new NotImplementedException();
+            string[] s = e.Message.Replace(ManagerLibrary.EOF, string.Empty).Split('|');
+            if (s[s.Length - 1] != "PictureAquired")
+                throw new NotImplementedException();
+            for (int i = 0; i < EDLibrary.EditedOrdersCollections.Count; i++)
+            {
+                Order order = EDLibrary.EditedOrdersCollections[i].EditedOrder;
+                if (order.DepRunningNo.ToString() == s[1])
+                    order.Lines[Convert.ToInt32(s[2])].Media.Add(new OrderMedia { MediaName = s[3] });
+            }
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Weighing_System
             license.Controls.Add(Command("Register", (s, e) => { if (LicenseManager.Register()) LoadRegistrationInfo(); }));
             license.Controls.Add(Command("Renew subscription", RenewSubscription));
             license.Controls.Add(Command("Support agreement", (s, e) => new SupportAgreementForm().ShowDialog(this)));
-            Page("tsbDevices", "Devices");
+            Page("tsbDevices", "Devices").Controls.Add(new DevicesPage());
             Page("tsbGeneral", "General");
             tsPages.Items.Add(new ToolStripSeparator());
             tsPages.Items.Add(new ToolStripButton("Save", null, (s, e) => Save()) { Name = "tsbSave" });

@@ -268,7 +268,7 @@ namespace TelreTia.Common.BusinessObjects
             get { return Status == OrderStatuses.Finished && !IsDeleted && CheckIssuedDate == DateTime.MinValue && !CashMachineUsed; }
         }
 
-        /// <summary>Reads the order with its lines that are not deleted.</summary>
+        /// <summary>Reads the order with its lines that are not deleted, and their media.</summary>
         public override void Read(int id)
         {
             base.Read(id);
@@ -278,6 +278,7 @@ namespace TelreTia.Common.BusinessObjects
             foreach (OrderLine line in lines)
             {
                 line.Order = this;
+                line.ReadMedia();
                 m_Lines.Add(line);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TelreTia.Common.BusinessObjects
 {
@@ -108,6 +109,26 @@ namespace TelreTia.Common.BusinessObjects
         {
             get { return m_Media; }
         }
+
+        /// <summary>Reads the line's media that are not deleted.</summary>
+        internal void ReadMedia()
+        {
+            GenericCollection media = new GenericCollection("OrderMedia") { Criteria = "RecordDeleted = 0 AND OrderLineID = " + ID, OrderBy = "ID" };
+            media.ReadCollection();
+            m_Media.Clear();
+            m_Media.AddRange(media.Cast<OrderMedia>());
+        }
+
+        /// <summary>Writes the line and its media.</summary>
+        public override void Write()
+        {
+            base.Write();
+            foreach (OrderMedia media in m_Media)
+            {
+                media["OrderLineID"].Value = ID;
+                media.Write();
+            }
+        }
     }
 
     /// <summary>A picture or file attached to an order line.</summary>
@@ -122,6 +143,18 @@ namespace TelreTia.Common.BusinessObjects
         {
             get { return GetString("MediaName"); }
             set { SetValue("MediaName", value); }
+        }
+
+        /// <summary>
+        /// Gives the media the name its picture gets when its ticket is saved, the running number
+        /// in front ("runningNo_name"), and writes it; a name that has it already stays.
+        /// </summary>
+        public void Rename(string runningNo)
+        {
+            if (MediaName.StartsWith(runningNo + "_"))
+                return;
+            MediaName = runningNo + "_" + MediaName;
+            Write();
         }
     }
 }

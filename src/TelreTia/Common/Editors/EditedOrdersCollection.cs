@@ -137,6 +137,12 @@ namespace TelreTia.Common.Editors
                 ShowMessage(this, new MessageEventArgs(message, displayMiliseconds));
         }
 
+        internal void OnActiveOrderPictureRequest(string request)
+        {
+            if (ActiveOrderPictureRequest != null)
+                ActiveOrderPictureRequest(request, EventArgs.Empty);
+        }
+
         internal void OnActiveOrderPictureRequestSave(Order order)
         {
             if (ActiveOrderPictureRequestSave != null)

@@ -69,7 +69,7 @@ namespace TelreTia.Common.Editors
 
         /// <summary>
         /// Checks the name and password against the Users table (rows not deleted); on success sets
-        /// User and closes with OK, else says so and stays open.
+        /// User, logs the login in the event log and closes with OK, else says so and stays open.
         /// </summary>
         private void CheckLogon()
         {
@@ -85,6 +85,7 @@ namespace TelreTia.Common.Editors
             User user = new User();
             user.Read(id);
             User = user;
+            AppManagement.ManagerLibrary.LogEventIntoDatabase(System.Diagnostics.EventLogEntryType.Information, "Login", user.Name + " logged in.", string.Empty, null, user, AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
             DialogResult = DialogResult.OK;
         }
 

@@ -243,7 +243,7 @@ namespace TelreTia.Common.Editors
             Changed(true);
         }
 
-        /// <summary>Puts the chosen scale's weight and the time into the current line's first or second weighing.</summary>
+        /// <summary>Puts the chosen scale's weight and the time into the current line's first or second weighing, and asks for its pictures.</summary>
         private void Weigh(bool first)
         {
             Scale scale = m_Scales.SelectedItem as Scale;
@@ -265,6 +265,7 @@ namespace TelreTia.Common.Editors
                     line.S2_Weight = weight;
                     line.S2_Datetime = DateTime.Now;
                 }
+                m_Owner.OnActiveOrderPictureRequest(scale.Guid + "|" + m_Order.DepRunningNo + "|" + m_Order.Lines.IndexOf(line) + "||" + (EDLibrary.DeviceManagerUseCamera ? 1 : 0));
             });
         }
 

@@ -1,5 +1,8 @@
 // Stand-in for TelreTia.Devices.Common (the device drivers library): the base of every device.
 
+using System;
+using System.ComponentModel;
+
 namespace TelreTia.Devices.Common
 {
     /// <summary>
@@ -8,5 +11,14 @@ namespace TelreTia.Devices.Common
     public abstract class Device
     {
         public string Name { get; set; }
+
+        /// <summary>The device's identity, by which a camera names the scale it photographs.</summary>
+        [Browsable(false)]
+        public Guid Guid { get; set; } = Guid.NewGuid();
+
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }
