@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -38,6 +39,18 @@ namespace Weighing_System.Tests
             Assert.Equal(DialogResult.Cancel, Dialogs.Fill(login, new Dictionary<string, string> { { "txtUserName", "admin" }, { "txtPassword", "wrong" } }, DialogResult.OK, messages));
             Assert.Equal("The user name or the password is wrong.", messages.Single());
             Assert.Null(login.User);
+        }
+
+        [Fact]
+        public void LoginOnADatabaseWithoutUsersGivesTheServersError()
+        {
+            DBAccess.ConnectionString = TestDatabase.ConnectionString("");
+            Assert.Throws<SqlException>(() => DBAccess.GetCount("Users", string.Empty));
+            Login login = new Login("default");
+            login.SetLogon("x", "y");
+            MethodInfo check = typeof(Login).GetMethod("CheckLogon", BindingFlags.Instance | BindingFlags.NonPublic);
+            Exception error = Assert.Throws<TargetInvocationException>(() => check.Invoke(login, null)).InnerException;
+            Assert.Equal("Invalid object name 'Users'.", Assert.IsType<SqlException>(error).Errors[0].Message);
         }
 
         [Fact]
