@@ -81,10 +81,12 @@ namespace Weighing_System
 
             LoadCombos();
             SetCurrentDepartment();
+            ManagerLibrary.LoadTerminals();
             UpdateLanguage();
             UpdateSecurity();
 
             m_LoadSuccesfully = true;
+            new System.Threading.Thread(DoUpdatesThread) { IsBackground = true }.Start();
             if (EDLibrary.SplashScreen != null)
                 EDLibrary.SplashScreen.Close();
         }

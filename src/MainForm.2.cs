@@ -329,8 +329,8 @@ namespace Weighing_System
             try
             {
                 // The updater executable is refreshed before it is launched.
-                EDLibrary.UpdateUpdater("http://www.updates.example/Updates");
-                string strURLWebService = "http://www.updates.example/Updates/DesktopUS";
+                EDLibrary.UpdateUpdater(Properties.Settings.Default.WSUpdates);
+                string strURLWebService = Properties.Settings.Default.WSUpdates + "/DesktopUS";
                 // The updater receives, in order: the quoted executable name with any "vshost."
                 // removed, the quoted service URL, this process id, the running assembly version,
                 // and a trailing "false". Keep the argument order in step with what the updater
@@ -352,7 +352,7 @@ namespace Weighing_System
             // Skipped entirely under a debugger, so debugging sessions never launch the updater.
             if (!System.Diagnostics.Debugger.IsAttached)
             {
-                string strURLWebService = "http://www.updates.example/Updates/DesktopUS";
+                string strURLWebService = Properties.Settings.Default.WSUpdates + "/DesktopUS";
                 
                 try
                 {
@@ -361,7 +361,7 @@ namespace Weighing_System
                     AppSetting autoSoftwareUpdate = DBAccess.GetAppSetting("AutoUpdateSoftware", 1, null, null, null);
                     if (autoSoftwareUpdate.Value == "1")
                     {
-                        EDLibrary.UpdateUpdater("http://www.updates.example/Updates");
+                        EDLibrary.UpdateUpdater(Properties.Settings.Default.WSUpdates);
                         // The argument list here ends at the version and has no trailing "false",
                         // unlike the manual menu command.
                         System.Diagnostics.Process myProcess = System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + "TelreTia.Common.Updater.exe",
@@ -382,7 +382,7 @@ namespace Weighing_System
                             DialogResult dr = screen.ShowDialog();
                             if (dr == DialogResult.Yes)
                             {
-                                EDLibrary.UpdateUpdater("http://www.updates.example/Updates");
+                                EDLibrary.UpdateUpdater(Properties.Settings.Default.WSUpdates);
                                 System.Diagnostics.Process myProcess = System.Diagnostics.Process.Start(AppDomain.CurrentDomain.BaseDirectory + "TelreTia.Common.Updater.exe",
                                     "\"" + AppDomain.CurrentDomain.FriendlyName.Replace("vshost.", string.Empty) + "\" " +
                                     "\"" + strURLWebService + "\" " +
@@ -394,8 +394,8 @@ namespace Weighing_System
                 }
                 catch (Exception error)
                 {
-                    // The method name suggests a worker thread. If it does run off the UI thread,
-                    // both this message box and the NewVersion dialog are shown from that thread.
+                    // MainForm_Load runs this on a worker thread, so both this message box and the
+                    // NewVersion dialog are shown from that thread.
                     MessageBox.Show(error.ToString(), Weighing_System.Properties.Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using TelreTia.Common.UIControls;
 
@@ -55,12 +58,17 @@ namespace Weighing_System
         public string DatabaseStructureFile { get; set; }
 
         /// <summary>
-        /// Fills the list with the saved connections, each item's Tag its setting.
+        /// Fills the list with the saved connections, each item's Tag its setting: those of the
+        /// Connectivity service at WebServiceURL when the program logs in through it (UseWS).
         /// </summary>
         public void LoadConnections()
         {
             lvConnections.Items.Clear();
-            foreach (DBConnectionStringSetting setting in DBConnectionStringSetting.AllConnections())
+            IEnumerable<DBConnectionStringSetting> settings = DBConnectionStringSetting.AllConnections();
+            if (Properties.Settings.Default.UseWS)
+                using (Connectivity.Connectivity service = new Connectivity.Connectivity { Url = WebServiceURL })
+                    settings = AppLibrary.ConvertToConnectionStringSettingsCollection(service.GetConnectionStrings()).Cast<ConnectionStringSettings>().Select(cs => new DBConnectionStringSetting(cs));
+            foreach (DBConnectionStringSetting setting in settings)
             {
                 ListViewItem item = new ListViewItem(new string[] { setting.Name, setting.DataSource, setting.InitialCatalog, setting.UserID });
                 item.Tag = setting;
@@ -94,6 +102,8 @@ namespace Weighing_System
         {
             using (ConnectionStringEditor editor = new ConnectionStringEditor(setting))
             {
+                if (Properties.Settings.Default.UseWS)
+                    editor._mc = this;
                 if (editor.ShowDialog(this) != DialogResult.Cancel)
                     LoadConnections();
             }

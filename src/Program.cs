@@ -304,9 +304,12 @@ namespace Weighing_System
                         System.Windows.Forms.MessageBox.Show(Properties.Resources.msg_no_connection_available);
 
                         // With no connections published by the service, the user sets them up
-                        // here. The result of ManageConnections is then replaced by the validation
-                        // result.
+                        // here, and they are read again. The result of ManageConnections is then
+                        // replaced by the validation result.
                         ValidDB = ManageConnections();
+                        scss = wsConn.GetConnectionStrings();
+                        if (scss.Length > 0)
+                            DBAccess.ConnectionString = AppLibrary.ConvertToConnectionStringSettingsCollection(scss)[0].ConnectionString;
 
                         if (EDLibrary.SplashScreen == null || EDLibrary.SplashScreen.IsDisposed)
                             EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.Weighing);
@@ -332,6 +335,8 @@ namespace Weighing_System
                     Engine.EngineInformation.WebServiceAddress = wsConn.Url.ToLower().Replace("/connectivity.asmx", string.Empty);
                     if (scss.Length > 0)
                         Engine.EngineInformation.ConnectionName = scss[0].Name;
+                    if (scss.Length > 0)
+                        DBAccess.ConnectionString = AppLibrary.ConvertToConnectionStringSettingsCollection(scss)[0].ConnectionString;
 
                     if (ValidDB)
                     {

@@ -18,7 +18,7 @@ namespace Weighing_System.Tests
         private static readonly string ScaleFile = Path.Combine(Path.GetTempPath(), "scale-test.txt");
 
         /// <summary>A database with a client, a vehicle and a product sold by weight at 0.01 a unit.</summary>
-        private static void PrepareWithRegisters()
+        internal static void PrepareWithRegisters()
         {
             TestDatabase.Prepare();
             Engine.ExtecuteSQLReturnResult("INSERT INTO Clients (Name, CompanyID, RecordDeleted) VALUES ('Acme', 1, 0)");
@@ -43,14 +43,14 @@ namespace Weighing_System.Tests
             return Dialogs.Answer(Member<ToolStripSplitButton>(form, "tsbAddOrder").PerformButtonClick, f => DialogResult.OK);
         }
 
-        private static void Weigh(string button, int weight)
+        internal static void Weigh(string button, int weight)
         {
             File.WriteAllText(ScaleFile, weight.ToString());
             Input<Button>(button).PerformClick();
         }
 
         /// <summary>A new ticket with the client, vehicle and product chosen, and the first weighing.</summary>
-        private static void StartTicket(MainForm form)
+        internal static void StartTicket(MainForm form)
         {
             AddTicket(form);
             Input<ComboBox>("ClientID").SelectedIndex = 1;

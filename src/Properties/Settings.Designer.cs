@@ -39,5 +39,11 @@ namespace Weighing_System.Properties {
         public string HelpURL {
             get { return ((string)(this["HelpURL"])); }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8733/Updates")]
+        public string WSUpdates {
+            get { return ((string)(this["WSUpdates"])); }
+        }
     }
 }

@@ -21,9 +21,19 @@ namespace TelreTia.Common.AppManagement
         public static readonly string EOF = "<EOF>";
 
         /// <summary>
-        /// Connected terminals, by terminal id.
+        /// The terminals, by address.
         /// </summary>
         public static Dictionary<string, SocketClient> SocketClients { get; } = new Dictionary<string, SocketClient>();
+
+        /// <summary>
+        /// Takes the terminals from the setting Terminals: their addresses, "host:port", separated by ';'.
+        /// </summary>
+        public static void LoadTerminals()
+        {
+            SocketClients.Clear();
+            foreach (string address in DBAccess.GetAppSetting("Terminals", string.Empty, null, null, null).Value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                SocketClients[address.Trim()] = new SocketClient(address.Trim());
+        }
 
         public static string ComputerNameInRealEnvironment
         {

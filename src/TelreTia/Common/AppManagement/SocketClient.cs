@@ -1,15 +1,32 @@
 using System;
+using System.Net.Sockets;
+using System.Text;
 
 namespace TelreTia.Common.AppManagement
 {
     /// <summary>
-    /// A terminal connected to this program through a socket.
+    /// A terminal that this program reaches through a socket, at "host:port".
     /// </summary>
     public class SocketClient
     {
+        public SocketClient(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; private set; }
+
+        /// <summary>
+        /// Sends the message (fields separated by '|', ended by ManagerLibrary.EOF) to the terminal.
+        /// </summary>
         public void Send(string message)
         {
-            throw new NotImplementedException();
+            int colon = Address.LastIndexOf(':');
+            using (TcpClient client = new TcpClient(Address.Substring(0, colon), Convert.ToInt32(Address.Substring(colon + 1))))
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(message);
+                client.GetStream().Write(bytes, 0, bytes.Length);
+            }
         }
     }
 

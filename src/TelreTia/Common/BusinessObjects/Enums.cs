@@ -32,7 +32,8 @@ namespace TelreTia.Common.BusinessObjects
     public enum ExportTypes
     {
         None,
-        Manual
+        Manual,
+        Automatic
     }
 
     public enum GroupEmailTypes

@@ -1,8 +1,11 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Net;
 using System.Net.Mail;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.RemoteOrders;
 using TelreTia.Common.UIControls;
 
 namespace TelreTia.Common.Editors
@@ -31,9 +34,9 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// The remote order being weighed, or null.
+        /// The export of finished weighings to the external orders.
         /// </summary>
-        public static RemoteOrderSession CurrentRemoteOrder { get; set; }
+        public static RemoteOrder CurrentRemoteOrder { get; set; } = new RemoteOrder();
 
         public static string CustomDateFormat { get; set; }
 
@@ -138,16 +141,35 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// The newer version offered at the update address, or an empty string.
+        /// The newer version offered at the update address (which answers with the latest version it
+        /// holds), or an empty string when it is not newer than version.
         /// </summary>
         public static string UpdateAvailable(string url, string version)
         {
-            throw new NotImplementedException();
+            using (WebClient client = new WebClient())
+            {
+                string latest = client.DownloadString(url).Trim();
+                return latest.Length > 0 && new Version(latest) > new Version(version) ? latest : string.Empty;
+            }
         }
 
+        /// <summary>
+        /// Replaces the updater program beside this one with the one the update address holds, if it
+        /// holds one.
+        /// </summary>
         public static void UpdateUpdater(string url)
         {
-            throw new NotImplementedException();
+            byte[] updater;
+            try
+            {
+                using (WebClient client = new WebClient())
+                    updater = client.DownloadData(url + "/TelreTia.Common.Updater.exe");
+            }
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+            {
+                return;
+            }
+            File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TelreTia.Common.Updater.exe"), updater);
         }
     }
 }
