@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -202,13 +201,10 @@ namespace Weighing_System.Tests
             }
         }
 
-        /// <summary>A recycling department and the cash machine stand-in with those settings; it is put back after.</summary>
-        private static void WithCashMachine(string name, string settings, Action<MainForm> action)
+        /// <summary>A recycling department and that cash machine stand-in; it is taken off after.</summary>
+        private static void WithCashMachine(CashMachine machine, Action<MainForm> action)
         {
             Prepare("BusinessType = " + (int)BusinessTypes.Recycling);
-            string file = Path.GetTempFileName();
-            File.WriteAllText(file, settings);
-            CashMachine machine = new CashMachine { Name = name, SettingsFile = file };
             CTLLibrary.Devices.Add(machine);
             try
             {
@@ -218,14 +214,13 @@ namespace Weighing_System.Tests
             finally
             {
                 CTLLibrary.Devices.Remove(machine);
-                File.Delete(file);
             }
         }
 
         [Fact]
         public void CashMachineDispensesAfterTheSupervisorLoginAtTheThreshold()
         {
-            WithCashMachine("Cash machine", "TotalAmount=500\nThreshold=50\nTotalWarning=100", form =>
+            WithCashMachine(new CashMachine { Name = "Cash machine", TotalAmount = 500, Threshold = 50, TotalWarning = 100 }, form =>
             {
                 List<string> messages = Finish(form, 4560, new string[0], Enter(
                     new[] { "btnOK", "txtUserName", "admin", "txtPassword", "wrong" }, new[] { "btnOK", "txtUserName", "admin", "txtPassword", "admin" }));
@@ -245,7 +240,7 @@ namespace Weighing_System.Tests
         public void DispensedAmountIsRoundedHalfAwayFromZeroAndNeedsTheCash()
         {
             // 76.50 is 77 to dispense (76 when rounded to even), one more than the machine holds.
-            WithCashMachine("Cash machine", "TotalAmount=76", form =>
+            WithCashMachine(new CashMachine { Name = "Cash machine", TotalAmount = 76 }, form =>
             {
                 Assert.Equal(new[] { "Insufficient Funds in Cash Machine!\r\nNO CASH DISPENSED!" }, Finish(form, 4690, new string[0], f => DialogResult.OK));
                 Assert.False(Order(1).CashMachineUsed);
@@ -255,7 +250,7 @@ namespace Weighing_System.Tests
         [Fact]
         public void TranActMachinePrintsAVoucherWhoseBarcodeTheTicketKeeps()
         {
-            WithCashMachine("TranAct 1", "TotalAmount=0", form =>
+            WithCashMachine(new CashMachine { Name = "TranAct 1" }, form =>
             {
                 Assert.Empty(Finish(form, 4560, new string[0], f => DialogResult.OK));
                 Assert.Equal(DateTime.Today.ToString("yyyyMMdd") + "000001000078", Order(1).OrderBarcode);
