@@ -22,8 +22,10 @@ namespace TelreTia.Devices.Controller
 
         public int Threshold { get; set; }
 
+        [Browsable(false)]
         public string ATM_Response { get; private set; }
 
+        [Browsable(false)]
         public string ATM_Response_Barcode { get; private set; }
 
         public void CheckStatus()
