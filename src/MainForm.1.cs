@@ -56,6 +56,11 @@ namespace Weighing_System
 
             iW8BackGroundWorker.DoWork += new DoWorkEventHandler(iW8BackGroundWorker_DoWork);
 
+            // The cash drawer balance in the status bar is refreshed every 10 s.
+            Timer cashDrawerTimer = new Timer(components) { Interval = 10000 };
+            cashDrawerTimer.Tick += delegate { CheckTimeAndRefresh(null); };
+            cashDrawerTimer.Start();
+
             m_ScalesForm = new ScalesForm();
             m_MoistureReaderForm = new MoistureReadersForm();
             m_RFIDReaders = new RFIDReadersForm();
@@ -97,10 +102,12 @@ namespace Weighing_System
 
             LoadCombos();
             SetCurrentDepartment();
+            ManagerLibrary.LoadTerminals();
             UpdateLanguage();
             UpdateSecurity();
 
             m_LoadSuccesfully = true;
+            new System.Threading.Thread(DoUpdatesThread) { IsBackground = true }.Start();
             if (EDLibrary.SplashScreen != null)
                 EDLibrary.SplashScreen.Close();
         }

@@ -265,6 +265,7 @@ namespace Weighing_System
                 {
                     m_CurrentOrder.AmountTendered = pos.AmountTendered;
                     m_CurrentOrder.AmountPaidCash = pos.AmountCharged;
+                    m_CurrentOrder.Write();
 
                     if (BOLibrary.AllowMultiplePayments)
                     {
@@ -675,6 +676,9 @@ namespace Weighing_System
                         (cam as Camera).MovePictures();
                     }
                 }
+                foreach (OrderLine o in order.Lines)
+                    foreach (OrderMedia m in o.Media)
+                        m.Rename(order.DepRunningNo.ToString());
             }
             catch (Exception)
             {

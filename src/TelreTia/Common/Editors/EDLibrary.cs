@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Stimulsoft.Report;
 using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.RemoteOrders;
 using TelreTia.Common.UIControls;
 using Weighing_System;
 
@@ -39,9 +40,9 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// The remote order being weighed, or null.
+        /// The export of finished weighings to the external orders.
         /// </summary>
-        public static RemoteOrderSession CurrentRemoteOrder { get; set; }
+        public static RemoteOrder CurrentRemoteOrder { get; set; } = new RemoteOrder();
 
         public static string CustomDateFormat { get; set; }
 
@@ -78,7 +79,8 @@ namespace TelreTia.Common.Editors
         public static bool UseInventory { get; set; }
 
         /// <summary>
-        /// The current user's permission on an editor.
+        /// The current user's permission on an editor; an administrator's is full control, and on the
+        /// main menu, which has nothing to delete, read and write.
         /// </summary>
         public static Permissions GetPermission(Editors editor)
         {
@@ -86,7 +88,7 @@ namespace TelreTia.Common.Editors
                 return Permissions.NoAccess;
             Profile profile = CurrentUser.Profile;
             if (profile.IsAdministrator)
-                return Permissions.FullControl;
+                return editor == Editors.MainMenu ? Permissions.ReadWrite : Permissions.FullControl;
 
             DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND RecordDeleted = 0",
                 "@ProfileID", profile.ID, "@Editor", (int)editor);
@@ -208,16 +210,35 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// The newer version offered at the update address, or an empty string.
+        /// The newer version offered at the update address (which answers with the latest version it
+        /// holds), or an empty string when it is not newer than version.
         /// </summary>
         public static string UpdateAvailable(string url, string version)
         {
-            throw new NotImplementedException();
+            using (WebClient client = new WebClient())
+            {
+                string latest = client.DownloadString(url).Trim();
+                return latest.Length > 0 && new Version(latest) > new Version(version) ? latest : string.Empty;
+            }
         }
 
+        /// <summary>
+        /// Replaces the updater program beside this one with the one the update address holds, if it
+        /// holds one.
+        /// </summary>
         public static void UpdateUpdater(string url)
         {
-            throw new NotImplementedException();
+            byte[] updater;
+            try
+            {
+                using (WebClient client = new WebClient())
+                    updater = client.DownloadData(url + "/TelreTia.Common.Updater.exe");
+            }
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+            {
+                return;
+            }
+            File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TelreTia.Common.Updater.exe"), updater);
         }
     }
 }

@@ -1,15 +1,19 @@
-// Stand-in for the cash machine (cash dispenser, ATM voucher printer) driver of TelreTia.Devices.
-// Talking to the machine needs the real device: those members throw NotImplementedException.
+// Stand-in for the cash machine (cash dispenser, ATM voucher printer) driver of TelreTia.Devices:
+// no machine is attached. Its settings (the devices page) give the cash it holds (TotalAmount),
+// the amount that needs a supervisor (Threshold, 0 for none), the low cash level (TotalWarning)
+// and its status; dispensing takes the amount from the cash it holds.
 
-using System;
+using System.ComponentModel;
+using System.Text.RegularExpressions;
 using TelreTia.Devices.Common;
 
 namespace TelreTia.Devices.Controller
 {
     public class CashMachine : Device
     {
-        public CashMachineStatus CashMachineStatus { get; set; }
+        public CashMachineStatus CashMachineStatus { get; set; } = CashMachineStatus.Running_On_AC;
 
+        [Browsable(false)]
         public int AmountDispensed { get; set; }
 
         public int TotalAmount { get; set; }
@@ -18,31 +22,44 @@ namespace TelreTia.Devices.Controller
 
         public int Threshold { get; set; }
 
-        public string ATM_Response { get; set; }
+        [Browsable(false)]
+        public string ATM_Response { get; private set; }
 
-        public string ATM_Response_Barcode { get; set; }
+        [Browsable(false)]
+        public string ATM_Response_Barcode { get; private set; }
 
         public void CheckStatus()
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>
-        /// Returns "good" when the amount is dispensed.
+        /// Pays the amount out of the cash held and returns "good", or says why it can't. The
+        /// machine holds no separate notes, so the mode (1: any notes) changes nothing.
         /// </summary>
         public string Dispense(int amount, int mode)
         {
-            throw new NotImplementedException();
+            if (amount > TotalAmount)
+                return "Insufficient funds.";
+            TotalAmount -= amount;
+            AmountDispensed = amount;
+            return "good";
         }
 
+        /// <summary>The cash left.</summary>
         public string CheckLevels()
         {
-            throw new NotImplementedException();
+            return "Cash level: $" + TotalAmount;
         }
 
+        /// <summary>
+        /// Prints a voucher for "encode payment_nbr=&lt;n&gt; amount=&lt;a&gt; date=&lt;yyyy-MM-dd&gt;!":
+        /// the response is SUCCESS and the voucher's barcode (date, number and amount), or ERROR.
+        /// </summary>
         public void SendATM(string data)
         {
-            throw new NotImplementedException();
+            Match match = Regex.Match(data, @"^encode payment_nbr=<(\d+)> amount=<(\d+)> date=<(\d{4})-(\d\d)-(\d\d)>!$");
+            ATM_Response = match.Success ? "SUCCESS" : "ERROR";
+            ATM_Response_Barcode = match.Success ? match.Result("$3$4$5") + match.Groups[1].Value.PadLeft(6, '0') + match.Groups[2].Value.PadLeft(6, '0') : string.Empty;
         }
     }
 }
