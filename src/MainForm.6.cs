@@ -27,8 +27,7 @@ namespace Weighing_System
             try
             {
                 Cursor = Cursors.WaitCursor;
-                Permissions permission = EDLibrary.GetPermission(Editors.MainMenu);
-                if (permission != Permissions.ReadWrite && permission != Permissions.FullControl)
+                if (EDLibrary.GetPermission(Editors.MainMenu) != Permissions.ReadWrite)
                 {
                     return;
                 }

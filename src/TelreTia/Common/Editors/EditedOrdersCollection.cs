@@ -83,6 +83,7 @@ namespace TelreTia.Common.Editors
                 if (order.IsNew)
                 {
                     order.Status = OrderStatuses.New;
+                    order["UserID"].Value = EDLibrary.CurrentUser == null ? null : (object)EDLibrary.CurrentUser.ID;
                     order.Department = BOLibrary.CurrentDepartment;
                     order.DepRunningNo = Math.Max(Order.NextRunningNo(order.Department),
                         m_Editors.Where(e => e.EditedOrder.IsNew).Select(e => e.EditedOrder.DepRunningNo + 1).DefaultIfEmpty().Max());
