@@ -1,10 +1,7 @@
 using System;
-using System.Linq;
-using System.Windows.Forms;
 using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Editors;
-using TelreTia.Common.UIControls;
 using TelreTia.Devices.Controller;
 
 namespace Weighing_System
@@ -13,46 +10,16 @@ namespace Weighing_System
     /// The scales window: one row per scale with its weight, read every second, fed by the device
     /// controller and the terminals.
     /// </summary>
-    public partial class ScalesForm : Content
+    public partial class ScalesForm : DeviceReadingsForm<Scale>
     {
-        private readonly ListView m_List = new ListView { Name = "lvScales", Dock = DockStyle.Fill, View = View.Details };
-        private readonly Timer m_Timer = new Timer { Interval = 1000 };
-
         public ScalesForm()
+            : base("Scales", "Scales", "lvScales", "Scale", "Weight")
         {
-            HideOnClose = true;
-            Name = "Scales";
-            Text = TabText = "Scales";
-            m_List.Columns.Add("Scale", 150);
-            m_List.Columns.Add("Weight", 100);
-            Controls.Add(m_List);
-            m_Timer.Tick += delegate { ShowWeights(); };
         }
 
-        protected override void OnVisibleChanged(EventArgs e)
+        protected override string Reading(Scale scale)
         {
-            base.OnVisibleChanged(e);
-            m_Timer.Enabled = Visible;
-            ShowWeights();
-        }
-
-        /// <summary>Shows each scale's weight, or the error of a scale that can't be read.</summary>
-        private void ShowWeights()
-        {
-            m_List.Items.Clear();
-            foreach (Scale scale in CTLLibrary.Devices.OfType<Scale>())
-            {
-                string weight;
-                try
-                {
-                    weight = scale.Weight.ToString();
-                }
-                catch (Exception ex)
-                {
-                    weight = ex.Message;
-                }
-                m_List.Items.Add(new ListViewItem(new[] { scale.Name, weight }));
-            }
+            return scale.Weight.ToString();
         }
 
         /// <summary>
