@@ -64,13 +64,13 @@ namespace TelreTia.Common.BusinessObjects
         /// <summary>The next free RefNo of a table within a company.</summary>
         public static int GetNextRefNo(string tableName, Company company)
         {
-            return NextRefNo(tableName, "CompanyID", company);
+            return NextNumber(tableName, "RefNo", "CompanyID", company);
         }
 
         /// <summary>The next free RefNo of a table within a department.</summary>
         public static int GetNextRefNo(string tableName, Department department)
         {
-            return NextRefNo(tableName, "DepartmentID", department);
+            return NextNumber(tableName, "RefNo", "DepartmentID", department);
         }
 
         /// <summary>
@@ -136,10 +136,11 @@ namespace TelreTia.Common.BusinessObjects
             }
         }
 
-        private static int NextRefNo(string tableName, string column, PersistentObject owner)
+        /// <summary>The next free number of a table's numbering column within the owner (its column ownerColumn).</summary>
+        internal static int NextNumber(string tableName, string numberColumn, string ownerColumn, PersistentObject owner)
         {
             using (SqlConnection connection = OpenConnection())
-            using (SqlCommand command = new SqlCommand("SELECT MAX(RefNo) FROM [" + tableName + "] WHERE " + column + " = @ID", connection))
+            using (SqlCommand command = new SqlCommand("SELECT MAX([" + numberColumn + "]) FROM [" + tableName + "] WHERE " + ownerColumn + " = @ID", connection))
             {
                 command.Parameters.AddWithValue("@ID", owner == null ? 0 : owner.ID);
                 object max = command.ExecuteScalar();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 
 namespace TelreTia.Common.BusinessObjects
@@ -311,13 +310,7 @@ namespace TelreTia.Common.BusinessObjects
         /// <summary>The department's next ticket number.</summary>
         public static int NextRunningNo(Department department)
         {
-            using (SqlConnection connection = DBAccess.OpenConnection())
-            using (SqlCommand command = new SqlCommand("SELECT MAX(DepRunningNo) FROM Orders WHERE DepartmentID = @ID", connection))
-            {
-                command.Parameters.AddWithValue("@ID", department.ID);
-                object max = command.ExecuteScalar();
-                return max == DBNull.Value ? 1 : Convert.ToInt32(max) + 1;
-            }
+            return DBAccess.NextNumber("Orders", "DepRunningNo", "DepartmentID", department);
         }
 
         /// <summary>The order as sent to a terminal: its ID.</summary>
