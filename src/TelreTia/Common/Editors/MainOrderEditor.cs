@@ -118,7 +118,7 @@ namespace TelreTia.Common.Editors
             if (m_Order.HasMedia)
                 m_Owner.OnActiveOrderPictureRequestSave(m_Order);
             if (m_Order.Status != OrderStatuses.Finished)
-                LoadObject();
+                ShowObject();
             m_Owner.OnActiveOrderChanged(m_Order);
             m_Owner.OnShowMessage(Text + " saved.", 3000);
         }
@@ -141,7 +141,7 @@ namespace TelreTia.Common.Editors
             m_Order.FinishedById = EDLibrary.CurrentUser.ID;
             m_Order.Write();
             IsDirty = false;
-            LoadObject();
+            ShowObject();
             m_Owner.OnActiveOrderFinished(m_Order);
         }
 
@@ -154,7 +154,7 @@ namespace TelreTia.Common.Editors
             m_Order.Finish_DateTime = DateTime.MinValue;
             m_Order.FinishedById = null;
             m_Order.Write(false);
-            LoadObject();
+            ShowObject();
             m_Owner.OnActiveOrderChanged(m_Order);
         }
 
@@ -290,13 +290,10 @@ namespace TelreTia.Common.Editors
             m_Owner.OnActiveOrderChanged(m_Order);
         }
 
-        /// <summary>Shows the order: the lists of its company, its values, its lines; read-only once finished.</summary>
+        /// <summary>Reads the lists of the order's company, then shows the order.</summary>
         private void LoadObject()
         {
             m_Loading = true;
-            m_ReadOnly = m_Order.Status == OrderStatuses.Finished;
-            m_Fields.Enabled = m_LineTools.Enabled = !m_ReadOnly;
-            m_Finish.Checked = m_ReadOnly;
             foreach (ComboBox list in m_Lists)
             {
                 DataTable rows = EDLibrary.ReadTable((string)list.Tag, "@ID", m_Order.Department.Company.ID);
@@ -305,9 +302,20 @@ namespace TelreTia.Common.Editors
                 none["Name"] = string.Empty;
                 rows.Rows.InsertAt(none, 0);
                 list.DataSource = rows;
+            }
+            ShowObject();
+        }
+
+        /// <summary>Shows the order: its values, its lines; read-only once finished.</summary>
+        private void ShowObject()
+        {
+            m_Loading = true;
+            m_ReadOnly = m_Order.Status == OrderStatuses.Finished;
+            m_Fields.Enabled = m_LineTools.Enabled = !m_ReadOnly;
+            m_Finish.Checked = m_ReadOnly;
+            foreach (ComboBox list in m_Lists)
                 if (list != m_Product)
                     Select(list, m_Order[list.Name].Value);
-            }
             foreach (TextBox text in m_Texts.Values)
                 if (text.Parent == m_Fields)
                     text.Text = Convert.ToString(m_Order[text.Name].Value);

@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
@@ -249,15 +248,7 @@ namespace TelreTia.Common.Editors
             PersistentObject obj = m_Table.NewObject();
             if (obj is Order)
             {
-                try
-                {
-                    ManagerLibrary.LicenseManagerEx.WeighingAdd();
-                    EDLibrary.EditedOrdersCollections.AddNewOrder();
-                }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                }
+                (EDLibrary.MainDockManager.FindForm() as Weighing_System.MainForm).AddNewWeighing();
                 return;
             }
             string column = ParentColumn;
