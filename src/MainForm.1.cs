@@ -128,6 +128,14 @@ namespace Weighing_System
             AddNewWeighing();
         }
 
+        /// <summary>
+        /// Security › Permissions: the profiles' permissions on the editors and the departments granted to the users.
+        /// </summary>
+        private void permissionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AppLibrary.ShowSelector(Editors.ProfilePermissions);
+        }
+
         private void iW8BackGroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             iW8.Sync();

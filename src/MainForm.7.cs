@@ -227,6 +227,7 @@ namespace Weighing_System
 			// permission.
 			backupToolStripMenuItem.Enabled = EDLibrary.CurrentUser.Profile.Name.ToLower() == "administrators";
 			profilesToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.UserProfiles) != Permissions.NoAccess);
+			permissionsToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.ProfilePermissions) != Permissions.NoAccess);
 			configurationToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.Configuration) != Permissions.NoAccess);
 			externalOrdersToolStripMenuItem.Enabled = (EDLibrary.GetPermission(Editors.ExternalOrders) != Permissions.NoAccess);
 

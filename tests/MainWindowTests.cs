@@ -38,15 +38,19 @@ namespace Weighing_System.Tests
             return EDLibrary.MainDockManager.Contents.OfType<Content>().SelectMany(c => c.Controls.OfType<SelectorControl>()).Single(s => s.Editor == editor);
         }
 
-        private static void EditRecord(Action open, string column, string value)
+        /// <summary>Types the values into the record form's fields of those columns, given as column, value, ..., and presses OK.</summary>
+        private static void EditRecord(Action open, params string[] columnsAndValues)
         {
             Dialogs.Answer(() => open(), form =>
             {
                 if (Dialogs.IsMessageBox(form))
                     return DialogResult.Yes;
-                Label label = Descendants(form).OfType<Label>().First(l => l.Text == column);
-                TableLayoutPanel fields = (TableLayoutPanel)label.Parent;
-                fields.GetControlFromPosition(1, fields.GetRow(label)).Text = value;
+                for (int i = 0; i < columnsAndValues.Length; i += 2)
+                {
+                    Label label = Descendants(form).OfType<Label>().First(l => l.Text == columnsAndValues[i]);
+                    TableLayoutPanel fields = (TableLayoutPanel)label.Parent;
+                    fields.GetControlFromPosition(1, fields.GetRow(label)).Text = columnsAndValues[i + 1];
+                }
                 form.BeginInvoke(new Action(((Button)form.Controls.Find("btnOK", true)[0]).PerformClick));
                 return DialogResult.None;
             });
@@ -143,6 +147,39 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void APermissionAddedInThePermissionsListIsTheProfilesPermission()
+        {
+            TestDatabase.Prepare();
+            Profile clerks = new Profile { Name = "Clerks" };
+            clerks.Write();
+            using (MainForm form = Open(1))
+            {
+                Member<ToolStripMenuItem>(form, "permissionsToolStripMenuItem").PerformClick();
+                EditRecord(List(Editors.ProfilePermissions).AddObject, "ProfileID", clerks.ID.ToString(), "Editor", "Orders", "Permission", "FullControl");
+            }
+            EDLibrary.CurrentUser = new User { Name = "clerk", Profile = clerks };
+            Assert.Equal(Permissions.FullControl, EDLibrary.GetPermission(Editors.Orders));
+            Assert.Equal(Permissions.NoAccess, EDLibrary.GetPermission(Editors.Configuration));
+        }
+
+        [Fact]
+        public void ADepartmentGrantedInThePermissionsListIsListedAndItsEditsReachTheProgram()
+        {
+            TestDatabase.Prepare();
+            using (MainForm form = Open(1))
+            {
+                AppLibrary.ShowSelector(Editors.Departments);
+                EditRecord(List(Editors.Departments).EditObject, "Email", "office@example.test");
+                Assert.Equal("office@example.test", AppLibrary.CurrentDepartment.Email);
+                EditRecord(List(Editors.Departments).AddObject, "Name", "Yard");
+                Member<ToolStripMenuItem>(form, "permissionsToolStripMenuItem").PerformClick();
+                EditRecord(List(Editors.ProfilePermissions).AddObject, "UserID", "1", "DepartmentID", DBAccess.GetSum("Departments", "ID", "Name = 'Yard'").ToString());
+            }
+            using (MainForm form = Open(1))
+                Assert.Contains("Yard", Member<ToolStripComboBox>(form, "cmbDepartment").Items.Cast<Department>().Select(d => d.Name));
+        }
+
+        [Fact]
         public void CaptionsComeFromTheResourcesAndTheTitleShowsTheVersion()
         {
             TestDatabase.Prepare();
@@ -155,7 +192,7 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void SwitchUserLogsTheOtherUserIn()
+        public void SwitchUserLogsTheOtherUserInAfterTheSettingsWindowWasClosed()
         {
             TestDatabase.Prepare();
             User clerk = new User { Name = "clerk", Password = "pw", Profile = new Profile() };
@@ -164,6 +201,8 @@ namespace Weighing_System.Tests
             TelreTia.Common.DBEngine.Engine.ExtecuteSQLReturnResult("INSERT INTO ProfilePermissions (UserID, DepartmentID, RecordDeleted) VALUES (" + clerk.ID + ", 1, 0)");
             using (MainForm form = Open(1))
             {
+                Member<ToolStripMenuItem>(form, "configurationToolStripMenuItem").PerformClick();
+                EDLibrary.MainDockManager.Contents.OfType<SettingsEx>().Single().Close();
                 Dialogs.Answer(() => Member<ToolStripMenuItem>(form, "switchUsersToolStripMenuItem").PerformClick(), dialog =>
                 {
                     if (!(dialog is Login))

@@ -26,6 +26,7 @@ namespace TelreTia.Common.Editors
         OrdersView,
         PostalRegions,
         PriceLists,
+        ProfilePermissions,
         ProductGroups,
         ProductLimits,
         Products,

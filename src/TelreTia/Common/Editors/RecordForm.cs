@@ -10,12 +10,15 @@ using TelreTia.Common.BusinessObjects;
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// Edits one business object over its table's columns (a text box or check box per column)
-    /// and writes it on OK.
+    /// Edits one business object over its table's columns (a text box or check box per column, a
+    /// list of names for a column of EnumColumns) and writes it on OK.
     /// </summary>
     internal class RecordForm : Form
     {
         private static readonly string[] FixedColumns = { "ID", "RecordCreated", "RecordEdited", "RecordDeleted" };
+
+        /// <summary>The columns that hold the int value of an enum (ProfilePermissions), by name.</summary>
+        internal static readonly Dictionary<string, Type> EnumColumns = new Dictionary<string, Type> { { "Editor", typeof(Editors) }, { "Permission", typeof(Permissions) } };
 
         private readonly PersistentObject m_Object;
         private readonly List<ColumnEditor> m_Editors = new List<ColumnEditor>();
@@ -117,6 +120,14 @@ namespace TelreTia.Common.Editors
                     Original = original != null && Convert.ToBoolean(original);
                     Control = new CheckBox { Checked = (bool)Original };
                 }
+                else if (EnumColumns.TryGetValue(column.ColumnName, out m_EnumType))
+                {
+                    ComboBox names = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
+                    names.Items.Add(string.Empty);
+                    names.Items.AddRange(Enum.GetValues(m_EnumType).Cast<object>().Distinct().Select(v => Enum.GetName(m_EnumType, v)).ToArray());
+                    names.SelectedItem = original == null ? string.Empty : Enum.GetName(m_EnumType, original);
+                    Control = names;
+                }
                 else
                 {
                     bool editable = typeof(IConvertible).IsAssignableFrom(column.DataType);
@@ -124,6 +135,8 @@ namespace TelreTia.Common.Editors
                 }
                 Control.Name = column.ColumnName;
             }
+
+            private readonly Type m_EnumType;
 
             public DataColumn Column { get; private set; }
 
@@ -140,6 +153,12 @@ namespace TelreTia.Common.Editors
                 if (Control is CheckBox)
                 {
                     value = ((CheckBox)Control).Checked;
+                    return true;
+                }
+                if (Control is ComboBox)
+                {
+                    string name = (string)((ComboBox)Control).SelectedItem;
+                    value = name == string.Empty ? null : (object)Convert.ToInt32(Enum.Parse(m_EnumType, name));
                     return true;
                 }
                 if (((TextBox)Control).ReadOnly)

@@ -35,6 +35,7 @@ namespace TelreTia.Common.Editors
             { Editors.OrdersView, new SelectorTable("Orders", typeof(Department), "OrdersView", "Orders") { Columns = OrderColumns } },
             { Editors.UserProfiles, new SelectorTable("Profiles", null, "Profiles", "Profiles") },
             { Editors.Users, new SelectorTable("Users", null, "Users", "Users") },
+            { Editors.ProfilePermissions, new SelectorTable("ProfilePermissions", null, "ProfilePermissions", "Permissions") },
             { Editors.Modules, new SelectorTable("Modules", null, "Modules", "Modules") },
             { Editors.CustomFields, new SelectorTable("CustomFields", typeof(Department), "CustomFields", "Custom fields") },
             { Editors.Invoice, new SelectorTable("Invoices", typeof(Department), "Invoices", "Invoices") },
@@ -146,6 +147,12 @@ namespace TelreTia.Common.Editors
                 RowHeadersVisible = false
             };
             m_Grid.DataBindingComplete += delegate { ShowColumns(); };
+            m_Grid.CellFormatting += delegate(object sender, DataGridViewCellFormattingEventArgs e)
+            {
+                Type enumType;
+                if (e.Value is int && RecordForm.EnumColumns.TryGetValue(m_Grid.Columns[e.ColumnIndex].DataPropertyName, out enumType))
+                    e.Value = Enum.GetName(enumType, e.Value);
+            };
             m_Grid.CellDoubleClick += delegate(object sender, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0 && m_Edit.Enabled) EditObject(); };
 
             ToolStrip tools = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
@@ -268,7 +275,13 @@ namespace TelreTia.Common.Editors
             if (obj is Order)
                 EDLibrary.EditedOrdersCollections.AddNewOrder((Order)obj);
             else if (new RecordForm(m_Table.Caption, m_Rows, obj, ParentColumn).ShowDialog(this) == DialogResult.OK)
+            {
+                // The current company and department that the program holds take the change too.
+                foreach (PersistentObject current in new PersistentObject[] { BOLibrary.CurrentCompany, BOLibrary.CurrentDepartment })
+                    if (current.GetType() == obj.GetType() && current.ID == id)
+                        current.Reload();
                 Reload(obj.ID);
+            }
         }
 
         public void DeleteObject()
