@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using static TelreTia.Common.AppManagement.ManagerLibrary;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Settings;
 using TelreTia.Common.UIControls;
 
 namespace Weighing_System
@@ -35,6 +36,8 @@ namespace Weighing_System
             license.Controls.Add(Command("Support agreement", (s, e) => new SupportAgreementForm().ShowDialog(this)));
             Page("tsbDevices", "Devices").Controls.Add(new DevicesPage());
             Page("tsbGeneral", "General");
+            Page("tsbPrinting", "Printing");
+            Page("tsbMail", "E-mail and SMS");
             tsPages.Items.Add(new ToolStripSeparator());
             tsPages.Items.Add(new ToolStripButton("Save", null, (s, e) => Save()) { Name = "tsbSave" });
             Controls.Add(tsPages);
@@ -45,20 +48,32 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// The department settings that the program reads (AppLibrary.SetApplicationSettings, the
-        /// printers' copies and BOLibrary's ...Required switches) with their defaults; a bool
-        /// default gives a check box.
+        /// The settings that the program reads (AppLibrary.SetApplicationSettings, SetLibrary, the
+        /// printing, mail and SMS paths and BOLibrary's ...Required switches) with their defaults; a
+        /// bool default gives a check box. Each is read at the level of Levels.
         /// </summary>
-        private static IEnumerable<KeyValuePair<string, object>> DepartmentSettings()
+        private static IEnumerable<KeyValuePair<string, object>> AllSettings()
         {
             object[] values =
             {
                 "TicketCopies", 1, "UnfinishedTicketCopies", 1, "SecondPrinterTicketCopies", 1, "DMTicketCopies", 1, "MediaCopies", 1,
                 "CustomDateFormat", string.Empty, "DefaultCurrencyDecimals", 2, "DefaultUnitDecimals", 0, "WeighingsWarnLevel", 100,
-                "MediaPath", System.IO.Path.Combine(Application.StartupPath, "Media"), "SellerMinimumAgeRequired", 0
+                "MediaPath", System.IO.Path.Combine(Application.StartupPath, "Media"), "SellerMinimumAgeRequired", 0,
+                "ExchangeServer", string.Empty, "ExchangePort", 587, "ExchangeUser", string.Empty, "ExchangePassword", string.Empty, "UseSSL", false,
+                "MailFrom", BOLibrary.CurrentDepartment.Email, "SendMail", false, "SendSMS", false, "SMSGateway", string.Empty,
+                "SMSTemplate", "Ticket {Nr} {Veh} {Date} {Time} net {Net}", "TicketTemplate", string.Empty, "MediaTicketTemplate", string.Empty,
+                "MediaPrinterName", string.Empty, "WeightTemplate", Application.StartupPath + "\\Reports\\Cash Drawer_Log Report (No Tickets).mrt",
+                "WeightTemplateCheck", Application.StartupPath + "\\Recipts\\WeightTicket.mrt", "LabelPrintStatus", 0, "LabelCopies", 1,
+                "LabelTemplate", string.Empty, "LabelPrinterName", string.Empty,
+                "InvoicePrintStatus", 0, "InvoiceCopies", 1, "InvoiceTemplate", string.Empty, "InvoicePrinterName", string.Empty,
+                "ShippingNotesPrintStatus", 0, "ShippingNotesCopies", 1, "ShippingNotesTemplate", string.Empty, "ShippingNotesPrinterName", string.Empty,
+                "CheckPrinterName", string.Empty, "CashDrawer", 0, "ReportsURL", string.Empty, "Terminals", string.Empty, "AutoUpdateSoftware", 1,
+                "ErrorReportSmtpServer", "127.0.0.1", "ErrorReportSmtpPort", 25, "ErrorReportEmail", "support@localhost"
             };
             for (int i = 0; i < values.Length; i += 2)
                 yield return new KeyValuePair<string, object>((string)values[i], values[i + 1]);
+            foreach (AppSettingsItems item in Enum.GetValues(typeof(AppSettingsItems)))
+                yield return new KeyValuePair<string, object>(item.ToString(), SetLibrary.DefaultValue(item));
             foreach (string name in new[] { "AllowMultiplePayments", "AutoDeletePdfTicketFiles", "BuyAsDefaultTicketDirection", "EnablePOSWindow", "PrintFDLEReport",
                 "PublicWeighing", "SendMediaByEmail", "SendReceiptByEmail", "SingleWeighingInterface", "TelretiaSyncEnabled", "UseInventory",
                 "DeviceManagerUseCamera", "DMPrintActivated", "InvoicePrinterActivated", "LabelPrinterActivated", "ShippingNotesPrinterActivated" })
@@ -69,22 +84,61 @@ namespace Weighing_System
         }
 
         /// <summary>
+        /// The settings that the program reads for the current company, for this computer or for all
+        /// departments, after the name of that level; any other is the current department's.
+        /// </summary>
+        private static readonly string[][] Levels =
+        {
+            new[] { "Company", "ReportsURL" },
+            new[] { "This computer", "InvoicePrintStatus", "InvoiceCopies", "InvoiceTemplate", "InvoicePrinterName", "ShippingNotesPrintStatus",
+                "ShippingNotesCopies", "ShippingNotesTemplate", "ShippingNotesPrinterName", "CheckPrinterName", "CashDrawer" },
+            new[] { "All departments", "Terminals", "AutoUpdateSoftware", "ErrorReportSmtpServer", "ErrorReportSmtpPort", "ErrorReportEmail" }
+        };
+
+        private static string Level(string name)
+        {
+            return Levels.Where(level => level.Contains(name)).Select(level => level[0]).FirstOrDefault();
+        }
+
+        /// <summary>The setting of that name at its level, as the program reads it.</summary>
+        private static AppSetting Read(string name, object defaultValue)
+        {
+            switch (Level(name))
+            {
+                case "Company":
+                    return DBAccess.GetAppSetting(name, defaultValue, BOLibrary.CurrentCompany, null, null);
+                case "This computer":
+                    return DBAccess.GetAppSetting(name, defaultValue, null, null, null, ComputerNameInRealEnvironment);
+                case "All departments":
+                    return DBAccess.GetAppSetting(name, defaultValue, null, null, null);
+                default:
+                    return DBAccess.GetAppSetting(name, defaultValue, null, BOLibrary.CurrentDepartment, null);
+            }
+        }
+
+        /// <summary>
         /// The page and group of a setting, as its name gives them: devices (...Activated, DeviceManager...),
-        /// copies, what a ticket requires (by the word the names start with), the other options and values.
+        /// mail and SMS, printing, the rest general; in a page, the level it is read at when that is not
+        /// the department, else copies, what a ticket requires (by the word the names start with), the
+        /// other options and values.
         /// </summary>
         private static string[] Group(string name, object defaultValue)
         {
             if (name.EndsWith("Activated") || name.StartsWith("DeviceManager"))
                 return new[] { "tsbDevices", "Devices" };
+            string page = Regex.IsMatch(name, "Exchange|Mail|Email|SMS|SSL|Smtp") && !name.EndsWith("Required") ? "tsbMail"
+                : Regex.IsMatch(name, "Print|Template|Copies") ? "tsbPrinting" : "tsbGeneral";
+            if (Level(name) != null)
+                return new[] { page, Level(name) };
             if (name.EndsWith("Copies"))
-                return new[] { "tsbGeneral", "Copies" };
+                return new[] { page, "Copies" };
             if (name.EndsWith("Required") && defaultValue is bool)
             {
                 string word = Regex.Match(name, "^[A-Z][a-z]+").Value;
                 bool shared = typeof(BOLibrary).GetProperties().Count(p => p.Name.StartsWith(word) && p.Name.EndsWith("Required")) > 1;
-                return new[] { "tsbGeneral", "Required: " + (shared ? word : "other") };
+                return new[] { page, "Required: " + (shared ? word : "other") };
             }
-            return new[] { "tsbGeneral", defaultValue is bool ? "Options" : "General" };
+            return new[] { page, defaultValue is bool ? "Options" : "General" };
         }
 
         private FlowLayoutPanel Page(string name, string text)
@@ -124,16 +178,18 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// Reloads the settings after a change of company or department.
+        /// Reloads the settings after a change of company or department; a closed window has none.
         /// </summary>
         public void Reset()
         {
+            if (IsDisposed)
+                return;
             m_Settings.Clear();
             foreach (GroupBox group in Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<GroupBox>()).ToList())
                 group.Dispose();
-            foreach (KeyValuePair<string, object> setting in DepartmentSettings())
+            foreach (KeyValuePair<string, object> setting in AllSettings())
             {
-                AppSetting appSetting = DBAccess.GetAppSetting(setting.Key, setting.Value, null, BOLibrary.CurrentDepartment, null);
+                AppSetting appSetting = Read(setting.Key, setting.Value);
                 m_Settings[setting.Key] = appSetting;
                 string[] group = Group(setting.Key, setting.Value);
                 Control page = Controls[group[0]];
@@ -146,7 +202,7 @@ namespace Weighing_System
                 }
                 Control input = setting.Value is bool
                     ? (Control)new CheckBox { Text = setting.Key, AutoSize = true, Checked = appSetting.Value == "1" || string.Equals(appSetting.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase) }
-                    : new TextBox { Text = appSetting.Value, Width = 100 };
+                    : new TextBox { Text = appSetting.Value, Width = setting.Value is string ? 300 : 100 };
                 input.Name = setting.Key;
                 if (input is TextBox)
                     box.Controls[0].Controls.Add(new Label { Text = setting.Key, AutoSize = true });

@@ -168,6 +168,22 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void PrintWithATextReceiptTemplateMailsTheReceiptOfTheDefaultReceiptMailTemplate()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                OpenTicket(form);
+                Set("ReceiptTemplatePath", "Receipt.txt");
+                List<string> messages = null;
+                string mail = Mailed(() => messages = Dialogs.Answer(() => Click(form, "printOrderToolStripMenuItem"), f => DialogResult.OK), 1).Single();
+                Assert.Empty(messages);
+                Assert.Contains("To: acme@example.test", mail);
+                Assert.Contains("Ticket 1.txt", mail);
+            }
+        }
+
+        [Fact]
         public void FinishingMailsTheReceiptToTheClientAndATicketWithoutAnAddressGivesTheMailMessage()
         {
             using (MainForm form = Open())

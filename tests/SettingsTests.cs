@@ -91,6 +91,39 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void SettingsOfTheCompanyThisComputerAndAllDepartmentsAreSavedAtTheLevelTheirReadersRead()
+        {
+            TestDatabase.Prepare();
+            CashDrawer drawer = new CashDrawer { Name = "Till" };
+            drawer.Write();
+            using (MainForm form = MainWindowTests.Open(1))
+            {
+                Click(form, "configurationToolStripMenuItem");
+                SettingsEx settings = Content<SettingsEx>();
+                settings.Controls.Find("ReportsURL", true)[0].Text = "http://127.0.0.1/reports";
+                settings.Controls.Find("CashDrawer", true)[0].Text = drawer.ID.ToString();
+                settings.Controls.Find("Terminals", true)[0].Text = "127.0.0.1:9100";
+                settings.Controls.OfType<ToolStrip>().Single().Items["tsbSave"].PerformClick();
+                Assert.Equal("http://127.0.0.1/reports", AppLibrary.ReportsURL);
+                Assert.Equal(drawer.ID, BOLibrary.CashDrawer.ID);
+                ManagerLibrary.LoadTerminals();
+                Assert.Equal(new[] { "127.0.0.1:9100" }, ManagerLibrary.SocketClients.Keys);
+
+                Department main = AppLibrary.CurrentDepartment;
+                AppLibrary.CurrentCompany = new Company { Name = "Other" };
+                AppLibrary.CurrentCompany.Write();
+                AppLibrary.CurrentDepartment = new Department { Name = "Yard", Company = AppLibrary.CurrentCompany };
+                AppLibrary.CurrentDepartment.Write();
+                AppLibrary.SetApplicationSettings();
+                Assert.Equal(string.Empty, AppLibrary.ReportsURL);
+                Assert.Equal(drawer.ID, BOLibrary.CashDrawer.ID);
+                Assert.Equal("0", DBAccess.GetAppSetting("CashDrawer", 0, null, null, null, "OTHER-PC").Value);
+                ManagerLibrary.LoadTerminals();
+                Assert.Single(ManagerLibrary.SocketClients);
+            }
+        }
+
+        [Fact]
         public void WelcomeScreenItemsOpenTheSettingsOnTheirPages()
         {
             TestDatabase.Prepare();

@@ -39,7 +39,7 @@ namespace TelreTia.Common.Settings
             }
         }
 
-        private static object DefaultValue(AppSettingsItems item)
+        internal static object DefaultValue(AppSettingsItems item)
         {
             switch (item)
             {
@@ -50,6 +50,8 @@ namespace TelreTia.Common.Settings
                     return false;
                 case AppSettingsItems.ReceiptTemplatePath:
                     return Path.Combine(Path.GetDirectoryName(typeof(SetLibrary).Assembly.Location), "Recipts", "Ticket.mrt");
+                case AppSettingsItems.ManagerEmails:
+                    return Path.Combine(Path.GetDirectoryName(typeof(SetLibrary).Assembly.Location), "Recipts", "Receipt.txt");
                 default:
                     return string.Empty;
             }
