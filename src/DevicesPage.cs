@@ -45,12 +45,13 @@ namespace Weighing_System
             return button;
         }
 
-        /// <summary>Opens the serial port test, floating in the middle of the screen at its fixed size.</summary>
+        /// <summary>Opens the serial port test, floating, sized and centred on the main window by its own SetSize.</summary>
         private static void ShowCommunicationTest()
         {
             SerialPortDescription.Register();
-            Rectangle screen = Screen.PrimaryScreen.WorkingArea;
-            new CommunicationTest { BoundsEx = new Rectangle(screen.X + (screen.Width - 800) / 2, screen.Y + (screen.Height - 488) / 2, 800, 488) }.Show(AppLibrary.MainDockManager, DockState.Float);
+            CommunicationTest test = new CommunicationTest();
+            test.Show(AppLibrary.MainDockManager, DockState.Float);
+            test.SetSize();
         }
 
         /// <summary>Adds a device of the chosen kind, named after its kind and number.</summary>

@@ -266,5 +266,19 @@ namespace Weighing_System.Tests
                 test.Close();
             }
         }
+
+        [Fact]
+        public void CommunicationTestOpensCentredOnTheMainWindowWithEveryControlInside()
+        {
+            TestDatabase.Prepare();
+            using (MainForm form = MainWindowTests.Open(1))
+            {
+                Find<Button>(OpenDevicesPage(), "btnCommunicationTest").PerformClick();
+                CommunicationTest test = EDLibrary.MainDockManager.Contents.OfType<CommunicationTest>().Last();
+                Assert.All(test.Controls.Cast<Control>(), c => Assert.True(test.ClientRectangle.Contains(c.Bounds), c.Name));
+                Assert.Equal(new[] { form.Left + (form.Width - test.Width) / 2, form.Top + (form.Height - test.Height) / 2 }, new[] { test.Left, test.Top });
+                test.Close();
+            }
+        }
     }
 }

@@ -13,9 +13,9 @@ namespace TelreTia.Common.UIControls
 
     /// <summary>
     /// A dockable window: shown in a DockManager as a document tab, docked at the bottom, or floating;
-    /// shown otherwise it is a plain form.
+    /// shown otherwise it is a plain form. Floating, it is its own float window.
     /// </summary>
-    public class Content : Form, IDockContent
+    public class Content : FloatWindow, IDockContent
     {
         private string m_TabText;
         private DockManager m_DockManager;
@@ -81,11 +81,11 @@ namespace TelreTia.Common.UIControls
         public bool HideOnClose { get; set; }
 
         /// <summary>
-        /// The docking window that hosts the content.
+        /// The docking window that hosts the content; its FloatWindow is the content while it floats.
         /// </summary>
         public ContentWindow ContentWindow
         {
-            get { throw new NotImplementedException(); }
+            get { return new ContentWindow { FloatWindow = VisibleState == DockState.Float ? this : null }; }
         }
 
         /// <summary>
@@ -201,8 +201,30 @@ namespace TelreTia.Common.UIControls
     /// </summary>
     public class FloatWindow : Form
     {
+        private Size m_FixedWindowSize;
+        private SizeF m_Scale = new SizeF(1, 1);
+
         public bool EnableFixedSize { get; set; }
 
-        public Size FixedWindowSize { get; set; }
+        /// <summary>
+        /// The size of the window in the units the content was designed in, scaled as its fonts
+        /// scaled it; with EnableFixedSize the window takes that size and can't be resized.
+        /// </summary>
+        public Size FixedWindowSize
+        {
+            get { return m_FixedWindowSize; }
+            set
+            {
+                m_FixedWindowSize = value;
+                if (EnableFixedSize)
+                    MinimumSize = MaximumSize = Size = Size.Round(new SizeF(value.Width * m_Scale.Width, value.Height * m_Scale.Height));
+            }
+        }
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            m_Scale = new SizeF(m_Scale.Width * factor.Width, m_Scale.Height * factor.Height);
+            base.ScaleControl(factor, specified);
+        }
     }
 }
