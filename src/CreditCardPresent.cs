@@ -5,7 +5,7 @@ namespace Weighing_System
 {
     /// <summary>
     /// Charges a card that is present, for an order or on its own: the payment form of a card not
-    /// present, whose card is swiped (the reader types into the form, or into its Swipe dialog).
+    /// present, whose card is swiped into its Swipe dialog.
     /// </summary>
     public partial class CreditCardPresent : CreditCardNotPresent
     {

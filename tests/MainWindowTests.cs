@@ -33,12 +33,12 @@ namespace Weighing_System.Tests
             return Dialogs.Field<T>(form, name);
         }
 
-        private static SelectorControl List(Editors editor)
+        internal static SelectorControl List(Editors editor)
         {
             return EDLibrary.MainDockManager.Contents.OfType<Content>().SelectMany(c => c.Controls.OfType<SelectorControl>()).Single(s => s.Editor == editor);
         }
 
-        private static void EditRecord(Action open, string column, string value)
+        internal static void EditRecord(Action open, string column, string value)
         {
             Dialogs.Answer(() => open(), form =>
             {

@@ -82,9 +82,14 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void DeclinedCardReopensTheTicket()
+        public void DeclinedCardWithTheKeyTypedOnTheDepartmentsFormReopensTheTicket()
         {
-            Prepare("UseCreditCardProcessing = 1, CardProcessingType = 1, APILoginKey = 'login', TransactionKey = '" + new Encryptor().Encrypt("key") + "'");
+            Prepare("UseCreditCardProcessing = 1, CardProcessingType = 1, APILoginKey = 'login'");
+            using (MainWindowTests.Open(1))
+            {
+                AppLibrary.ShowSelector(Editors.Departments);
+                MainWindowTests.EditRecord(MainWindowTests.List(Editors.Departments).EditObject, "TransactionKey", "key");
+            }
             using (MainForm form = MainWindowTests.Open(1))
             {
                 List<string> messages = Finish(form, 4560, new[] { "PaymentCard" }, Enter(Card));

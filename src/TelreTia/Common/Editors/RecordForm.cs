@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.DBEngine;
 
 namespace TelreTia.Common.Editors
 {
@@ -87,6 +88,9 @@ namespace TelreTia.Common.Editors
                     editor.Control.Focus();
                     return;
                 }
+                // A department's transaction key is kept encrypted, as the card payment reads it.
+                if (m_Object is Department && editor.Column.ColumnName == "TransactionKey" && value != null && !Equals(value, editor.Original))
+                    value = Engine.Encryptor.Encrypt((string)value);
                 if (!Equals(value, editor.Original))
                     m_Object[editor.Column.ColumnName].Value = value ?? DBNull.Value;
             }
