@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -206,10 +207,12 @@ namespace Weighing_System.Tests
             }
         }
 
-        /// <summary>A recycling department and that cash machine stand-in; it is taken off after.</summary>
+        /// <summary>A recycling department and that cash machine stand-in, in a devices file of its own; it is taken off after.</summary>
         private static void WithCashMachine(CashMachine machine, Action<MainForm> action)
         {
             Prepare("BusinessType = " + (int)BusinessTypes.Recycling);
+            string file = CTLLibrary.DevicesFile;
+            CTLLibrary.DevicesFile = Path.GetTempFileName();
             CTLLibrary.Devices.Add(machine);
             try
             {
@@ -219,6 +222,8 @@ namespace Weighing_System.Tests
             finally
             {
                 CTLLibrary.Devices.Remove(machine);
+                File.Delete(CTLLibrary.DevicesFile);
+                CTLLibrary.DevicesFile = file;
             }
         }
 
@@ -238,6 +243,16 @@ namespace Weighing_System.Tests
                 Assert.Equal(new[] { "The user name or the password is wrong." }, messages);
                 Assert.Equal(422, CTLLibrary.Devices.OfType<CashMachine>().Last().TotalAmount);
                 Assert.False(Order(2).CashMachineUsed);
+            });
+        }
+
+        [Fact]
+        public void CashMachineKeepsWhatIsLeftAfterARestart()
+        {
+            WithCashMachine(new CashMachine { Name = "Cash machine", TotalAmount = 500 }, form =>
+            {
+                Finish(form, 4560, new string[0], f => DialogResult.OK);
+                Assert.Equal(422, CTLLibrary.Load().OfType<CashMachine>().Single().TotalAmount);
             });
         }
 

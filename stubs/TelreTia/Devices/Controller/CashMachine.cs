@@ -1,7 +1,7 @@
 // Stand-in for the cash machine (cash dispenser, ATM voucher printer) driver of TelreTia.Devices:
 // no machine is attached. Its settings (the devices page) give the cash it holds (TotalAmount),
 // the amount that needs a supervisor (Threshold, 0 for none), the low cash level (TotalWarning)
-// and its status; dispensing takes the amount from the cash it holds.
+// and its status; dispensing takes the amount from the cash it holds, kept in the devices file.
 
 using System.ComponentModel;
 using System.Text.RegularExpressions;
@@ -42,6 +42,7 @@ namespace TelreTia.Devices.Controller
                 return "Insufficient funds.";
             TotalAmount -= amount;
             AmountDispensed = amount;
+            CTLLibrary.Save();
             return "good";
         }
 
