@@ -24,6 +24,7 @@ namespace Weighing_System
             Button btnOK = new Button { Name = "btnOK", Text = "Backup", Location = new System.Drawing.Point(222, 42) };
             btnOK.Click += btnOK_Click;
             Button btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(303, 42) };
+            btnCancel.Click += delegate { Close(); };
             Controls.AddRange(new Control[] { txtFile, btnBrowse, btnOK, btnCancel });
             CancelButton = btnCancel;
         }

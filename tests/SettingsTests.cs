@@ -188,6 +188,21 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void BackupShowsTheServersRefusalOfAnEmptyFileNameAndCancelClosesIt()
+        {
+            TestDatabase.Prepare();
+            using (MainForm form = MainWindowTests.Open(1))
+            {
+                Click(form, "backupToolStripMenuItem");
+                Press(OpenForm<BackupAgreementForm>(), "BackupAgreeButton");
+                BackupForm backup = OpenForm<BackupForm>();
+                Assert.StartsWith("Invalid zero-length device name.", Assert.Single(Messages(() => Press(backup, "btnOK"))));
+                Press(backup, "Cancel");
+                Assert.True(backup.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void AboutAndHelpShowTheVersionAndTheTopicsPage()
         {
             TestDatabase.Prepare();

@@ -706,14 +706,22 @@ class Session:
         self.out += [env(1, self.db, old), message(0xAB, 5701, "Changed database context to '%s'." % self.db, 0)]
 
     def backup(self, toks, scope):
-        """BACKUP DATABASE name TO DISK = file [WITH ...]: a copy of the database's SQLite file."""
+        """BACKUP DATABASE name TO DISK = file [WITH ...]: a copy of the database's SQLite file; an
+        empty file name or one that can't be written is refused, as SQL Server refuses it."""
         disk = next(i for i, t in enumerate(toks) if t.up == 'DISK')
         end = next((i for i, t in enumerate(toks) if t.up == 'WITH'), len(toks))
         name = self.scalar(toks[2:3], scope) if toks[2].kind == 'var' else toks[2].text
         found = self.srv.db_path(name)
         if not found:
             raise TsqlError(911, "Database '%s' does not exist. Make sure that the name is entered correctly." % name)
-        target = sqlite3.connect(self.scalar(toks[disk + 2:end], scope))
+        path = self.scalar(toks[disk + 2:end], scope)
+        if not path:
+            raise TsqlError(3044, 'Invalid zero-length device name. Reissue the BACKUP statement with a valid device name.')
+        try:
+            open(path, 'ab').close()
+        except OSError as e:
+            raise TsqlError(3201, "Cannot open backup device '%s'. Operating system error %d(%s)." % (path, e.errno, e.strerror))
+        target = sqlite3.connect(path)
         with sqlite3.connect(found[0]) as source:
             source.backup(target)
         target.close()
