@@ -33,13 +33,13 @@ namespace Weighing_System.Tests
             return Dialogs.Field<T>(form, name);
         }
 
-        private static SelectorControl List(Editors editor)
+        internal static SelectorControl List(Editors editor)
         {
             return EDLibrary.MainDockManager.Contents.OfType<Content>().SelectMany(c => c.Controls.OfType<SelectorControl>()).Single(s => s.Editor == editor);
         }
 
         /// <summary>Types the values into the record form's fields of those columns, given as column, value, ..., and presses OK.</summary>
-        private static void EditRecord(Action open, params string[] columnsAndValues)
+        internal static void EditRecord(Action open, params string[] columnsAndValues)
         {
             Dialogs.Answer(() => open(), form =>
             {

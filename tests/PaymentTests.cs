@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -82,11 +83,13 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void DeclinedCardReopensTheTicket()
+        public void DeclinedCardWithTheKeyTypedOnTheDepartmentsFormReopensTheTicket()
         {
-            Prepare("UseCreditCardProcessing = 1, CardProcessingType = 1, APILoginKey = 'login', TransactionKey = '" + new Encryptor().Encrypt("key") + "'");
+            Prepare("UseCreditCardProcessing = 1, CardProcessingType = 1, APILoginKey = 'login'");
             using (MainForm form = MainWindowTests.Open(1))
             {
+                AppLibrary.ShowSelector(Editors.Departments);
+                MainWindowTests.EditRecord(MainWindowTests.List(Editors.Departments).EditObject, "TransactionKey", "key");
                 List<string> messages = Finish(form, 4560, new[] { "PaymentCard" }, Enter(Card));
                 Assert.Equal(new[] { "This transaction has been declined." }, messages);
                 Assert.Equal(OrderStatuses.Ready_To_Finish, Order(1).Status);
@@ -201,10 +204,12 @@ namespace Weighing_System.Tests
             }
         }
 
-        /// <summary>A recycling department and that cash machine stand-in; it is taken off after.</summary>
+        /// <summary>A recycling department and that cash machine stand-in, in a devices file of its own; it is taken off after.</summary>
         private static void WithCashMachine(CashMachine machine, Action<MainForm> action)
         {
             Prepare("BusinessType = " + (int)BusinessTypes.Recycling);
+            string file = CTLLibrary.DevicesFile;
+            CTLLibrary.DevicesFile = Path.GetTempFileName();
             CTLLibrary.Devices.Add(machine);
             try
             {
@@ -214,6 +219,8 @@ namespace Weighing_System.Tests
             finally
             {
                 CTLLibrary.Devices.Remove(machine);
+                File.Delete(CTLLibrary.DevicesFile);
+                CTLLibrary.DevicesFile = file;
             }
         }
 
@@ -233,6 +240,16 @@ namespace Weighing_System.Tests
                 Assert.Equal(new[] { "The user name or the password is wrong." }, messages);
                 Assert.Equal(422, CTLLibrary.Devices.OfType<CashMachine>().Last().TotalAmount);
                 Assert.False(Order(2).CashMachineUsed);
+            });
+        }
+
+        [Fact]
+        public void CashMachineKeepsWhatIsLeftAfterARestart()
+        {
+            WithCashMachine(new CashMachine { Name = "Cash machine", TotalAmount = 500 }, form =>
+            {
+                Finish(form, 4560, new string[0], f => DialogResult.OK);
+                Assert.Equal(422, CTLLibrary.Load().OfType<CashMachine>().Single().TotalAmount);
             });
         }
 
