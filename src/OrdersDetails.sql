@@ -1,7 +1,8 @@
 -- OrdersDetails: one row per order line of the orders (not deleted) in the period, with the names
 -- and numbers of what they refer to (OrderTicketEmail e-mails these rows). The period is the
 -- finishing time, or the creation time of an unfinished order. Every other filter is a
--- comma-separated list of values (NULL: no filter).
+-- comma-separated list of values (NULL: no filter). @Media = 1 gives one row per picture of the
+-- lines instead (MediaName), for the media ticket.
 IF OBJECT_ID('OrdersDetails') IS NOT NULL
     DROP PROCEDURE OrdersDetails
 GO
@@ -31,7 +32,8 @@ CREATE PROCEDURE OrdersDetails
     @RouteID nvarchar(1000) = NULL,
     @ExportedID nvarchar(1000) = NULL,
     @WeighingID int = NULL,
-    @DepRunningNo nvarchar(1000) = NULL
+    @DepRunningNo nvarchar(1000) = NULL,
+    @Media bit = 0
 AS
     SELECT o.ID AS OrderID, o.DepRunningNo AS OrderNumber, o.Status AS OrderStatus,
         o.S1_DateTime AS OrderS1_DateTime, o.S2_DateTime AS OrderS2_DateTime, o.Finished_DateTime AS OrderFinished_DateTime,
@@ -46,9 +48,10 @@ AS
         ol.S1_Weight AS OrderLineS1_Weight, ol.S2_Weight AS OrderLineS2_Weight, ol.NetWeight AS OrderLineNetWeight,
         ol.Quantity AS OrderLineQuantity, ol.UnitPrice AS OrderLineUnitPrice, ol.BaseAmount AS OrderLineBaseAmount,
         ol.VATPercent AS OrderLineVATPercent, ol.Notes AS OrderLineNotes,
-        u.Name AS UserName, CONVERT(varchar(max), u.Signature) AS UserSignature
+        u.Name AS UserName, CONVERT(varchar(max), u.Signature) AS UserSignature, om.MediaName
     FROM Orders o
         INNER JOIN OrderLines ol ON ol.OrderID = o.ID AND ol.RecordDeleted = 0
+        LEFT JOIN OrderMedia om ON @Media = 1 AND om.OrderLineID = ol.ID AND om.RecordDeleted = 0
         LEFT JOIN Departments d ON d.ID = o.DepartmentID
         LEFT JOIN Companies co ON co.ID = d.CompanyID
         LEFT JOIN Vehicles v ON v.ID = o.VehicleID
@@ -59,6 +62,7 @@ AS
         LEFT JOIN Products pr ON pr.ID = ol.ProductID
         LEFT JOIN Users u ON u.ID = o.UserID
     WHERE o.RecordDeleted = 0
+        AND (@Media = 0 OR om.ID IS NOT NULL)
         AND (@StartDate IS NULL OR ISNULL(o.Finished_DateTime, o.RecordCreated) >= @StartDate)
         AND (@EndDate IS NULL OR ISNULL(o.Finished_DateTime, o.RecordCreated) < @EndDate)
         AND (@WeighingID IS NULL OR o.ID = @WeighingID)
@@ -85,5 +89,5 @@ AS
         AND (@RouteID IS NULL OR ',' + @RouteID + ',' LIKE '%,' + CONVERT(nvarchar(50), o.TransportRouteID) + ',%')
         AND (@ExportedID IS NULL OR ',' + @ExportedID + ',' LIKE '%,' + CONVERT(nvarchar(50), o.ExportedID) + ',%')
         AND (@DepRunningNo IS NULL OR ',' + @DepRunningNo + ',' LIKE '%,' + CONVERT(nvarchar(50), o.DepRunningNo) + ',%')
-    ORDER BY o.DepRunningNo, ol.ID
+    ORDER BY o.DepRunningNo, ol.ID, om.ID
 GO

@@ -229,6 +229,26 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void ViewMediaListsTheTicketsPicturesAndTheMediaPrintAndMailHoldThem()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                Engine.ExtecuteSQLReturnResult("INSERT INTO OrderMedia (MediaName, OrderLineID, RecordDeleted) VALUES ('1_Cam_1_a.jpg', 2, 0), ('1_Cam_1_b.jpg', 2, 0)");
+                OpenTicket(form);
+                Click(form, "viewMediaToolStripMenuItem");
+                string media = EDLibrary.MainDockManager.Contents.OfType<OrderMediaViewer>().Single().TextToDisplay;
+                Assert.Matches(@"MEDIA OF TICKET No\. 1\s+1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg\s*$", media);
+                Assert.Matches(@"1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg", Printed(() => Click(form, "printOrderToolStripMenuItem"), 1).Single());
+
+                EDLibrary.EditedOrdersCollections[0].ContentEditor.Show(EDLibrary.MainDockManager);
+                string mail = Mailed(() => Click(form, "sendMedialByEmailToolStripMenuItem"), 1).Single();
+                Assert.Contains("To: acme@example.test", mail);
+                Assert.Matches(@"MEDIA OF TICKET No\. 1\s+1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg", AttachedPdfText(mail));
+            }
+        }
+
+        [Fact]
         public void TheDailyTicketEmailSendsOneMailForEachCustomerWithTheirTicketsOfTheDay()
         {
             using (MainForm form = Open())

@@ -140,14 +140,15 @@ namespace TelreTia.Common.Editors
         /// Mails the order's ticket, rendered from the template of that setting (a report template,
         /// .mrt, as a PDF file; any other as text), with the text as body, to the client's e-mail
         /// address. A mail that can't be sent is reported with the message of the daily ticket e-mail.
+        /// With media, the report's rows are the order's pictures.
         /// </summary>
-        public static void SendEmailsWithAttchamentFile(Order order, AppSetting ticketTemplate, string text)
+        public static void SendEmailsWithAttchamentFile(Order order, AppSetting ticketTemplate, string text, bool media = false)
         {
             MemoryStream file = new MemoryStream();
             string name = "Ticket " + order.DepRunningNo;
             string type = ".pdf";
             if (ticketTemplate.Value.EndsWith("mrt"))
-                OrderTicketViewer.Render(ticketTemplate.Value, ManagerLibrary.LicenseManagerEx.Purchased > 0, "@WeighingID", order.ID).ExportDocument(StiExportFormat.Pdf, file);
+                OrderTicketViewer.Render(ticketTemplate.Value, ManagerLibrary.LicenseManagerEx.Purchased > 0, "@WeighingID", order.ID, "@Media", media).ExportDocument(StiExportFormat.Pdf, file);
             else
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(new OrderPrint(order).PrintPreviewOrder(ticketTemplate.Value, null));

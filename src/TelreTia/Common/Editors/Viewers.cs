@@ -59,12 +59,12 @@ namespace TelreTia.Common.Editors
             base.OnVisibleChanged(e);
             if (!Visible || m_Text.Text.Length > 0)
                 return;
-            StiReport report = Render(TicketTemplatePath, Registered, "@WeighingID", Order.ID);
+            StiReport report = Render(Template(TicketTemplatePath, IsMediaReport), Registered, "@WeighingID", Order.ID, "@Media", IsMediaReport);
             m_Text.Text = RenderedText(report);
             if (MustPrint && !ShiftPressed)
                 Print(report, Printer, Copies);
             if (MustSendEmails && !ShiftPressed)
-                EDLibrary.SendEmailsWithAttchamentFile(Order, new AppSetting { Value = Template(TicketTemplatePath) }, string.Empty);
+                EDLibrary.SendEmailsWithAttchamentFile(Order, new AppSetting { Value = Template(TicketTemplatePath, IsMediaReport) }, string.Empty, IsMediaReport);
         }
 
         /// <summary>
@@ -93,10 +93,10 @@ namespace TelreTia.Common.Editors
             return report;
         }
 
-        /// <summary>The template; the ticket that ships with the program when none is given.</summary>
-        internal static string Template(string template)
+        /// <summary>The template; the ticket (or media ticket) that ships with the program when none is given.</summary>
+        internal static string Template(string template, bool media = false)
         {
-            return string.IsNullOrEmpty(template) ? Path.Combine(Folder, "Recipts", "Ticket.mrt") : template;
+            return string.IsNullOrEmpty(template) ? Path.Combine(Folder, "Recipts", media ? "Media.mrt" : "Ticket.mrt") : template;
         }
 
         internal static string RenderedText(StiReport report)
@@ -151,7 +151,7 @@ namespace TelreTia.Common.Editors
         {
             base.OnVisibleChanged(e);
             if (Visible && m_Text.Text.Length == 0)
-                m_Text.Text = OrderTicketViewer.RenderedText(OrderTicketViewer.Render(MediaTicketTemplatePath, true, "@WeighingID", Order.ID));
+                m_Text.Text = OrderTicketViewer.RenderedText(OrderTicketViewer.Render(OrderTicketViewer.Template(MediaTicketTemplatePath, true), true, "@WeighingID", Order.ID, "@Media", true));
         }
 
         /// <summary>Prints what the viewer shows on the department's media printer, MediaCopies times.</summary>
