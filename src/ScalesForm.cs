@@ -24,18 +24,18 @@ namespace Weighing_System
 
         /// <summary>
         /// Takes a message of the device controller or a terminal, its fields separated by '|' and
-        /// its kind last. "target|ticket no|line|picture|PictureAquired" makes the picture the media
-        /// of that line of the open ticket.
+        /// its kind last. "target|ticket|line|picture|PictureAquired" makes the picture the media
+        /// of that line of the open ticket (its place among the open tickets); other kinds are left.
         /// </summary>
         public void OnSocketEventHandler(object sender, SocketMessageEventArgs e)
         {
             string[] s = e.Message.Replace(ManagerLibrary.EOF, string.Empty).Split('|');
             if (s[s.Length - 1] != "PictureAquired")
-                throw new NotImplementedException();
+                return;
             for (int i = 0; i < EDLibrary.EditedOrdersCollections.Count; i++)
             {
                 Order order = EDLibrary.EditedOrdersCollections[i].EditedOrder;
-                if (order.DepRunningNo.ToString() == s[1])
+                if (i.ToString() == s[1])
                     order.Lines[Convert.ToInt32(s[2])].Media.Add(new OrderMedia { MediaName = s[3] });
             }
         }

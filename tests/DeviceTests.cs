@@ -181,9 +181,32 @@ namespace Weighing_System.Tests
             {
                 Input<Button>("btnFirstWeighing").PerformClick();
                 Assert.Empty(Media());
-                foreach (string request in new[] { m_Scale.Guid + "|1|0||1", "B|1|0||1", "B|1|0||0", "C|1|0||1", "B" })
+                foreach (string request in new[] { m_Scale.Guid + "|0|0||1", "B|0|0||1", "B|0|0||0", "C|0|0||1", "B" })
                     EDLibrary.EditedOrdersCollections.OnActiveOrderPictureRequest(request);
                 Assert.Equal(new[] { "A_2_", "B_1_" }, Media().Select(m => m.MediaName.Substring(0, 4)));
+                Dialogs.Answer(EDLibrary.EditedOrdersCollections.CloseAll, f => DialogResult.No);
+            }
+        }
+
+        [Fact]
+        public void PictureReachesTheTicketThatWeighedWhenAnotherTicketWasSavedWithItsNumber()
+        {
+            AddCamera("Cam", 1);
+            using (MainForm form = OpenTicket())
+            {
+                EDLibrary.DeviceManagerUseCamera = true;
+                MainOrderEditor first = EDLibrary.EditedOrdersCollections.GetActiveOrderEditor;
+                Dialogs.Answer(Dialogs.Field<ToolStripSplitButton>(form, "tsbAddOrder").PerformButtonClick, f => DialogResult.OK);
+                Input<ComboBox>("ProductID").SelectedIndex = 1;
+                Input<Button>("btnFirstWeighing").PerformClick();
+                Dialogs.Field<ToolStripButton>(form, "tsbSaveOrder").PerformClick();
+                Assert.Equal(first.EditedOrder.DepRunningNo, EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditedOrder.DepRunningNo);
+
+                first.ContentEditor.Show(EDLibrary.MainDockManager);
+                Input<Button>("btnFirstWeighing").PerformClick();
+                Dialogs.Field<ScalesForm>(form, "m_ScalesForm").OnSocketEventHandler(null, new SocketMessageEventArgs("|0|0|x.jpg|Weight"));
+                Assert.Single(Media());
+                Assert.Single(EDLibrary.EditedOrdersCollections[1].EditedOrder.Lines.Single().Media);
                 Dialogs.Answer(EDLibrary.EditedOrdersCollections.CloseAll, f => DialogResult.No);
             }
         }

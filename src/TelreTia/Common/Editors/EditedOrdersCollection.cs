@@ -45,6 +45,12 @@ namespace TelreTia.Common.Editors
             get { return m_Editors[index]; }
         }
 
+        /// <summary>The place of the order's editor among the open ones; -1 when none edits it.</summary>
+        internal int IndexOf(Order order)
+        {
+            return m_Editors.FindIndex(editor => editor.EditedOrder == order);
+        }
+
         /// <summary>
         /// True when an open order has unsaved changes; false when no order is open.
         /// </summary>

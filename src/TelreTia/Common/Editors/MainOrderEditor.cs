@@ -254,7 +254,11 @@ namespace TelreTia.Common.Editors
             Changed(true);
         }
 
-        /// <summary>Puts the chosen scale's weight and the time into the current line's first or second weighing, and asks for its pictures.</summary>
+        /// <summary>
+        /// Puts the chosen scale's weight and the time into the current line's first or second
+        /// weighing, and asks for its pictures, naming the ticket by its place among the open ones:
+        /// two open tickets can share a number once one of them is saved.
+        /// </summary>
         private void Weigh(bool first)
         {
             Scale scale = m_Scales.SelectedItem as Scale;
@@ -276,7 +280,7 @@ namespace TelreTia.Common.Editors
                     line.S2_Weight = weight;
                     line.S2_Datetime = DateTime.Now;
                 }
-                m_Owner.OnActiveOrderPictureRequest(scale.Guid + "|" + m_Order.DepRunningNo + "|" + m_Order.Lines.IndexOf(line) + "||" + (EDLibrary.DeviceManagerUseCamera ? 1 : 0));
+                m_Owner.OnActiveOrderPictureRequest(scale.Guid + "|" + m_Owner.IndexOf(m_Order) + "|" + m_Order.Lines.IndexOf(line) + "||" + (EDLibrary.DeviceManagerUseCamera ? 1 : 0));
             });
         }
 
