@@ -249,6 +249,28 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void WithTheMediaTabOpenPrintsAfterAPrintStillPrintTheSelectedTicket()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                OpenTicket(form);
+                Click(form, "viewMediaToolStripMenuItem");
+                TabPage ticket = (TabPage)EDLibrary.EditedOrdersCollections[0].ContentEditor.Parent;
+                ((TabControl)ticket.Parent).SelectedTab = ticket;
+                AppSetting template = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty, null, null, null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
+                template.Value = Path.Combine(TestDatabase.Folder, "Recipts", "Ticket.mrt");
+                template.Write();
+                List<string> printed = Printed(() =>
+                {
+                    Click(form, "printOrderToolStripMenuItem");
+                    Click(form, "printShippingNotesToolStripMenuItem");
+                }, 2);
+                Assert.All(printed, p => Assert.Contains("WEIGHT TICKET No. 1", p));
+            }
+        }
+
+        [Fact]
         public void TheDailyTicketEmailSendsOneMailForEachCustomerWithTheirTicketsOfTheDay()
         {
             using (MainForm form = Open())

@@ -86,9 +86,8 @@ namespace TelreTia.Common.UIControls
             TabPage page = content.Parent as TabPage;
             if (page == null)
                 return;
-            TabControl tabs = (TabControl)page.Parent;
             page.Controls.Remove(content);
-            tabs.TabPages.Remove(page);
+            ((DockStrip)page.Parent.Parent).Remove(page);
             page.Dispose();
             m_Bottom.Visible = m_Splitter.Visible = m_Bottom.Count > 0;
         }
@@ -113,12 +112,14 @@ namespace TelreTia.Common.UIControls
         }
 
         /// <summary>
-        /// A tab strip holding contents, with a button that closes the selected one.
+        /// A tab strip holding contents, with a button that closes the selected one. Closing the
+        /// selected tab selects the tab that was selected before it.
         /// </summary>
         private class DockStrip : Panel
         {
             private readonly TabControl m_Tabs;
             private readonly Label m_Close;
+            private readonly List<TabPage> m_Selected = new List<TabPage>();
 
             public DockStrip()
             {
@@ -136,6 +137,12 @@ namespace TelreTia.Common.UIControls
                 Controls.Add(m_Close);
                 m_Close.BringToFront();
                 m_Tabs.ControlRemoved += delegate { m_Close.Visible = Count > 0; };
+                m_Tabs.SelectedIndexChanged += delegate
+                {
+                    m_Selected.Remove(m_Tabs.SelectedTab);
+                    if (m_Tabs.SelectedTab != null)
+                        m_Selected.Add(m_Tabs.SelectedTab);
+                };
             }
 
             public int Count
@@ -156,6 +163,14 @@ namespace TelreTia.Common.UIControls
                 m_Tabs.TabPages.Add(page);
                 m_Tabs.SelectedTab = page;
                 m_Close.Visible = true;
+            }
+
+            public void Remove(TabPage page)
+            {
+                m_Selected.Remove(page);
+                if (m_Tabs.SelectedTab == page && m_Selected.Count > 0)
+                    m_Tabs.SelectedTab = m_Selected[m_Selected.Count - 1];
+                m_Tabs.TabPages.Remove(page);
             }
 
             protected override void OnResize(EventArgs eventargs)
