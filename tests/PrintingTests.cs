@@ -229,6 +229,26 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void BatchPrintShowsTheCustomerAndFindsTheTicketByClientName()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                Tool(form, "Batch print tickets");
+                batchPrintTicketsForm batch = Application.OpenForms.OfType<batchPrintTicketsForm>().Single();
+                Dialogs.Field<DateTimePicker>(batch, "dateTimePicker3").Value = DateTime.Today;
+                Dialogs.Field<DateTimePicker>(batch, "dateTimePicker4").Value = DateTime.Today.AddHours(23.9);
+                Dialogs.Field<ComboBox>(batch, "criteriaDefbx").Text = "Client Name";
+                Dialogs.Field<TextBox>(batch, "searchCriteriaTxbx").Text = "cm";
+                Dialogs.Field<Button>(batch, "searchButton").PerformClick();
+                DataGridView grid = Dialogs.Field<DataGridView>(batch, "dataGridView1");
+                Assert.Equal("Customer", grid.Columns[3].HeaderText);
+                Assert.Equal("Acme", grid.Rows.Cast<DataGridViewRow>().Single().Cells[3].Value);
+                batch.Close();
+            }
+        }
+
+        [Fact]
         public void ViewMediaListsTheTicketsPicturesAndTheMediaPrintAndMailHoldThem()
         {
             using (MainForm form = Open())

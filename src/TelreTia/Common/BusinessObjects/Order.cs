@@ -290,11 +290,14 @@ namespace TelreTia.Common.BusinessObjects
         /// <summary>
         /// Writes the order; false writes the order's own row only, without its lines. A new order
         /// takes the department's next running number; lines deleted before they were saved are dropped.
+        /// The names of the client and seller are written with it (ClientName, SupplierName).
         /// </summary>
         public void Write(bool writeLines)
         {
             if (IsNew)
                 DepRunningNo = NextRunningNo(Department);
+            SetValue("ClientName", Client.Name);
+            SetValue("SupplierName", Supplier.Name);
             base.Write();
             if (!writeLines)
                 return;
