@@ -163,6 +163,22 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void WebReportsOpensTheReportsAddressForTheUserInTheBrowser()
+        {
+            TestDatabase.Prepare();
+            Engine.ExtecuteSQLReturnResult("INSERT INTO AppSettings (Name, Value, CompanyID, RecordDeleted) VALUES ('ReportsURL', 'http://127.0.0.1:1/reports', 1, 0)");
+            // The browser is started by bare name, so from the working folder, which the runner makes the tests' folder.
+            string log = Path.Combine(Environment.CurrentDirectory, "outside-programs.log");
+            File.Delete(log);
+            using (MainForm form = MainWindowTests.Open(1))
+            {
+                Dialogs.Answer(Member<ToolStripMenuItem>(form, "tsbWebReports").PerformClick, f => DialogResult.OK);
+                Assert.Equal("IExplore.exe http://127.0.0.1:1/reports?user=admin&password=" + EDLibrary.CurrentUser.Password + Environment.NewLine,
+                    WaitFor(() => File.ReadAllText(log), Environment.NewLine));
+            }
+        }
+
+        [Fact]
         public void FinishedTicketIsSentToTheSyncServiceOfTheCompany()
         {
             TicketTests.PrepareWithRegisters();

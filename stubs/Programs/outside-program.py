@@ -1,8 +1,9 @@
 #!/usr/bin/env python3
 """Stand-in for the outside programs that Weighing System starts and that can't be had here: the
-updater (TelreTia.Common.Updater.exe) and the replication tool (telretia.common.replication.exe).
-The build copies this script beside the program under both names. It appends its name and the
-arguments it was given, one line a run, to outside-programs.log beside itself, and exits."""
+updater (TelreTia.Common.Updater.exe), the replication tool (telretia.common.replication.exe) and
+the browser of Web reports (IExplore.exe, started by bare name: found in the working folder or on
+PATH). The build copies this script beside the program under each name. It appends its name and
+the arguments it was given, one line a run, to outside-programs.log beside itself, and exits."""
 import os
 import sys
 
