@@ -245,6 +245,68 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
+        public void BatchPrintShowsTheCustomerAndFindsTheTicketByClientName()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                Tool(form, "Batch print tickets");
+                batchPrintTicketsForm batch = Application.OpenForms.OfType<batchPrintTicketsForm>().Single();
+                Dialogs.Field<DateTimePicker>(batch, "dateTimePicker3").Value = DateTime.Today;
+                Dialogs.Field<DateTimePicker>(batch, "dateTimePicker4").Value = DateTime.Today.AddHours(23.9);
+                Dialogs.Field<ComboBox>(batch, "criteriaDefbx").Text = "Client Name";
+                Dialogs.Field<TextBox>(batch, "searchCriteriaTxbx").Text = "cm";
+                Dialogs.Field<Button>(batch, "searchButton").PerformClick();
+                DataGridView grid = Dialogs.Field<DataGridView>(batch, "dataGridView1");
+                Assert.Equal("Customer", grid.Columns[3].HeaderText);
+                Assert.Equal("Acme", grid.Rows.Cast<DataGridViewRow>().Single().Cells[3].Value);
+                batch.Close();
+            }
+        }
+
+        [Fact]
+        public void ViewMediaListsTheTicketsPicturesAndTheMediaPrintAndMailHoldThem()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                Engine.ExtecuteSQLReturnResult("INSERT INTO OrderMedia (MediaName, OrderLineID, RecordDeleted) VALUES ('1_Cam_1_a.jpg', 2, 0), ('1_Cam_1_b.jpg', 2, 0)");
+                OpenTicket(form);
+                Click(form, "viewMediaToolStripMenuItem");
+                string media = EDLibrary.MainDockManager.Contents.OfType<OrderMediaViewer>().Single().TextToDisplay;
+                Assert.Matches(@"MEDIA OF TICKET No\. 1\s+1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg\s*$", media);
+                Assert.Matches(@"1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg", Printed(() => Click(form, "printOrderToolStripMenuItem"), 1).Single());
+
+                EDLibrary.EditedOrdersCollections[0].ContentEditor.Show(EDLibrary.MainDockManager);
+                string mail = Mailed(() => Click(form, "sendMedialByEmailToolStripMenuItem"), 1).Single();
+                Assert.Contains("To: acme@example.test", mail);
+                Assert.Matches(@"MEDIA OF TICKET No\. 1\s+1_Cam_1_a\.jpg\s+1_Cam_1_b\.jpg", AttachedPdfText(mail));
+            }
+        }
+
+        [Fact]
+        public void WithTheMediaTabOpenPrintsAfterAPrintStillPrintTheSelectedTicket()
+        {
+            using (MainForm form = Open())
+            {
+                FinishTicket(form, 1);
+                OpenTicket(form);
+                Click(form, "viewMediaToolStripMenuItem");
+                TabPage ticket = (TabPage)EDLibrary.EditedOrdersCollections[0].ContentEditor.Parent;
+                ((TabControl)ticket.Parent).SelectedTab = ticket;
+                AppSetting template = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty, null, null, null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
+                template.Value = Path.Combine(TestDatabase.Folder, "Recipts", "Ticket.mrt");
+                template.Write();
+                List<string> printed = Printed(() =>
+                {
+                    Click(form, "printOrderToolStripMenuItem");
+                    Click(form, "printShippingNotesToolStripMenuItem");
+                }, 2);
+                Assert.All(printed, p => Assert.Contains("WEIGHT TICKET No. 1", p));
+            }
+        }
+
+        [Fact]
         public void TheDailyTicketEmailSendsOneMailForEachCustomerWithTheirTicketsOfTheDay()
         {
             using (MainForm form = Open())
