@@ -143,7 +143,7 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void PictureOfAWeighingBecomesTheLineMediaAndSavingRenamesItWithTheTicketNumber()
+        public void PictureOfAWeighingBecomesTheLineMediaAndSavingOrFinishingRenamesItWithTheTicketNumber()
         {
             Camera camera = AddCamera("Cam", 1);
             using (MainForm form = OpenTicket())
@@ -159,11 +159,12 @@ namespace Weighing_System.Tests
                 Assert.True(File.Exists(Path.Combine(camera.MediaPath, "1_" + picture)));
                 Assert.Empty(Directory.GetFiles(camera.PicturePath));
 
-                // A picture taken after the first save is renamed at the next; the first keeps its name.
+                // A picture taken after the first save is renamed when the ticket is finished; the first keeps its name.
                 Input<Button>("btnSecondWeighing").PerformClick();
-                Dialogs.Field<ToolStripButton>(form, "tsbSaveOrder").PerformClick();
+                int id = EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditedOrder.ID;
+                Dialogs.Field<ToolStripButton>(form, "tsbCloseOrder").PerformClick();
                 Order order = new Order();
-                order.Read(EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditedOrder.ID);
+                order.Read(id);
                 List<string> names = order.Lines.Single().Media.Select(m => m.MediaName).ToList();
                 Assert.Equal(2, names.Count);
                 Assert.Equal("1_" + picture, names[0]);

@@ -125,7 +125,8 @@ namespace TelreTia.Common.Editors
 
         /// <summary>
         /// Finishes the order: a complete order gets the status Finished, the finish time and user,
-        /// is written and raises ActiveOrderFinished. An order finished before it was opened is left as it is.
+        /// is written (its pictures renamed, as on a save) and raises ActiveOrderFinished. An order
+        /// finished before it was opened is left as it is.
         /// </summary>
         public void CloseOrder()
         {
@@ -141,6 +142,8 @@ namespace TelreTia.Common.Editors
             m_Order.FinishedById = EDLibrary.CurrentUser.ID;
             m_Order.Write();
             IsDirty = false;
+            if (m_Order.HasMedia)
+                m_Owner.OnActiveOrderPictureRequestSave(m_Order);
             ShowObject();
             m_Owner.OnActiveOrderFinished(m_Order);
         }
