@@ -128,8 +128,9 @@ namespace Weighing_System
                 return new[] { "tsbDevices", "Devices" };
             string page = Regex.IsMatch(name, "Exchange|Mail|Email|SMS|SSL|Smtp") && !name.EndsWith("Required") ? "tsbMail"
                 : Regex.IsMatch(name, "Print|Template|Copies") ? "tsbPrinting" : "tsbGeneral";
-            if (Level(name) != null)
-                return new[] { page, Level(name) };
+            string level = Level(name);
+            if (level != null)
+                return new[] { page, level };
             if (name.EndsWith("Copies"))
                 return new[] { page, "Copies" };
             if (name.EndsWith("Required") && defaultValue is bool)

@@ -272,27 +272,7 @@ namespace Weighing_System.Tests
         }
 
         [Fact]
-        public void CommunicationTestOfTheDevicesPageListsThePortsAndReportsAPortThatCannotBeOpened()
-        {
-            TestDatabase.Prepare();
-            using (MainForm form = MainWindowTests.Open(1))
-            {
-                Find<Button>(OpenDevicesPage(), "btnCommunicationTest").PerformClick();
-                CommunicationTest test = EDLibrary.MainDockManager.Contents.OfType<CommunicationTest>().Last();
-                SerialPort port = Dialogs.Field<SerialPort>(test, "serialPort");
-                Assert.Equal(SerialPort.GetPortNames(), System.ComponentModel.TypeDescriptor.GetProperties(port)["PortName"].Converter.GetStandardValues().Cast<string>());
-
-                port.PortName = Path.Combine(m_Folder, "ttyNone");
-                string expected = Assert.ThrowsAny<Exception>(() => new SerialPort(port.PortName).Open()).Message;
-                CheckBox open = Find<CheckBox>(test, "checkBox2");
-                Assert.Equal(new[] { expected }, Dialogs.Answer(() => open.Checked = true, f => DialogResult.OK));
-                Assert.False(open.Checked);
-                test.Close();
-            }
-        }
-
-        [Fact]
-        public void CommunicationTestOpensCentredOnTheMainWindowWithEveryControlInside()
+        public void CommunicationTestOfTheDevicesPageOpensCentredWithEveryControlInsideListsThePortsAndReportsAPortThatCannotBeOpened()
         {
             TestDatabase.Prepare();
             using (MainForm form = MainWindowTests.Open(1))
@@ -301,6 +281,14 @@ namespace Weighing_System.Tests
                 CommunicationTest test = EDLibrary.MainDockManager.Contents.OfType<CommunicationTest>().Last();
                 Assert.All(test.Controls.Cast<Control>(), c => Assert.True(test.ClientRectangle.Contains(c.Bounds), c.Name));
                 Assert.Equal(new[] { form.Left + (form.Width - test.Width) / 2, form.Top + (form.Height - test.Height) / 2 }, new[] { test.Left, test.Top });
+                SerialPort port = Dialogs.Field<SerialPort>(test, "serialPort");
+                Assert.Equal(SerialPort.GetPortNames(), System.ComponentModel.TypeDescriptor.GetProperties(port)["PortName"].Converter.GetStandardValues().Cast<string>());
+
+                port.PortName = Path.Combine(m_Folder, "ttyNone");
+                string expected = Assert.ThrowsAny<Exception>(() => new SerialPort(port.PortName).Open()).Message;
+                CheckBox open = Find<CheckBox>(test, "checkBox2");
+                Assert.Equal(new[] { expected }, Dialogs.Answer(() => open.Checked = true, f => DialogResult.OK));
+                Assert.False(open.Checked);
                 test.Close();
             }
         }
