@@ -205,6 +205,7 @@ namespace Weighing_System
                     ? (Control)new CheckBox { Text = setting.Key, AutoSize = true, Checked = appSetting.Value == "1" || string.Equals(appSetting.Value, bool.TrueString, StringComparison.OrdinalIgnoreCase) }
                     : new TextBox { Text = appSetting.Value, Width = setting.Value is string ? 300 : 100 };
                 input.Name = setting.Key;
+                input.Tag = setting.Value;
                 if (input is TextBox)
                     box.Controls[0].Controls.Add(new Label { Text = setting.Key, AutoSize = true });
                 box.Controls[0].Controls.Add(input);
@@ -212,10 +213,19 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// Writes the changed settings of the current department and applies them to the program.
+        /// Writes the changed settings of the current department and applies them to the program; a
+        /// setting whose default is a number refuses other text, as the record form does, and nothing is written.
         /// </summary>
         private void Save()
         {
+            int number;
+            TextBox wrong = m_Settings.Keys.Select(name => Controls.Find(name, true)[0]).OfType<TextBox>().FirstOrDefault(box => box.Tag is int && !int.TryParse(box.Text, out number));
+            if (wrong != null)
+            {
+                MessageBox.Show(this, wrong.Name + ": \"" + wrong.Text + "\" is not a valid Int32.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                wrong.Focus();
+                return;
+            }
             foreach (KeyValuePair<string, AppSetting> setting in m_Settings)
             {
                 Control input = Controls.Find(setting.Key, true)[0];

@@ -135,6 +135,8 @@ namespace Weighing_System.Tests
             clerk.Write();
             TelreTia.Common.DBEngine.Engine.ExtecuteSQLReturnResult("INSERT INTO ProfilePermissions (UserID, DepartmentID, RecordDeleted) VALUES (" + clerk.ID + ", 1, 0)");
             TelreTia.Common.DBEngine.Engine.ExtecuteSQLReturnResult("INSERT INTO ProfilePermissions (ProfileID, Editor, Permission, RecordDeleted) VALUES (" + clerks.ID + ", " + (int)Editors.Products + ", " + (int)Permissions.ReadWrite + ", 0)");
+            // A row that names an editor but no permission grants none.
+            TelreTia.Common.DBEngine.Engine.ExtecuteSQLReturnResult("INSERT INTO ProfilePermissions (ProfileID, Editor, RecordDeleted) VALUES (" + clerks.ID + ", " + (int)Editors.Clients + ", 0)");
 
             using (MainForm form = Open(clerk.ID))
             {

@@ -100,6 +100,10 @@ namespace Weighing_System.Tests
             {
                 Click(form, "configurationToolStripMenuItem");
                 SettingsEx settings = Content<SettingsEx>();
+                // A word in a number setting is refused, and nothing is written.
+                settings.Controls.Find("CashDrawer", true)[0].Text = "x";
+                Assert.Equal(new[] { "CashDrawer: \"x\" is not a valid Int32." }, Messages(settings.Controls.OfType<ToolStrip>().Single().Items["tsbSave"].PerformClick));
+                Assert.Equal("0", DBAccess.GetAppSetting("CashDrawer", 0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value);
                 settings.Controls.Find("ReportsURL", true)[0].Text = "http://127.0.0.1/reports";
                 settings.Controls.Find("CashDrawer", true)[0].Text = drawer.ID.ToString();
                 settings.Controls.Find("Terminals", true)[0].Text = "127.0.0.1:9100";

@@ -90,7 +90,7 @@ namespace TelreTia.Common.Editors
             if (profile.IsAdministrator)
                 return editor == Editors.MainMenu ? Permissions.ReadWrite : Permissions.FullControl;
 
-            DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND RecordDeleted = 0",
+            DataTable rows = ReadTable("SELECT Permission FROM ProfilePermissions WHERE ProfileID = @ProfileID AND Editor = @Editor AND Permission IS NOT NULL AND RecordDeleted = 0",
                 "@ProfileID", profile.ID, "@Editor", (int)editor);
             return rows.Rows.Count == 0 ? Permissions.NoAccess : (Permissions)Convert.ToInt32(rows.Rows[0][0]);
         }
