@@ -160,7 +160,12 @@ namespace Weighing_System
                 description = "Ticket Nbr." + m_Order.DepRunningNo;
 
             // Amount Area
-            amount = Convert.ToDecimal(txtTotalAmount.Text);
+            if (!decimal.TryParse(txtTotalAmount.Text, out amount))
+            {
+                MessageBox.Show("\"" + txtTotalAmount.Text + "\" is not a valid amount.", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.Cursor = Cursors.Default;
+                return;
+            }
 
             // Both IDs are set only when a stored card is picked in cmbCreditCard. The charge then
             // goes against that stored profile, and the masked text in the card fields is not
@@ -384,14 +389,15 @@ namespace Weighing_System
         }
 
         /// <summary>
-        /// With KeyPreview on, this marks every key handled, so no key typed on the form reaches
-        /// the focused text box. Every character except carriage return is buffered as swipe data.
+        /// With KeyPreview on, every character typed on the form except carriage return is
+        /// buffered as swipe data. Keys of a swipe, which begins with a track's start sentinel ('%'
+        /// or ';'), are marked handled so they don't reach the focused text box; typed keys do.
         /// </summary>
         void txtData_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar != '\r')
                 ccTrack1 += e.KeyChar.ToString();
-            e.Handled = true;
+            e.Handled = ccTrack1.StartsWith("%") || ccTrack1.StartsWith(";");
             // Starting a timer that is already running does not reset it, so the first tick comes
             // about a second after the first key of a burst.
             time.Start();
@@ -401,9 +407,10 @@ namespace Weighing_System
         {
             if (ccTrack1 != string.Empty)
             {
-                // Parses the whole buffer so far. The buffer is never cleared, so a later swipe is
-                // appended to earlier input.
+                // Parses the whole buffer so far, then empties it, so a later swipe is read on its
+                // own.
                 ParseCard(ccTrack1);
+                ccTrack1 = string.Empty;
                 time.Stop();
             }
         }
@@ -430,7 +437,7 @@ namespace Weighing_System
                             case 1: cardType = "MasterCard"; break;
                             case 2: cardType = "Discover"; break;
                             case 3: cardType = "American Express"; break;
-                            default: break;
+                            default: cardType = string.Empty; break;
                         }
                         if (!cc.IsDeleted)
                             theItems.Add(new ACComboBoxItem(cc.AuthorizeID, cContact.Name + " " + cContact.SurName + " - " + cardType + " - ************" + cc.LastFourDigits + " - " + cc.ExpirationMonth + "/" + cc.ExpirationYear));

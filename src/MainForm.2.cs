@@ -210,6 +210,7 @@ namespace Weighing_System
 
         private void printCheckToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (m_CurrentOrder == null) return;
 			// Runs only for a closed order that already has a nonzero check number and a check
 			// issue date. The date is overwritten with the current time and persisted before
 			// printing, so the stored order carries the reprint time even if printing throws.

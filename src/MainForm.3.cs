@@ -212,8 +212,8 @@ namespace Weighing_System
 
             // The dialog is modal and opens even when nothing is missing. It receives the same
             // list instance that was just filled.
-            TicketStatusForm tsf = new TicketStatusForm(m_RequiredList);
-            tsf.ShowDialog();
+            using (TicketStatusForm tsf = new TicketStatusForm(m_RequiredList))
+                tsf.ShowDialog();
 	    }
         /// <summary>
         /// lineNo is only used in the message text. Callers pass the display numbers worked out in
@@ -394,7 +394,7 @@ namespace Weighing_System
 
         private void sendReceiptByEmailToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // Any exception raised while preparing or sending the mail is caught and ignored, so
+            // Any exception raised while preparing or sending the mail is caught and shown, so
             // the form stays open.
             try
             {
@@ -412,8 +412,9 @@ namespace Weighing_System
                     else
                         SendEmails(m_CurrentOrder);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "TelreTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 	}

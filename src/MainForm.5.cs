@@ -740,8 +740,8 @@ namespace Weighing_System
 
             // The dialog is modal to this form, so the main screen is blocked until the payment
             // window closes.
-            CreditCardPresent cc = new CreditCardPresent();
-            cc.ShowDialog(this);  
+            using (CreditCardPresent cc = new CreditCardPresent())
+                cc.ShowDialog(this);
         }
 	}
 }

@@ -50,7 +50,7 @@ namespace Weighing_System
                             Process p = new Process();
                             ProcessStartInfo pInfo = new ProcessStartInfo("IExplore.exe");
                             pInfo.WindowStyle = ProcessWindowStyle.Maximized;
-                            pInfo.Arguments = "" + AppLibrary.ReportsURL + "?user=" + EDLibrary.CurrentUser.Name + "&password=" + EDLibrary.CurrentUser.Password;
+                            pInfo.Arguments = "" + AppLibrary.ReportsURL + "?user=" + EDLibrary.CurrentUser.Name;
                             p.StartInfo = pInfo;
                             p.Start();
                         }

@@ -163,6 +163,17 @@ namespace Weighing_System
                             }
                         }
                     }
+
+                    // Cash or a voucher that was not paid out leaves the ticket to be finished
+                    // again, as a declined card does.
+                    if (!bDespensed)
+                    {
+                        m_CurrentOrder.Status = OrderStatuses.Ready_To_Finish;
+                        m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
+                        m_CurrentOrder.FinishedById = null;
+                        m_CurrentOrder.Write();
+                        b = false;
+                    }
                 }
             }
 
@@ -345,8 +356,9 @@ namespace Weighing_System
                     if (EDLibrary.InvoicePrinterActivated)
                         PrintInvoice(m_CurrentOrder);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "TelreTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
                 #endregion
@@ -365,8 +377,9 @@ namespace Weighing_System
                         RefreshOrderList(0);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "TelreTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
                 #endregion
@@ -455,6 +468,8 @@ namespace Weighing_System
 
                 if (dr == DialogResult.Yes)
                     retVal = cm.Dispense(dispenseAmount, 1);
+                else
+                    return false;
             }
 
             // Waits for the machine to report the full amount, at most 60 polls of 500 ms, about
@@ -465,9 +480,10 @@ namespace Weighing_System
                 count++;
             }
 
-            // A short or over dispense is written to a freshly read copy of the order, not
-            // m_CurrentOrder. The copy gets the dispensed amount and a note in Notes, and
-            // CashMachineUsed is set so the machine is not used again for this ticket.
+            // A short or over dispense is written to a freshly read copy of the order, which
+            // gets the dispensed amount and a note in Notes, and CashMachineUsed is set so no
+            // machine is used again for this ticket. m_CurrentOrder is then read again to hold
+            // them too.
             if (dispenseAmount != cm.AmountDispensed)
             {
                 MessageBox.Show("WARNING!   Incorrect Amount Dispensed from Cash Machine for ticket #" + m_CurrentOrder.DepRunningNo + "!",
@@ -496,6 +512,7 @@ namespace Weighing_System
                     return false;
                 }
             }
+            m_CurrentOrder.Reload();
 
             // The low cash warning also shows at exactly the warning level.
             if (cm.TotalAmount <= cm.TotalWarning)
@@ -513,10 +530,9 @@ namespace Weighing_System
         private bool SendATMData(CashMachine atm)
         {
             string sData = "";
-            // Rounding to two places and then converting to Int32 still drops the cents, because
-            // Convert.ToInt32 rounds half to even. For example 12.50 becomes 12 and 13.50 becomes
-            // 14.
-            int dispenseAmount = Convert.ToInt32(Math.Round(m_CurrentOrder.Lines.TotalNetPrice(), 2, MidpointRounding.AwayFromZero));
+            // The voucher is for whole units, rounded as the cash machine rounds them, midpoint
+            // away from zero: 12.50 gives 13 and 12.49 gives 12.
+            int dispenseAmount = Convert.ToInt32(Math.Round(m_CurrentOrder.Lines.TotalNetPrice(), MidpointRounding.AwayFromZero));
 
             sData = "encode payment_nbr=<" + m_CurrentOrder.DepRunningNo + "> amount=<" +
                 dispenseAmount + "> date=<" + DateTime.Now.ToString("yyyy-MM-dd") + ">!";
@@ -531,7 +547,7 @@ namespace Weighing_System
             }
             else
                 MessageBox.Show("ATM Response: " + atm.ATM_Response + " - " + atm.ATM_Response_Barcode);
-            return true;
+            return atm.ATM_Response == "SUCCESS";
         }
 
         private void m_MessageTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -680,9 +696,9 @@ namespace Weighing_System
                     foreach (OrderMedia m in o.Media)
                         m.Rename(order.DepRunningNo.ToString());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                //if any error, can be unexpected.
+                MessageBox.Show(ex.Message, "TelreTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }

@@ -204,13 +204,14 @@ namespace Weighing_System.Tests
             }
         }
 
-        /// <summary>A recycling department and that cash machine stand-in, in a devices file of its own; it is taken off after.</summary>
-        private static void WithCashMachine(CashMachine machine, Action<MainForm> action)
+        /// <summary>A recycling department and that cash machine stand-in (and any others), in a devices file of its own; they are taken off after.</summary>
+        private static void WithCashMachine(CashMachine machine, Action<MainForm> action, params CashMachine[] others)
         {
             Prepare("BusinessType = " + (int)BusinessTypes.Recycling);
             string file = CTLLibrary.DevicesFile;
             CTLLibrary.DevicesFile = Path.GetTempFileName();
             CTLLibrary.Devices.Add(machine);
+            CTLLibrary.Devices.AddRange(others);
             try
             {
                 using (MainForm form = MainWindowTests.Open(1))
@@ -219,6 +220,8 @@ namespace Weighing_System.Tests
             finally
             {
                 CTLLibrary.Devices.Remove(machine);
+                foreach (CashMachine other in others)
+                    CTLLibrary.Devices.Remove(other);
                 File.Delete(CTLLibrary.DevicesFile);
                 CTLLibrary.DevicesFile = file;
             }
@@ -240,17 +243,19 @@ namespace Weighing_System.Tests
                 Assert.Equal(new[] { "The user name or the password is wrong." }, messages);
                 Assert.Equal(422, CTLLibrary.Devices.OfType<CashMachine>().Last().TotalAmount);
                 Assert.False(Order(2).CashMachineUsed);
+                Assert.Equal(OrderStatuses.Ready_To_Finish, Order(2).Status);
             });
         }
 
         [Fact]
         public void CashMachineKeepsWhatIsLeftAfterARestart()
         {
+            // Of two running machines, one pays the ticket.
             WithCashMachine(new CashMachine { Name = "Cash machine", TotalAmount = 500 }, form =>
             {
                 Finish(form, 4560, new string[0], f => DialogResult.OK);
-                Assert.Equal(422, CTLLibrary.Load().OfType<CashMachine>().Single().TotalAmount);
-            });
+                Assert.Equal(new[] { 422, 500 }, CTLLibrary.Load().OfType<CashMachine>().Select(m => m.TotalAmount));
+            }, new CashMachine { Name = "Cash machine 2", TotalAmount = 500 });
         }
 
         [Fact]
@@ -261,6 +266,7 @@ namespace Weighing_System.Tests
             {
                 Assert.Equal(new[] { "Insufficient Funds in Cash Machine!\r\nNO CASH DISPENSED!" }, Finish(form, 4690, new string[0], f => DialogResult.OK));
                 Assert.False(Order(1).CashMachineUsed);
+                Assert.Equal(OrderStatuses.Ready_To_Finish, Order(1).Status);
             });
         }
 

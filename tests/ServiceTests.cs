@@ -173,7 +173,7 @@ namespace Weighing_System.Tests
             using (MainForm form = MainWindowTests.Open(1))
             {
                 Dialogs.Answer(Member<ToolStripMenuItem>(form, "tsbWebReports").PerformClick, f => DialogResult.OK);
-                Assert.Equal("IExplore.exe http://127.0.0.1:1/reports?user=admin&password=" + EDLibrary.CurrentUser.Password + Environment.NewLine,
+                Assert.Equal("IExplore.exe http://127.0.0.1:1/reports?user=admin" + Environment.NewLine,
                     WaitFor(() => File.ReadAllText(log), Environment.NewLine));
             }
         }

@@ -70,6 +70,8 @@ namespace Weighing_System.Tests
             PrepareWithRegisters();
             using (MainForm form = MainWindowTests.Open(1))
             {
+                // Reprint check with no ticket open does nothing.
+                Member<ToolStripMenuItem>(form, "printCheckToolStripMenuItem").PerformClick();
                 StartTicket(form);
                 Assert.Equal("Ticket 1", EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.ContentEditor.Text);
                 Assert.False(Member<ToolStripButton>(form, "tsbCloseOrder").Enabled);
