@@ -62,6 +62,14 @@ namespace Weighing_System
 			{
 				return ReadRecords (new FileHelperEngine <VehicleWeightsImportInfo>());
 			}
+			else if (m_classMap is ClientImportInfo)
+			{
+				return ReadRecords (new FileHelperEngine <ClientImportInfo> ());
+			}
+			else if (m_classMap is VehicleImportInfo)
+			{
+				return ReadRecords (new FileHelperEngine <VehicleImportInfo> ());
+			}
 			return null;
 		}
 

@@ -123,7 +123,7 @@ namespace Weighing_System
 			sb.AppendFormat ("{0},", Email);
 			sb.AppendFormat ("{0},", Web);
 			sb.AppendFormat ("{0},", TaxExempt);
-			sb.AppendFormat ("{0},", VATPercent);
+			sb.AppendFormat ("{0}", VATPercent);
 
 			return sb.ToString ();
 		}

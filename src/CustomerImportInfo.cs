@@ -63,7 +63,7 @@ namespace Weighing_System
 
 		public override string ToString ()
 		{
-			StringBuilder sb = new StringBuilder (base.ToString ());
+			StringBuilder sb = new StringBuilder (base.ToString () + ",");
 
 			if (contact1 != null)
 			{

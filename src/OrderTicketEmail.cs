@@ -92,7 +92,7 @@ namespace Weighing_System
 
         /// <summary>
         /// Runs the OrdersDetails stored procedure. A null argument leaves that filter as DBNull.
-        /// On an SqlException it shows the error and returns null instead of a data set.
+        /// On an SqlException it shows the error and returns an empty data set, so nothing is sent.
         /// </summary>
         private DataSet GetSource(DateTime? StartDate, DateTime? EndDate, string CompanyID, string DepartmentID, string ClientID, string SupplierID, string HaulierID, string ClientGroupID, string VehicleID, string VehicleGroupID, string ProjectClientID, string ProjectSupplierID, string ProductID, string ProductGroupID, string FromPlaceID, string ToPlaceID, string StorageID, string UserID, string CardNo, string Direction, string TareUsed, string Manual, string RouteID, string ExportedID, int? WeighingID, string DepRunningNo)
         {
@@ -215,7 +215,7 @@ namespace Weighing_System
             catch (SqlException exc)
             {
                 MessageBox.Show(exc.Message, "Error", MessageBoxButtons.OK);
-                return null;
+                return new DataSet();
             }
         }
         #endregion
@@ -224,8 +224,8 @@ namespace Weighing_System
 
         /// <summary>
         /// Fills the reused message from the rows of the batch now in m_DataSetProcess.
-        /// Attachments, subject and body are reset first, so nothing from the previous email
-        /// carries over.
+        /// Attachments, recipients, subject and body are reset first, so nothing from the previous
+        /// email carries over.
         /// </summary>
         private void CreateMailMessage()
         {
@@ -238,12 +238,13 @@ namespace Weighing_System
             m_MailMessage.Attachments.Clear();
             m_MailMessage.Subject = string.Empty;
             m_MailMessage.From = new MailAddress(name);
+            m_MailMessage.To.Clear();
             m_MailMessage.To.Add(new MailAddress(emailAddress));
             m_MailMessage.Body = string.Empty;
 
             //notifications options
             m_MailMessage.DeliveryNotificationOptions = DeliveryNotificationOptions.OnSuccess;
-            m_MailMessage.Headers.Add("Disposition-Notification-To", "<notify@mail.example>");
+            m_MailMessage.Headers.Set("Disposition-Notification-To", "<notify@mail.example>");
 
             // The body is built from <p> fragments, so it must be sent as HTML.
             m_MailMessage.IsBodyHtml = true;
@@ -501,6 +502,7 @@ namespace Weighing_System
                     m_DataSetProcess.Dispose();
                     report.Dispose();
                     m_MailMessage.Dispose();
+                    m_SmtpClient.Dispose();
                 }
 
                 // If disposing is false, 
@@ -609,6 +611,9 @@ namespace Weighing_System
         {
             foreach (DataTable table in m_DataSet.Tables)
             {
+                DataColumn column0 = new DataColumn("FaceImage", typeof(System.Drawing.Bitmap));
+                table.Columns.Add(column0);
+
                 DataColumn column1 = new DataColumn("SignatureImage", typeof(System.Drawing.Bitmap));
                 table.Columns.Add(column1);
 
@@ -800,10 +805,10 @@ namespace Weighing_System
                 foreach (DataTable table in m_DataSet.Tables)
                 {
                     // Doubling single quotes keeps the value a valid Select literal. For example,
-                    // O'Brien becomes 'O''Brien'.
+                    // O'Brien becomes 'O''Brien'. The rows are this department's (s) of that value.
                     depRefNo = String.Format(columnName + "= '{0}'", Regex.Replace(toDeleteList[j], "[']", "''"));
 
-                    DataRow[] rows = table.Select(depRefNo);
+                    DataRow[] rows = table.Select(s + " AND " + depRefNo);
                     if (c == 0)
                     {
                         m_DataSetProcess.Tables.Add(table.Clone());
@@ -835,7 +840,7 @@ namespace Weighing_System
                             TimeSpan tsOrders = new TimeSpan(0, 0, 0, 1, 0);
                             DateTime newDtOrders = dtOrders.Add(tsOrders);
 
-                            gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(toDeleteList[j], "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString() + "'";
+                            gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(toDeleteList[j], "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString("s") + "'";
 
                             gcOrders.ReadCollection();
                             decimal DailyDeliveredQuantity = 0;
@@ -885,7 +890,7 @@ namespace Weighing_System
                                 TimeSpan tsOrders = new TimeSpan(0, 0, 0, 1, 0);
                                 DateTime newDtOrders = dtOrders.Add(tsOrders);
 
-                                gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(rows[l]["ProjectClientName"].ToString(), "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString() + "'";
+                                gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(rows[l]["ProjectClientName"].ToString(), "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString("s") + "'";
 
                                 gcOrders.ReadCollection();
                                 decimal DailyDeliveredQuantity = 0;

@@ -103,7 +103,7 @@ namespace Weighing_System
 			sb.AppendFormat ("{0},", QBAssetAccount);
 			sb.AppendFormat ("{0},", QuotedString(Remarks));
 			sb.AppendFormat ("{0},", InventoryAmount);
-			sb.AppendFormat ("{0},", CostUnitPrice);
+			sb.AppendFormat ("{0}", CostUnitPrice);
 			return sb.ToString ();
 		}
 	}

@@ -147,14 +147,15 @@ namespace Weighing_System
 		/// <returns></returns>
 		public override string ToString()
 		{
-			// Starts from the base record's text, and each field after it ends with a comma except
-			// the last, so the line stays one delimited row.
-			StringBuilder sb = new StringBuilder(base.ToString());
+			// Starts from the base record's text and a comma, and each field after it ends with a
+			// comma except the last, so the line stays one delimited row.
+			StringBuilder sb = new StringBuilder(base.ToString() + ",");
 			sb.AppendFormat("{0},", DriversLicenseNbr);
 			sb.AppendFormat("{0},", DriversLicense);
 			// A null date gives an empty string here, which leaves that column empty.
 			sb.AppendFormat("{0},", DateOfBirth.ToString());
 			sb.AppendFormat("{0},", QuotedString(Employeer));
+			sb.AppendFormat("{0},", QuotedString(EmployeerPhone));
 			sb.AppendFormat("{0},", Height);
 			sb.AppendFormat("{0},", Weight);
 			sb.AppendFormat("{0},", EyeColor);

@@ -256,10 +256,27 @@ namespace Weighing_System.Tests
                 Dialogs.Field<DateTimePicker>(batch, "dateTimePicker4").Value = DateTime.Today.AddHours(23.9);
                 Dialogs.Field<ComboBox>(batch, "criteriaDefbx").Text = "Client Name";
                 Dialogs.Field<TextBox>(batch, "searchCriteriaTxbx").Text = "cm";
-                Dialogs.Field<Button>(batch, "searchButton").PerformClick();
+                // A day-first culture whose dates SQL Server doesn't read as typed.
+                System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("nl-NL");
+                try
+                {
+                    Assert.Empty(Dialogs.Answer(Dialogs.Field<Button>(batch, "searchButton").PerformClick, f => DialogResult.OK));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
                 DataGridView grid = Dialogs.Field<DataGridView>(batch, "dataGridView1");
                 Assert.Equal("Customer", grid.Columns[3].HeaderText);
                 Assert.Equal("Acme", grid.Rows.Cast<DataGridViewRow>().Single().Cells[3].Value);
+
+                // Voided tickets are listed when asked for, with a filter type but no text.
+                Engine.ExtecuteSQLReturnResult("UPDATE Orders SET RecordDeleted = 1");
+                Dialogs.Field<CheckBox>(batch, "voidCheckBox1").Checked = true;
+                Dialogs.Field<TextBox>(batch, "searchCriteriaTxbx").Text = string.Empty;
+                Dialogs.Field<Button>(batch, "searchButton").PerformClick();
+                Assert.Single(grid.Rows.Cast<DataGridViewRow>());
                 batch.Close();
             }
         }
@@ -314,6 +331,10 @@ namespace Weighing_System.Tests
                 FinishTicket(form, 1);
                 FinishTicket(form, 2);
                 FinishTicket(form, 1);
+                FinishTicket(form, 1);
+                // The fourth ticket is another department's.
+                Engine.ExtecuteSQLReturnResult("INSERT INTO Departments (Name, RefNo, CompanyID, RecordDeleted) VALUES ('Yard', 2, 1, 0)");
+                Engine.ExtecuteSQLReturnResult("UPDATE Orders SET DepartmentID = 2 WHERE ID = 4");
                 Engine.ExtecuteSQLReturnResult("UPDATE Departments SET GroupEmailType = " + (int)GroupEmailTypes.GroupByCustomer);
                 BOLibrary.CurrentDepartment.Reload();
                 Set("TicketTemplate", Path.Combine(TestDatabase.Folder, "Recipts", "Ticket.mrt"));
@@ -323,6 +344,22 @@ namespace Weighing_System.Tests
                 Assert.Equal(new[] { "1", "3" }, Regex.Matches(acme, @"WEIGHT TICKET No\. (\d+)").Cast<Match>().Select(m => m.Groups[1].Value));
                 Assert.DoesNotContain("Bolt", acme);
                 Assert.Contains("WEIGHT TICKET No. 2", AttachedPdfText(mails.Single(m => m.Contains("Bolt"))));
+
+                // Ungrouped, in one mail, with the face picture of the first ticket, in MediaPath
+                // itself. Mono reads a picture by the path as the program joins it, with a
+                // backslash, which MONO_IOMAP maps for the check that the file exists only.
+                Engine.ExtecuteSQLReturnResult("UPDATE Departments SET GroupEmailType = " + (int)GroupEmailTypes.NoGrouping);
+                BOLibrary.CurrentDepartment.Reload();
+                BOLibrary.MediaPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(BOLibrary.MediaPath);
+                using (System.Drawing.Bitmap face = new System.Drawing.Bitmap(4, 4))
+                {
+                    face.Save(Path.Combine(BOLibrary.MediaPath, "face.png"));
+                    face.Save(BOLibrary.MediaPath + "\\face.png");
+                }
+                Engine.ExtecuteSQLReturnResult("UPDATE Orders SET FaceImagePath = 'face.png' WHERE ID = 1");
+                Assert.Equal(new[] { "1", "2", "3" }, Regex.Matches(AttachedPdfText(Mailed(() => Tool(form, "E-mail today's tickets"), 1).Single()), @"WEIGHT TICKET No\. (\d+)")
+                    .Cast<Match>().Select(m => m.Groups[1].Value));
             }
         }
 

@@ -139,7 +139,8 @@ namespace Weighing_System.Tests
             IImportFormatReader sellers = ImportFormatReader.ImportReader(ImportFormat.CSV, ImportType.Seller, CsvFile(
                 "Name,Address1,Address2,PostCode,PostOffice,State,Tel1,Tel2,Fax1,Fax2,Email,Web,TaxExempt,VATPercent,DLNbr,DL,DateOfBirth,Employeer,EmployeerPhone,Height,Weight,EyeColor,HairColor,Marks,Sex,Race,FirstName,MiddleName,LastName,Remarks,IDExpiration",
                 "Ed Young,5 Bay Rd,,,Miami,FL,,,,,,,TRUE,0,D123,FL,1980-05-17,Yard Inc,555-0500,6ft,180,brown,black,,M,W,Ed,J,Young,walk-in,"));
-            Assert.Single(sellers.Import());
+            // Turned back to text, as for the reject file, it keeps every column in its place.
+            Assert.Contains("Yard Inc,555-0500,6ft,180,", Assert.Single(sellers.Import()).ToString());
             Assert.Equal(0, sellers.FailedRecords);
             Client seller = new Client();
             seller.Read(1);

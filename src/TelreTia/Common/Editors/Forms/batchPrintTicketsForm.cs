@@ -31,6 +31,7 @@ namespace TelreTia.Common.Editors.Forms
         private TextBox searchCriteriaTxbx;
         private ComboBox criteriaDefbx;
         private Label sortLabel;
+        private Font voidFont;
 
         public batchPrintTicketsForm()
         {
@@ -40,11 +41,10 @@ namespace TelreTia.Common.Editors.Forms
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // Each bound is the date picker's text plus the time picker's text, so its format
-            // follows the pickers and the current culture. SQL Server receives it as literal text
-            // and must be able to parse it.
-            string startDate = dateTimePicker1.Text + " " + dateTimePicker3.Text;
-            string endDate = dateTimePicker2.Text + " " + dateTimePicker4.Text;
+            // Each bound is the date picker's date at the time picker's time, as ISO 8601 text
+            // (yyyy-MM-ddTHH:mm:ss), which SQL Server reads alike whatever the culture.
+            string startDate = (dateTimePicker1.Value.Date + dateTimePicker3.Value.TimeOfDay).ToString("s");
+            string endDate = (dateTimePicker2.Value.Date + dateTimePicker4.Value.TimeOfDay).ToString("s");
             string searchCriteria = searchCriteriaTxbx.Text;
             string searchCriteriaDef = criteriaDefbx.Text;
             bool recordDeleted = voidCheckBox1.Checked;
@@ -113,9 +113,9 @@ namespace TelreTia.Common.Editors.Forms
                             break;
                     }
                 }
-                else if (recordDeleted == true && searchCriteriaDef == "" && searchCriteria == "")
+                else if (recordDeleted == true)
                 {
-                    // No filter text and voided tickets wanted, so only the date window applies.
+                    // No complete filter and voided tickets wanted, so only the date window applies.
                     query = "SELECT ID, DepRunningNo, VehicleRegNo, SupplierName, RecordDeleted FROM ORDERS WHERE RecordCreated > '" + startDate + "'" +
                               "AND RecordCreated < '" + endDate + "'";
                 }
@@ -163,7 +163,7 @@ namespace TelreTia.Common.Editors.Forms
                             break;
                     }
                 }
-                else if (recordDeleted == true && searchCriteriaDef == "" && searchCriteria == "")
+                else if (recordDeleted == true)
                 {
                     query = "SELECT ID, DepRunningNo, VehicleRegNo, ClientName, RecordDeleted FROM ORDERS WHERE RecordCreated > '" + startDate + "'" +
                               "AND RecordCreated < '" + endDate + "'";
@@ -297,7 +297,7 @@ namespace TelreTia.Common.Editors.Forms
                 if (((Boolean)dataGridView1.Rows[e.RowIndex].Cells["RecordDeleted"].Value) == true)
                 {
                     e.CellStyle.BackColor = Color.Red;
-                    e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Italic);
+                    e.CellStyle.Font = voidFont ?? (voidFont = new Font(e.CellStyle.Font, FontStyle.Italic));
                 }
             }
         }
@@ -311,6 +311,8 @@ namespace TelreTia.Common.Editors.Forms
             {
                 components.Dispose();
             }
+            if (disposing && voidFont != null)
+                voidFont.Dispose();
             base.Dispose(disposing);
         }
 
