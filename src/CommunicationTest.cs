@@ -140,7 +140,7 @@ namespace Weighing_System
 		{
 			try
 			{
-				if (this.checkBox2.Checked || !this.serialPort.IsOpen)
+				if (this.checkBox2.Checked)
 				{
 					this.serialPort.Open();
 					this.checkBox2.Text = "Close port";

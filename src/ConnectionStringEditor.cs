@@ -152,7 +152,7 @@ namespace Weighing_System
             txtServer.TextChanged -= new EventHandler(OnServerDetailsChanged);
             txtPassword.TextChanged -= new EventHandler(OnServerDetailsChanged);
             txtUserID.TextChanged -= new EventHandler(OnServerDetailsChanged);
-            chkIntegratedSecurity.CheckedChanged -= new EventHandler(OnServerDetailsChanged);
+            chkIntegratedSecurity.CheckedChanged -= new EventHandler(chkIntegratedSecurity_CheckedChanged);
             cboDatabase.TextChanged -= new EventHandler(OnDatabaseDetailsChanged);
         }
 
@@ -289,10 +289,10 @@ namespace Weighing_System
                 using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection())
                 {
                     string connStr = _connectionStringSetting.ConnectionString;
-                    // Removing the typed database name leaves Initial Catalog empty, so the list
-                    // can be read even when that database does not exist yet.
+                    // Emptying Initial Catalog lets the list be read even when the typed database
+                    // does not exist yet.
                     if (cboDatabase.Text.Length > 0)
-                        connStr = connStr.Replace(cboDatabase.Text, string.Empty);
+                        connStr = new SqlConnectionStringBuilder(connStr) { InitialCatalog = string.Empty }.ConnectionString;
                     // The short 3-second timeout keeps the dialog from hanging long on a wrong
                     // server name.
                     con.ConnectionString = connStr + ";Connection Timeout = 3";
@@ -382,7 +382,7 @@ namespace Weighing_System
             {
                 // Connects to master because the target database may not exist yet. Every later
                 // step depends on this check passing.
-                using (SqlConnection connection = new SqlConnection(this.ConnectionString(cboDatabase.Text).Replace(cboDatabase.Text, "master") + ";Connect Timeout=10"))
+                using (SqlConnection connection = new SqlConnection(new SqlConnectionStringBuilder(this.ConnectionString(cboDatabase.Text)) { InitialCatalog = "master" }.ConnectionString + ";Connect Timeout=10"))
                 {
                     SqlCommand command = new SqlCommand();
                     command.Connection = connection;
@@ -476,8 +476,23 @@ namespace Weighing_System
                     else // create a database
                         type.InvokeMember("ResolveExistingDatabaseFileNotAttached", BindingFlags.InvokeMethod, null, instance, new object[] { tempSettings, files, false });
                 }
-                // Validate runs in both cases, after any leftover files have been dealt with.
-                type.InvokeMember("Validate", BindingFlags.InvokeMethod, null, instance, new object[] { tempSettings });
+                // Validate runs in both cases, after any leftover files have been dealt with. A
+                // database it could not create or complete, reported or thrown, stops setup here.
+                string failure = "The database could not be created.";
+                try
+                {
+                    if ((bool)type.InvokeMember("Validate", BindingFlags.InvokeMethod, null, instance, new object[] { tempSettings }))
+                        failure = null;
+                }
+                catch (TargetInvocationException ex)
+                {
+                    failure += "\r\n" + ex.InnerException.Message;
+                }
+                if (failure != null)
+                {
+                    MessageBox.Show(failure, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return false;
+                }
             }
 
             instance = null;
@@ -521,9 +536,9 @@ namespace Weighing_System
         /// <returns></returns>
         public string ConnectionString(string databaseName)
         {
-            // Builds the string from the control text, not from the setting object. For example,
-            // server "SRV1", database "Scales" and integrated security give
-            // "SERVER=SRV1;Integrated Security=True;Initial Catalog=Scales".
+            // Builds the string from the control text, not from the setting object, each value
+            // quoted where it needs it. For example, server "SRV1", database "Scales" and
+            // integrated security give "Data Source=SRV1;Initial Catalog=Scales;Integrated Security=True".
             string server = string.Empty;
             string database = string.Empty;
             string uid = string.Empty;
@@ -533,11 +548,15 @@ namespace Weighing_System
             database = cboDatabase.Text;
             uid = txtUserID.Text;
             password = txtPassword.Text;
-            string connectionString = "SERVER=" + server + ";";
-            connectionString += chkIntegratedSecurity.Checked ?
-                "Integrated Security=True;Initial Catalog=" + database :
-                "UID=" + uid + ";PWD=" + password + ";Initial Catalog=" + database;
-            return connectionString;
+            SqlConnectionStringBuilder connectionString = new SqlConnectionStringBuilder { DataSource = server, InitialCatalog = database };
+            if (chkIntegratedSecurity.Checked)
+                connectionString.IntegratedSecurity = true;
+            else
+            {
+                connectionString.UserID = uid;
+                connectionString.Password = password;
+            }
+            return connectionString.ConnectionString;
         }
 
         /// <summary>

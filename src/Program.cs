@@ -66,13 +66,20 @@ namespace Weighing_System
             {
                 if (oDgProcess.Id != DgProcess.Id)
                 {
-                    if (oDgProcess.MainModule.FileName == DgProcess.MainModule.FileName)
+                    // Another user's copy can't be read, and is not this user's to focus.
+                    try
                     {
-                        if (oDgProcess.MainWindowHandle != IntPtr.Zero)
+                        if (oDgProcess.MainModule.FileName == DgProcess.MainModule.FileName)
                         {
-                            hWnd = oDgProcess.MainWindowHandle;
-                            return hWnd;
+                            if (oDgProcess.MainWindowHandle != IntPtr.Zero)
+                            {
+                                hWnd = oDgProcess.MainWindowHandle;
+                                return hWnd;
+                            }
                         }
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
                     }
                 }
             }
@@ -256,7 +263,7 @@ namespace Weighing_System
                 if (seconds > 1d)
                     EDLibrary.SplashScreen.ShowMessage("Database validation completed in " + seconds.ToString("###,##0.0") + " seconds");
                 else
-                    EDLibrary.SplashScreen.ShowMessage("Database validation succeeded");
+                    EDLibrary.SplashScreen.ShowMessage(ValidDB ? "Database validation succeeded" : "Database validation failed");
 
                 EDLibrary.SplashScreen.ShowReplication(Engine.IsReplicationSubscriber);
 
@@ -323,7 +330,7 @@ namespace Weighing_System
                         if (seconds > 1d)
                             EDLibrary.SplashScreen.ShowMessage("Database validation completed in " + seconds.ToString("###,##0.0") + " seconds");
                         else
-                            EDLibrary.SplashScreen.ShowMessage("Database validation succeeded");
+                            EDLibrary.SplashScreen.ShowMessage(ValidDB ? "Database validation succeeded" : "Database validation failed");
 
                         EDLibrary.SplashScreen.ShowReplication(Engine.IsReplicationSubscriber);
 
@@ -368,7 +375,7 @@ namespace Weighing_System
                                     if (seconds > 1d)
                                         EDLibrary.SplashScreen.ShowMessage("Database validation completed in " + seconds.ToString("###,##0.0") + " seconds");
                                     else
-                                        EDLibrary.SplashScreen.ShowMessage("Database validation succeeded");
+                                        EDLibrary.SplashScreen.ShowMessage(ValidDB ? "Database validation succeeded" : "Database validation failed");
 
                                     EDLibrary.SplashScreen.ShowReplication(Engine.IsReplicationSubscriber);
                                     System.Threading.Thread.Sleep(1000);
@@ -543,7 +550,7 @@ namespace Weighing_System
             // return true.
             if (EDLibrary.MainDockManager != null)
             {
-                System.Drawing.Point p = new System.Drawing.Point((System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - frm.Width) / 2, (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - frm.Height) / 2);
+                System.Drawing.Point p = new System.Drawing.Point((System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - 700) / 2, (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height - 400) / 2);
                 frm.BoundsEx = new System.Drawing.Rectangle(p, new System.Drawing.Size(700, 400));
                 frm.Show(EDLibrary.MainDockManager);
             }
