@@ -478,19 +478,19 @@ namespace Weighing_System
                 }
                 // Validate runs in both cases, after any leftover files have been dealt with. A
                 // database it could not create or complete, reported or thrown, stops setup here.
-                string failure = "The database could not be created.";
+                bool validated = false;
+                string failure = string.Empty;
                 try
                 {
-                    if ((bool)type.InvokeMember("Validate", BindingFlags.InvokeMethod, null, instance, new object[] { tempSettings }))
-                        failure = null;
+                    validated = (bool)type.InvokeMember("Validate", BindingFlags.InvokeMethod, null, instance, new object[] { tempSettings });
                 }
                 catch (TargetInvocationException ex)
                 {
-                    failure += "\r\n" + ex.InnerException.Message;
+                    failure = "\r\n" + ex.InnerException.Message;
                 }
-                if (failure != null)
+                if (!validated)
                 {
-                    MessageBox.Show(failure, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show("The database could not be created." + failure, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
             }
