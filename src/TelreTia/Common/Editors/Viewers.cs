@@ -272,9 +272,9 @@ namespace TelreTia.Common.Editors
             m_Rows.DataSource = null;
             try
             {
-                using (System.Data.SqlClient.SqlConnection connection = DBAccess.OpenConnection())
-                using (System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(m_Query.Text, connection))
-                using (System.Data.SqlClient.SqlDataReader reader = command.ExecuteReader())
+                using (SqlConnection connection = DBAccess.OpenConnection())
+                using (SqlCommand command = new SqlCommand(m_Query.Text, connection))
+                using (SqlDataReader reader = command.ExecuteReader())
                 {
                     if (reader.FieldCount == 0)
                     {
@@ -282,13 +282,13 @@ namespace TelreTia.Common.Editors
                         m_Message.Text = reader.RecordsAffected + " row(s) affected";
                         return;
                     }
-                    System.Data.DataTable rows = new System.Data.DataTable();
+                    DataTable rows = new DataTable();
                     rows.Load(reader);
                     m_Rows.DataSource = rows;
                     m_Message.Text = rows.Rows.Count + " row(s)";
                 }
             }
-            catch (System.Data.SqlClient.SqlException ex)
+            catch (SqlException ex)
             {
                 m_Message.Text = ex.Message;
             }
