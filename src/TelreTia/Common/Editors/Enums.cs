@@ -1,5 +1,3 @@
-using System;
-
 namespace TelreTia.Common.Editors
 {
     /// <summary>
@@ -84,39 +82,5 @@ namespace TelreTia.Common.Editors
     public enum ObjectSelectionTypes
     {
         Single
-    }
-
-    /// <summary>
-    /// A message to show for a while.
-    /// </summary>
-    public class MessageEventArgs : EventArgs
-    {
-        public MessageEventArgs(string message, int displayMiliseconds)
-        {
-            Message = message;
-            DisplayMiliseconds = displayMiliseconds;
-        }
-
-        public string Message { get; private set; }
-
-        public int DisplayMiliseconds { get; private set; }
-    }
-
-    public delegate void MessageEventHandler(object sender, MessageEventArgs e);
-
-    /// <summary>
-    /// A main window that follows the language, units, prices and security of the current user.
-    /// </summary>
-    public interface IUICustomize
-    {
-        event MessageEventHandler ShowMessage;
-
-        void UpdateLanguage();
-
-        void UpdateMU();
-
-        void UpdatePrices();
-
-        void UpdateSecurity();
     }
 }
