@@ -29,14 +29,14 @@ namespace Weighing_System
         /// </summary>
         public void OnSocketEventHandler(object sender, SocketMessageEventArgs e)
         {
-            string[] s = e.Message.Replace(ManagerLibrary.EOF, string.Empty).Split('|');
-            if (s[s.Length - 1] != "PictureAquired")
+            string[] fields = e.Message.Replace(ManagerLibrary.EOF, string.Empty).Split('|');
+            if (fields[fields.Length - 1] != "PictureAquired")
                 return;
             for (int i = 0; i < EDLibrary.EditedOrdersCollections.Count; i++)
             {
                 Order order = EDLibrary.EditedOrdersCollections[i].EditedOrder;
-                if (i.ToString() == s[1])
-                    order.Lines[Convert.ToInt32(s[2])].Media.Add(new OrderMedia { MediaName = s[3] });
+                if (i.ToString() == fields[1])
+                    order.Lines[Convert.ToInt32(fields[2])].Media.Add(new OrderMedia { MediaName = fields[3] });
             }
         }
     }
