@@ -32,7 +32,7 @@ namespace Weighing_System
 
         private void ShowEvents()
         {
-            m_Grid.DataSource = EDLibrary.ReadTable("SELECT RecordCreated AS Time, Title, Text, UserName AS UserName, ComputerName AS Computer, Reference FROM Events WHERE RecordDeleted = 0 ORDER BY RecordCreated DESC, ID DESC");
+            m_Grid.DataSource = EDLibrary.ReadTable("SELECT RecordCreated AS Time, Title, Text, UserName, ComputerName AS Computer, Reference FROM Events WHERE RecordDeleted = 0 ORDER BY RecordCreated DESC, ID DESC");
         }
     }
 }
