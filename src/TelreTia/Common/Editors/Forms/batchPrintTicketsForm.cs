@@ -30,7 +30,7 @@ namespace TelreTia.Common.Editors.Forms
         private CheckBox voidCheckBox1;
         private TextBox searchCriteriaTxbx;
         private ComboBox criteriaDefbx;
-        private Label sortLabel;
+        private Label criteriaLabel;
         private Font voidFont;
 
         public batchPrintTicketsForm()
@@ -39,7 +39,7 @@ namespace TelreTia.Common.Editors.Forms
             
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void searchButton_Click(object sender, EventArgs e)
         {
             // Each bound is the date picker's date at the time picker's time, as ISO 8601 text
             // (yyyy-MM-ddTHH:mm:ss), which SQL Server reads alike whatever the culture.
@@ -327,7 +327,7 @@ namespace TelreTia.Common.Editors.Forms
             this.dateTimePicker4 = new System.Windows.Forms.DateTimePicker();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.criteriaDefbx = new System.Windows.Forms.ComboBox();
-            this.sortLabel = new System.Windows.Forms.Label();
+            this.criteriaLabel = new System.Windows.Forms.Label();
             this.searchCriteriaTxbx = new System.Windows.Forms.TextBox();
             this.voidCheckBox1 = new System.Windows.Forms.CheckBox();
             this.printButton = new System.Windows.Forms.Button();
@@ -344,7 +344,7 @@ namespace TelreTia.Common.Editors.Forms
             this.searchButton.TabIndex = 0;
             this.searchButton.Text = "SEARCH";
             this.searchButton.UseVisualStyleBackColor = true;
-            this.searchButton.Click += new System.EventHandler(this.button1_Click);
+            this.searchButton.Click += new System.EventHandler(this.searchButton_Click);
             // 
             // startDateLabel
             // 
@@ -402,7 +402,7 @@ namespace TelreTia.Common.Editors.Forms
             // groupBox1
             // 
             this.groupBox1.Controls.Add(this.criteriaDefbx);
-            this.groupBox1.Controls.Add(this.sortLabel);
+            this.groupBox1.Controls.Add(this.criteriaLabel);
             this.groupBox1.Controls.Add(this.searchCriteriaTxbx);
             this.groupBox1.Controls.Add(this.voidCheckBox1);
             this.groupBox1.Controls.Add(this.printButton);
@@ -432,14 +432,14 @@ namespace TelreTia.Common.Editors.Forms
             this.criteriaDefbx.Size = new System.Drawing.Size(121, 21);
             this.criteriaDefbx.TabIndex = 14;
             // 
-            // sortLabel
+            // criteriaLabel
             // 
-            this.sortLabel.AutoSize = true;
-            this.sortLabel.Location = new System.Drawing.Point(391, 52);
-            this.sortLabel.Name = "sortLabel";
-            this.sortLabel.Size = new System.Drawing.Size(119, 13);
-            this.sortLabel.TabIndex = 13;
-            this.sortLabel.Text = "Search Criteria Defined:";
+            this.criteriaLabel.AutoSize = true;
+            this.criteriaLabel.Location = new System.Drawing.Point(391, 52);
+            this.criteriaLabel.Name = "criteriaLabel";
+            this.criteriaLabel.Size = new System.Drawing.Size(119, 13);
+            this.criteriaLabel.TabIndex = 13;
+            this.criteriaLabel.Text = "Search Criteria Defined:";
             // 
             // searchCriteriaTxbx
             // 
