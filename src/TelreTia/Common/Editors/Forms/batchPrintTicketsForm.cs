@@ -231,8 +231,7 @@ namespace TelreTia.Common.Editors.Forms
                     // picks whole selected rows.
                     if (dataGridView1.Rows[i].Cells[0].Selected == true)
                     {
-                        object objData = dataGridView1.Rows[i].Cells[0].Value;
-                        ID = System.Convert.ToInt32(objData);
+                        ID = System.Convert.ToInt32(dataGridView1.Rows[i].Cells[0].Value);
                         order.Read(ID);
                         PrintOrderInStimulSoftFormat(order, true, false, "recipt");
                     }
