@@ -651,7 +651,7 @@ namespace Weighing_System
                             // Signature text is stored as a string. Code page 1252 turns each
                             // character back into a single byte before the bitmap is decoded.
                             MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding(1252).GetBytes(rows[i]["OrderSignature"].ToString()));
-                            System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap((Stream)ms);
+                            System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap(ms);
                             rows[i]["SignatureImage"] = imageNew;
                         }
                     }
@@ -659,7 +659,7 @@ namespace Weighing_System
                     if (rows[i]["USerSignature"].ToString() != "")
                     {
                         MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding(1252).GetBytes(rows[i]["UserSignature"].ToString()));
-                        System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap((Stream)ms);
+                        System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap(ms);
                         rows[i]["UserSignatureImage"] = imageNew;
                     }
 
@@ -749,7 +749,7 @@ namespace Weighing_System
                         if (rows[i]["OrderSignature"].ToString() != "")
                         {
                             MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding(1252).GetBytes(rows[i]["OrderSignature"].ToString()));
-                            System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap((Stream)ms);
+                            System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap(ms);
                             rows[i]["SignatureImage"] = imageNew;
                         }
                     }
@@ -757,7 +757,7 @@ namespace Weighing_System
                     if (rows[i]["USerSignature"].ToString() != "")
                     {
                         MemoryStream ms = new MemoryStream(System.Text.Encoding.GetEncoding(1252).GetBytes(rows[i]["UserSignature"].ToString()));
-                        System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap((Stream)ms);
+                        System.Drawing.Bitmap imageNew = new System.Drawing.Bitmap(ms);
                         rows[i]["UserSignatureImage"] = imageNew;
                     }
 
