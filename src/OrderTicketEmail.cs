@@ -388,8 +388,8 @@ namespace Weighing_System
                 {
                     // Builds the format string with one zero per decimal. For example, 3 unit
                     // decimals gives "###,###,##0.000".
-                    report["WeightsFormat"] = "###,###,##0." + new string(Convert.ToChar("0"), EDLibrary.DefaultUnitDecimals);
-                    report["CurrencyFormat"] = "###,###,##0." + new string(Convert.ToChar("0"), EDLibrary.DefaultCurrencyDecimals);
+                    report["WeightsFormat"] = "###,###,##0." + new string('0', EDLibrary.DefaultUnitDecimals);
+                    report["CurrencyFormat"] = "###,###,##0." + new string('0', EDLibrary.DefaultCurrencyDecimals);
                     report["CustomDateFormat"] = EDLibrary.CustomDateFormat; 
                 }
                 catch (Exception exc)
