@@ -690,7 +690,7 @@ namespace Weighing_System
         /// </summary>
         public void SendGroupEmailBy(string columnName, string s, int c, int tableIndex, int rowIndex, int mailIndex)
         {
-            List<string> toDeleteList = new List<string>();
+            List<string> groupValues = new List<string>();
             int x;
 
             foreach (DataTable table in m_DataSet.Tables)
@@ -776,7 +776,7 @@ namespace Weighing_System
                         }
                     }
                     else
-                        toDeleteList.Add(rows[i][columnName].ToString());
+                        groupValues.Add(rows[i][columnName].ToString());
                 }
                 if (rowIndex != 0)
                 {
@@ -787,28 +787,28 @@ namespace Weighing_System
 
             // Sorting brings equal values next to each other, so the loop below can drop
             // duplicates. For example, [B, A, B] becomes [A, B, B] and then [A, B].
-            toDeleteList.Sort();
+            groupValues.Sort();
             x = 0;
 
-            while (x < toDeleteList.Count - 1)
+            while (x < groupValues.Count - 1)
             {
-                if (toDeleteList[x] == toDeleteList[x + 1])
-                    toDeleteList.RemoveAt(x);
+                if (groupValues[x] == groupValues[x + 1])
+                    groupValues.RemoveAt(x);
                 else
                     x++;
             }
 
-            for (int j = 0; j < toDeleteList.Count; j++)
+            for (int j = 0; j < groupValues.Count; j++)
             {
-                string depRefNo = string.Empty;
+                string groupFilter = string.Empty;
 
                 foreach (DataTable table in m_DataSet.Tables)
                 {
                     // Doubling single quotes keeps the value a valid Select literal. For example,
                     // O'Brien becomes 'O''Brien'. The rows are this department's (s) of that value.
-                    depRefNo = String.Format(columnName + "= '{0}'", Regex.Replace(toDeleteList[j], "[']", "''"));
+                    groupFilter = String.Format(columnName + "= '{0}'", Regex.Replace(groupValues[j], "[']", "''"));
 
-                    DataRow[] rows = table.Select(s + " AND " + depRefNo);
+                    DataRow[] rows = table.Select(s + " AND " + groupFilter);
                     if (c == 0)
                     {
                         m_DataSetProcess.Tables.Add(table.Clone());
@@ -840,7 +840,7 @@ namespace Weighing_System
                             TimeSpan tsOrders = new TimeSpan(0, 0, 0, 1, 0);
                             DateTime newDtOrders = dtOrders.Add(tsOrders);
 
-                            gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(toDeleteList[j], "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString("s") + "'";
+                            gcOrders.Criteria = "RecordDeleted = 0 AND DepartmentID = " + BusinessObjects.BOLibrary.CurrentDepartment.ID.ToString() + " AND ProjectName = '" + Regex.Replace(groupValues[j], "[']", "''") + "' AND S2_DateTime < '" + newDtOrders.ToString("s") + "'";
 
                             gcOrders.ReadCollection();
                             decimal DailyDeliveredQuantity = 0;
@@ -911,7 +911,7 @@ namespace Weighing_System
                 }
                 // One email per distinct value. The filter expression doubles as the name that
                 // goes into the PDF file name.
-                CreatePdfAndEmail(depRefNo, mailIndex++);
+                CreatePdfAndEmail(groupFilter, mailIndex++);
                 m_DataSetProcess.Tables[tableIndex].Clear();
             }
         }
