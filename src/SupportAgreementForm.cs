@@ -21,7 +21,7 @@ namespace Weighing_System
             InitializeComponent();
         }
 
-        private void BackupAgreementForm_Load(object sender, EventArgs e)
+        private void SupportAgreementForm_Load(object sender, EventArgs e)
         {
             richTextBox1.AppendText(Weighing_System.Properties.Resources.SUPPORT);
 
@@ -42,7 +42,7 @@ namespace Weighing_System
             }
         }
 
-        private void BackupContinueButton_Click(object sender, EventArgs e)
+        private void btnSupportAgreement_Click(object sender, EventArgs e)
         {
             Close();
 
@@ -96,7 +96,7 @@ namespace Weighing_System
             btnSupportAgreement.TabIndex = 4;
             btnSupportAgreement.Text = "I AGREE";
             btnSupportAgreement.UseVisualStyleBackColor = false;
-            btnSupportAgreement.Click += new System.EventHandler(BackupContinueButton_Click);
+            btnSupportAgreement.Click += new System.EventHandler(btnSupportAgreement_Click);
             // 
             // richTextBox1
             // 
@@ -122,7 +122,7 @@ namespace Weighing_System
             this.Name = "SupportAgreementForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Support Agreement";
-            this.Load += new System.EventHandler(this.BackupAgreementForm_Load);
+            this.Load += new System.EventHandler(this.SupportAgreementForm_Load);
             ResumeLayout(false);
         }
     }

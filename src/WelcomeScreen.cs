@@ -9,7 +9,7 @@ namespace Weighing_System
     /// <summary>
     /// Start-up window that lists setup tasks, how-to videos and support links. Each entry's Text
     /// is also the key used to dispatch its action, so the item text set in InitializeComponent
-    /// must match the strings tested in listView1_MouseClick and Action exactly.
+    /// must match the strings tested in WelcomeScreenLV_MouseClick and Action exactly.
     /// </summary>
     public class WelcomeScreen : Form
     {
@@ -67,7 +67,7 @@ namespace Weighing_System
         /// <summary>
         /// Reads the first selected item, so it relies on the click having selected an entry.
         /// </summary>
-        private void listView1_MouseClick(object sender, MouseEventArgs e)
+        private void WelcomeScreenLV_MouseClick(object sender, MouseEventArgs e)
         {
             String selection = this.WelcomeScreenLV.SelectedItems[0].Text;
             // These five entries have one behaviour only and run at once with an empty menu
@@ -85,7 +85,7 @@ namespace Weighing_System
         /// <summary>
         /// The menu item acts on whatever is still selected in the list when the mouse is released.
         /// </summary>
-        private void tsmWatchVide_MouseUp(object sender, MouseEventArgs e)
+        private void tsmWatchVideo_MouseUp(object sender, MouseEventArgs e)
         {
             this.Action(this.WelcomeScreenLV.SelectedItems[0].Text, "Watch");
         }
@@ -99,7 +99,7 @@ namespace Weighing_System
         #region Methods
         /// <summary>
         /// cmSelection "Action" opens the matching editor, but only when the user's permission for
-        /// that editor is not NoPermissions. If the permission is missing, nothing happens and no
+        /// that editor is not NoAccess. If the permission is missing, nothing happens and no
         /// message is shown. Any other cmSelection value plays the video. Entries without a video
         /// or editor choice ignore cmSelection.
         /// </summary>
@@ -373,7 +373,7 @@ namespace Weighing_System
 
         /// <summary>
         /// Items 13 to 16 form the support group and match the direct-action names in
-        /// listView1_MouseClick. Image indexes point into WelcomeLVImageList, so reordering its
+        /// WelcomeScreenLV_MouseClick. Image indexes point into WelcomeLVImageList, so reordering its
         /// images changes the icons.
         /// </summary>
         private void InitializeComponent()
@@ -549,7 +549,7 @@ namespace Weighing_System
             this.WelcomeScreenLV.TabIndex = 1;
             this.WelcomeScreenLV.UseCompatibleStateImageBehavior = false;
             this.WelcomeScreenLV.SelectedIndexChanged += new System.EventHandler(this.WelcomeScreenLV_SelectedIndexChanged);
-            this.WelcomeScreenLV.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listView1_MouseClick);
+            this.WelcomeScreenLV.MouseClick += new System.Windows.Forms.MouseEventHandler(this.WelcomeScreenLV_MouseClick);
             // 
             // cmsWelcomeScreen
             // 
@@ -565,7 +565,7 @@ namespace Weighing_System
             this.tsmWatchVideo.Name = "tsmWatchVideo";
             this.tsmWatchVideo.Size = new System.Drawing.Size(155, 22);
             this.tsmWatchVideo.Text = "Watch Video";
-            this.tsmWatchVideo.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tsmWatchVide_MouseUp);
+            this.tsmWatchVideo.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tsmWatchVideo_MouseUp);
             // 
             // tsmAction
             // 
