@@ -96,19 +96,19 @@ namespace Weighing_System
 		{
 			try
 			{
-				char c = Convert.ToChar(2);
-				char c1 = Convert.ToChar(3);
-				char c2 = Convert.ToChar(13);
-				char c3 = Convert.ToChar(10);
-				char c4 = Convert.ToChar(5);
-				char c5 = Convert.ToChar(9);
-				char c6 = Convert.ToChar(17);
-				char c7 = Convert.ToChar(18);
+				char stx = Convert.ToChar(2);
+				char etx = Convert.ToChar(3);
+				char cr = Convert.ToChar(13);
+				char lf = Convert.ToChar(10);
+				char enq = Convert.ToChar(5);
+				char tab = Convert.ToChar(9);
+				char dc1 = Convert.ToChar(17);
+				char dc2 = Convert.ToChar(18);
 				// Tags become control characters and each <WAIT> splits the text. Every piece is
 				// written and followed by 500 ms on this thread, so "<STX>12<WAIT><ETX>" sends
 				// STX+"12", waits, sends ETX, then waits again. Nothing is sent while the port is
 				// closed.
-				string[] strArrays = this.txtSend1.Text.Replace("<STX>", c.ToString()).Replace("<ETX>", c1.ToString()).Replace("<CR>", c2.ToString()).Replace("<LF>", c3.ToString()).Replace("<ENQ>", c4.ToString()).Replace("<TAB>", c5.ToString()).Replace("<DC1>", c6.ToString()).Replace("<DC2>", c7.ToString()).Split(new string[] { "<WAIT>" }, StringSplitOptions.None);
+				string[] strArrays = this.txtSend1.Text.Replace("<STX>", stx.ToString()).Replace("<ETX>", etx.ToString()).Replace("<CR>", cr.ToString()).Replace("<LF>", lf.ToString()).Replace("<ENQ>", enq.ToString()).Replace("<TAB>", tab.ToString()).Replace("<DC1>", dc1.ToString()).Replace("<DC2>", dc2.ToString()).Split(new string[] { "<WAIT>" }, StringSplitOptions.None);
 				if (this.serialPort.IsOpen)
 				{
 					string[] strArrays1 = strArrays;
