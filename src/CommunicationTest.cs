@@ -74,7 +74,7 @@ namespace Weighing_System
 			try
 			{
 				string[] strArrays = this.txtChar.Text.Split(new char[] { ',' });
-				for (int i = 0; i < (int)strArrays.Length; i++)
+				for (int i = 0; i < strArrays.Length; i++)
 				{
 					string str = strArrays[i];
 					if (!string.IsNullOrEmpty(str))
@@ -111,10 +111,9 @@ namespace Weighing_System
 				string[] strArrays = this.txtSend1.Text.Replace("<STX>", stx.ToString()).Replace("<ETX>", etx.ToString()).Replace("<CR>", cr.ToString()).Replace("<LF>", lf.ToString()).Replace("<ENQ>", enq.ToString()).Replace("<TAB>", tab.ToString()).Replace("<DC1>", dc1.ToString()).Replace("<DC2>", dc2.ToString()).Split(new string[] { "<WAIT>" }, StringSplitOptions.None);
 				if (this.serialPort.IsOpen)
 				{
-					string[] strArrays1 = strArrays;
-					for (int i = 0; i < (int)strArrays1.Length; i++)
+					for (int i = 0; i < strArrays.Length; i++)
 					{
-						string str = strArrays1[i];
+						string str = strArrays[i];
 						this.serialPort.Write(str);
 						Thread.Sleep(500);
 					}
@@ -391,7 +390,7 @@ namespace Weighing_System
 		{
 			base.ContentWindow.FloatWindow.EnableFixedSize = true;
 			base.ContentWindow.FloatWindow.FixedWindowSize = new Size(800, 488);
-			((Form)base.ContentWindow.FloatWindow).Location = new Point((AppLibrary.MainDockManager.FindForm().Location.X + (AppLibrary.MainDockManager.FindForm().Width - base.Width) / 2), (AppLibrary.MainDockManager.FindForm().Location.Y + (AppLibrary.MainDockManager.FindForm().Height - base.Height) / 2));
+			base.ContentWindow.FloatWindow.Location = new Point((AppLibrary.MainDockManager.FindForm().Location.X + (AppLibrary.MainDockManager.FindForm().Width - base.Width) / 2), (AppLibrary.MainDockManager.FindForm().Location.Y + (AppLibrary.MainDockManager.FindForm().Height - base.Height) / 2));
 		}
 
 		private void ShowReceived(string received)
