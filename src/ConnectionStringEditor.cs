@@ -373,7 +373,7 @@ namespace Weighing_System
             DateTime now = DateTime.Now;
             // Pumps window messages for one second so the form can repaint, for example after the
             // earlier connection-failed message, before the blocking work below.
-            while (DateTime.Now.Subtract(now).TotalSeconds < (double)1)
+            while (DateTime.Now.Subtract(now).TotalSeconds < 1)
             {
                 Application.DoEvents();
             }
@@ -692,7 +692,7 @@ namespace Weighing_System
         /// <param name="e"></param>
         private void dbm_ExecutionFailed(object sender, DatabaseManagerEventArgs e)
         {
-            MessageBox.Show(this as IWin32Window, e.Exception == null ? e.Message : e.Exception.Message);
+            MessageBox.Show(this, e.Exception == null ? e.Message : e.Exception.Message);
         }
 
         /// <summary>
