@@ -296,14 +296,14 @@ namespace TelreTia.Common.Editors
     }
 
     /// <summary>
-    /// A message window (named by MainForm.3's using alias only).
+    /// A message window (named by MainForm.TicketStatusAndPrint's using alias only).
     /// </summary>
     public class Message : Form
     {
     }
 
     /// <summary>
-    /// The entry of a product's real quantities (named by MainForm.3's using alias only).
+    /// The entry of a product's real quantities (named by MainForm.TicketStatusAndPrint's using alias only).
     /// </summary>
     public class ProductRealEntry : Form
     {
