@@ -130,10 +130,10 @@ namespace Weighing_System
 
         private void EditedOrdersCollections_ActiveOrderFinished(object sender, EventArgs e)
         {            
-            // b stays true only if no payment step reopened the ticket; everything inside "if (b)"
+            // stayedFinished stays true only if no payment step reopened the ticket; everything inside "if (stayedFinished)"
             // depends on it.
             bool bDespensed = true;
-            bool b = true;
+            bool stayedFinished = true;
             decimal amouintpaids = 0;
             if (BOLibrary.CurrentDepartment.BusinessType == BusinessTypes.Recycling)
             {
@@ -172,7 +172,7 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace Weighing_System
                         {
                             // With multiple payments allowed, the ticket stays finished only when
                             // the recorded payments exactly match the order total. Otherwise it
-                            // returns to Ready_To_Finish and b stops printing, export and the
+                            // returns to Ready_To_Finish and stayedFinished stops printing, export and the
                             // activity record below.
                             amouintpaids = DBAccess.GetSum("Payments", "Value", "RecordDeleted = 0 AND OrderId = " + m_CurrentOrder.ID);
                             if(amouintpaids != m_CurrentOrder.Lines.TotalOrder())
@@ -202,7 +202,7 @@ namespace Weighing_System
                                 m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                                 m_CurrentOrder.FinishedById = null;
                                 m_CurrentOrder.Write();
-                                b = false;                                
+                                stayedFinished = false;                                
                             }
                         }                        
                     }
@@ -212,17 +212,17 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
                 else
                 {
-                    CreditCardPresent ccnp = new CreditCardPresent(m_CurrentOrder);
-                    ccnp.ShowDialog();
-                    if (ccnp.Successful)
+                    CreditCardPresent ccp = new CreditCardPresent(m_CurrentOrder);
+                    ccp.ShowDialog();
+                    if (ccp.Successful)
                     {
                         // updates card paid amount on successful payment
-                        m_CurrentOrder.AmountPaidCard += ccnp.AmountCharged;
+                        m_CurrentOrder.AmountPaidCard += ccp.AmountCharged;
                         m_CurrentOrder.PaymentCard = true;
                         m_CurrentOrder.Write();
                         if (BOLibrary.AllowMultiplePayments)
@@ -234,7 +234,7 @@ namespace Weighing_System
                                 m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                                 m_CurrentOrder.FinishedById = null;
                                 m_CurrentOrder.Write();
-                                b = false;
+                                stayedFinished = false;
                             }
                         }
                     }
@@ -244,7 +244,7 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
             }
@@ -287,7 +287,7 @@ namespace Weighing_System
                             m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                             m_CurrentOrder.FinishedById = null;
                             m_CurrentOrder.Write();
-                            b = false;
+                            stayedFinished = false;
                         }
                     }
 
@@ -298,13 +298,13 @@ namespace Weighing_System
                     m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                     m_CurrentOrder.FinishedById = null;
                     m_CurrentOrder.Write();
-                    b = false;
+                    stayedFinished = false;
                 }
             }
 
             // Emails, SMS, the transaction counter, license counting, printing, export and closing
             // the linked editor only run for a ticket that really stayed finished.
-            if (b)
+            if (stayedFinished)
             {
                 if (!m_NoPrint)
                 {
@@ -519,9 +519,9 @@ namespace Weighing_System
                 MessageBox.Show("Low cash warning! You have $" + cm.TotalAmount + " left!",
                 "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
-            string cm2 = cm.CheckLevels();
-            if (cm2 != String.Empty)
-                MessageBox.Show(cm2, "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            string levels = cm.CheckLevels();
+            if (levels != String.Empty)
+                MessageBox.Show(levels, "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             lblCashMachine.Text = "$";
             return true;
