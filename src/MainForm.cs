@@ -621,12 +621,12 @@ namespace Weighing_System
             // The request is pipe-separated. Field 0 is a target Guid or camera name, fields 1 and
             // 2 are passed back unchanged, and field 4 set to "0" means no picture. A request with
             // a single field has no camera data.
-            string[] s = sender.ToString().Split('|');
+            string[] fields = sender.ToString().Split('|');
 
-            if (s.GetUpperBound(0) == 0)//no camera stuff
+            if (fields.GetUpperBound(0) == 0)//no camera stuff
                 return;
 
-            if (s[4] == "0")
+            if (fields[4] == "0")
                 return;
 
             foreach (Device cam in CTLLibrary.Devices)
@@ -638,30 +638,30 @@ namespace Weighing_System
                     {
                         // Each of the four targets, and a match on the camera name, takes its own
                         // photo. One request can therefore produce several replies.
-                        if (c.Target1 != null && c.Target1.Guid.ToString() == s[0])
+                        if (c.Target1 != null && c.Target1.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(1);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(1);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target2 != null && c.Target2.Guid.ToString() == s[0])
+                        if (c.Target2 != null && c.Target2.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(2);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(2);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target3 != null && c.Target3.Guid.ToString() == s[0])
+                        if (c.Target3 != null && c.Target3.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(3);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(3);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target4 != null && c.Target4.Guid.ToString() == s[0])
+                        if (c.Target4 != null && c.Target4.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(4);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(4);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (s[0] == c.Name)
+                        if (fields[0] == c.Name)
                         {
-                            string ss = c.AquirePhotoAndSave(1);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(1);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
                     }
                 }
