@@ -188,8 +188,8 @@ namespace Weighing_System
                     // Lines already saved keep numbers 1..savedlines and new lines are numbered
                     // after them, whatever their position in the list. With 3 saved and 2 new
                     // lines interleaved, the saved ones get 1, 2, 3 and the new ones 4 and 5.
-                    int _i = 1 + savedlines;
-                    int _j = 1;
+                    int newLineNo = 1 + savedlines;
+                    int savedLineNo = 1;
 
                     foreach (OrderLine ol in m_CurrentOrder.Lines)
                     {
@@ -197,13 +197,13 @@ namespace Weighing_System
                         {
                             if (ol.IsNew)
                             {
-                                CheckOrderLineStatus(ol, _i);
-                                _i++;
+                                CheckOrderLineStatus(ol, newLineNo);
+                                newLineNo++;
                             }
                             else
                             {
-                                CheckOrderLineStatus(ol, _j);
-                                _j++;
+                                CheckOrderLineStatus(ol, savedLineNo);
+                                savedLineNo++;
                             }
                         }
                     }
@@ -272,30 +272,30 @@ namespace Weighing_System
         private void tsbPrintOrder_Click(object sender, EventArgs e)
         {
             if (m_CurrentOrder == null) return;
-            bool validator = false;
+            bool isStimul = false;
 
             AppSetting setting = SetLibrary.GetAppSetting(AppSettingsItems.ReceiptTemplatePath);
-            AppSetting setting1 = SetLibrary.GetAppSetting(AppSettingsItems.PrintSecondReceipt);
+            AppSetting printSecondReceipt = SetLibrary.GetAppSetting(AppSettingsItems.PrintSecondReceipt);
             // A receipt template path ending in "mrt" sends printing to the Stimulsoft methods.
             // Any other path uses PrintOrder and SecondPrintOrder.
             if (setting.Value.EndsWith("mrt"))
-                validator = true;
+                isStimul = true;
              // Closed orders print a receipt, open or temporarily saved orders print a label, and
              // any other status prints nothing.
              switch (m_CurrentOrder.Status)
             {
             case OrderStatuses.Finished:
-                if (validator)
+                if (isStimul)
                 {
                     PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "receipt");
                     // A second copy prints only when the setting text is exactly "True".
-                    if (setting1.Value == "True")
+                    if (printSecondReceipt.Value == "True")
                         SecondPrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "recipt");
                 }
                 else
                 {
                     PrintOrder(m_CurrentOrder, true);
-                    if (setting1.Value == "True")
+                    if (printSecondReceipt.Value == "True")
                         SecondPrintOrder(m_CurrentOrder, true);
                 }
                 // The FDLE report prints after the receipt, on either template path, whenever it
@@ -316,13 +316,13 @@ namespace Weighing_System
         /// </summary>
         private void tsbPrintOrderAndSendEmail_Click(object sender, EventArgs e)
         {
-            bool validator = false;
+            bool checkIssued = false;
             if (m_CurrentOrder == null) return;
-            bool validator1 = false;
+            bool isStimul = false;
             AppSetting setting = SetLibrary.GetAppSetting(AppSettingsItems.ReceiptTemplatePath);
              if (setting.Value.EndsWith("mrt"))
-                 validator1 = true;
-            AppSetting setting1 = SetLibrary.GetAppSetting(AppSettingsItems.PrintSecondReceipt);
+                 isStimul = true;
+            AppSetting printSecondReceipt = SetLibrary.GetAppSetting(AppSettingsItems.PrintSecondReceipt);
             switch (m_CurrentOrder.Status)
             {
             case OrderStatuses.Finished:
@@ -348,19 +348,19 @@ namespace Weighing_System
                         }
                         // Marks that a check was issued on this press, so the date is stamped
                         // again after the FDLE report below.
-                        validator = true;
+                        checkIssued = true;
                     }
                     else
                     {
                         PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "recipt");
                     }
                 }
-                else if(validator1)
+                else if(isStimul)
                 {
                     // Printing method 1 is passed as the first flag, and the department's SendMail
                     // setting decides whether the receipt is mailed.
                     PrintOrderInStimulSoftFormat(m_CurrentOrder, Convert.ToInt32(SetLibrary.GetAppSetting(AppSettingsItems.ReceiptPrintingMethod).Value) == 1, Convert.ToBoolean(DBAccess.GetAppSetting("SendMail", false, null, m_CurrentOrder.Department, null).Value), "receipt");
-                    if (setting1.Value == "True")
+                    if (printSecondReceipt.Value == "True")
                     {
                         // The second copy is never mailed; only the first receipt takes the
                         // SendMail setting.
@@ -370,7 +370,7 @@ namespace Weighing_System
                 else
                 {
                     PrintOrder(m_CurrentOrder, true);
-                    if(setting1.Value == "True")
+                    if(printSecondReceipt.Value == "True")
                     {
                         SecondPrintOrder(m_CurrentOrder, true);
                     }
@@ -379,7 +379,7 @@ namespace Weighing_System
                     PrintFDLEReport(m_CurrentOrder);
                 // Runs only when a check was first issued on this press. The stored issue date
                 // becomes the time printing finished.
-                if (validator)
+                if (checkIssued)
                 {
                     m_CurrentOrder.CheckIssuedDate = DateTime.Now;
                     m_CurrentOrder.Write(false);
@@ -399,15 +399,15 @@ namespace Weighing_System
             try
             {
                 if (m_CurrentOrder == null) return;
-                bool validator = false;
+                bool isStimul = false;
                 AppSetting setting = SetLibrary.GetAppSetting(AppSettingsItems.ReceiptTemplatePath);
                 if (setting.Value.EndsWith("mrt"))
-                    validator = true;
+                    isStimul = true;
                 // Only closed orders are emailed. With a Stimulsoft template the mail goes through
                 // the print method with printing off and mailing on; otherwise SendEmails handles
                 // it.
                 if (m_CurrentOrder.Status == OrderStatuses.Finished)
-                    if (validator)
+                    if (isStimul)
                         PrintOrderInStimulSoftFormat(m_CurrentOrder, false, true, "receipt");
                     else
                         SendEmails(m_CurrentOrder);
