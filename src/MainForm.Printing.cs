@@ -77,7 +77,7 @@ namespace Weighing_System
                 AppSetting ticketPrinterName = SetLibrary.GetAppSetting(AppSettingsItems.ClientPrinterName);
 
                 // Printer copies
-                AppSetting ticketPrinterCopies = DBAccess.GetAppSetting("TicketCopies", (object)1, null, order.Department, null);
+                AppSetting ticketPrinterCopies = DBAccess.GetAppSetting("TicketCopies", 1, null, order.Department, null);
 
                 // The check template is always loaded from the Checks folder next to the
                 // executable, never from a setting.
@@ -85,7 +85,7 @@ namespace Weighing_System
 
                 // The check printer is a per-computer setting; an empty default means "not
                 // configured".
-                checkPrinter = Convert.ToString(DBAccess.GetAppSetting("CheckPrinterName", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value);
+                checkPrinter = DBAccess.GetAppSetting("CheckPrinterName", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value;
 
                 // With no check printer configured, the check is skipped even when the caller
                 // asked for one, but the receipt step below still runs.
@@ -218,7 +218,7 @@ namespace Weighing_System
                 ticketTemplatePath = Application.StartupPath + "\\Checks\\Check Ticket.mrt";
 
                 // Printer name
-                string CheckPrinter = Convert.ToString(TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("CheckPrinterName", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value);
+                string CheckPrinter = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("CheckPrinterName", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment).Value;
 
                 // When no per-computer check printer is set, the order department's check printer
                 // is used instead.
@@ -321,7 +321,7 @@ namespace Weighing_System
                     AppSetting ticketPrinterName = SetLibrary.GetAppSetting(AppSettingsItems.ClientPrinterName);
 
                     // Printer copies
-                    AppSetting ticketPrinterCopies = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("TicketCopies", (object)1, null, order.Department, null);
+                    AppSetting ticketPrinterCopies = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("TicketCopies", 1, null, order.Department, null);
 
                     // Revert back to local department
                     BOLibrary.CurrentDepartment = currentDepartment;
@@ -447,7 +447,7 @@ namespace Weighing_System
                     AppSetting ticketPrinterName = SetLibrary.GetAppSetting(AppSettingsItems.SecondPrinterName);
 
                     // Printer copies
-                    AppSetting ticketPrinterCopies = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SecondPrinterTicketCopies", (object)1, null, order.Department, null);
+                    AppSetting ticketPrinterCopies = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SecondPrinterTicketCopies", 1, null, order.Department, null);
 
                     // Reverting back to the original current department
                     BOLibrary.CurrentDepartment = currentDepartment;
@@ -530,12 +530,12 @@ namespace Weighing_System
 
                 // Label settings are read for the order's department. Printing is off when the
                 // status is "0" or the copy count is "0".
-                AppSetting labelPrintStatus = DBAccess.GetAppSetting("LabelPrintStatus", (object)0, null, order.Department, null);
-                AppSetting labelCopies = DBAccess.GetAppSetting("LabelCopies", (object)1, null, order.Department, null);
+                AppSetting labelPrintStatus = DBAccess.GetAppSetting("LabelPrintStatus", 0, null, order.Department, null);
+                AppSetting labelCopies = DBAccess.GetAppSetting("LabelCopies", 1, null, order.Department, null);
                 if (labelPrintStatus.Value != "0" && labelCopies.Value != "0")
                 {
-                    AppSetting labelTemplate = DBAccess.GetAppSetting("LabelTemplate", (object)string.Empty, null, order.Department, null);
-                    AppSetting printerName = DBAccess.GetAppSetting("LabelPrinterName", (object)string.Empty, null, order.Department, null);
+                    AppSetting labelTemplate = DBAccess.GetAppSetting("LabelTemplate", string.Empty, null, order.Department, null);
+                    AppSetting printerName = DBAccess.GetAppSetting("LabelPrinterName", string.Empty, null, order.Department, null);
                     // A non-numeric copy count throws and is shown in the message box.
                     for (int i = 1; i <= Convert.ToInt32(labelCopies.Value); i++)
                     {
@@ -564,12 +564,12 @@ namespace Weighing_System
                 this.Cursor = Cursors.WaitCursor;
 
                 // Invoice settings are per computer, not per department.
-                AppSetting invoicePrintStatus = DBAccess.GetAppSetting("InvoicePrintStatus", (object)0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-                AppSetting invoiceCopies = DBAccess.GetAppSetting("InvoiceCopies", (object)1, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                AppSetting invoicePrintStatus = DBAccess.GetAppSetting("InvoicePrintStatus", 0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                AppSetting invoiceCopies = DBAccess.GetAppSetting("InvoiceCopies", 1, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
                 if (invoicePrintStatus.Value != "0" && invoiceCopies.Value != "0")
                 {
-                    AppSetting invoiceTemplate = DBAccess.GetAppSetting("InvoiceTemplate", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-                    AppSetting printerName = DBAccess.GetAppSetting("InvoicePrinterName", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                    AppSetting invoiceTemplate = DBAccess.GetAppSetting("InvoiceTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                    AppSetting printerName = DBAccess.GetAppSetting("InvoicePrinterName", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
                     for (int i = 1; i <= Convert.ToInt32(invoiceCopies.Value); i++)
                     {
                         OrderPrint invoicePrinter = new OrderPrint(order);
@@ -612,12 +612,12 @@ namespace Weighing_System
             {
                 this.Cursor = Cursors.WaitCursor;
 
-                AppSetting shippingNotesPrintStatus = DBAccess.GetAppSetting("ShippingNotesPrintStatus", (object)0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-                AppSetting shippingNotesCopies = DBAccess.GetAppSetting("ShippingNotesCopies", (object)1, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                AppSetting shippingNotesPrintStatus = DBAccess.GetAppSetting("ShippingNotesPrintStatus", 0, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                AppSetting shippingNotesCopies = DBAccess.GetAppSetting("ShippingNotesCopies", 1, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
                 if (shippingNotesPrintStatus.Value != "0" && shippingNotesCopies.Value != "0")
                 {
-                    AppSetting shippingNotesTemplate = DBAccess.GetAppSetting("ShippingNotesTemplate", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-                    AppSetting printerName = DBAccess.GetAppSetting("ShippingNotesPrinterName", (object)string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                    AppSetting shippingNotesTemplate = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+                    AppSetting printerName = DBAccess.GetAppSetting("ShippingNotesPrinterName", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
                     // The printer object is made once here because only the preview uses it.
                     OrderPrint printer = new OrderPrint(order);
                     for (int i = 1; i <= Convert.ToInt32(shippingNotesCopies.Value); i++)

@@ -120,7 +120,7 @@ namespace Weighing_System
             }
             activity = new Activities();
             activity.UserID = EDLibrary.CurrentUser.ID;
-            activity.RefNo = Convert.ToInt32(DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentCompany));
+            activity.RefNo = DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentCompany);
             activity.Type = (int)UserActivities.LogOut;
             activity.Presence = 0; //0-None;1-Present;2-Leaving
             activity.Write();

@@ -330,7 +330,7 @@ namespace Weighing_System
                 Activities act = new Activities();
                 // Activity type 1 records one finished weighing and gets the next reference number
                 // for the current department.
-                act.RefNo = Convert.ToInt32(DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentDepartment));
+                act.RefNo = DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentDepartment);
                 act.UserID = EDLibrary.CurrentUser.ID;
                 act.OrderID = m_CurrentOrder.ID;
                 act.Type = 1;
