@@ -174,8 +174,8 @@ namespace Weighing_System
             }
 
             bool isStimul = false;
-            AppSetting a = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-            if (a.Value.EndsWith("mrt"))
+            AppSetting template = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+            if (template.Value.EndsWith("mrt"))
             {
                 isStimul = true;
             }
@@ -202,8 +202,8 @@ namespace Weighing_System
                 return;
             }
             bool isStimul = false;
-            AppSetting a = DBAccess.GetAppSetting("InvoiceTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
-            if (a.Value.EndsWith("mrt"))
+            AppSetting template = DBAccess.GetAppSetting("InvoiceTemplate", string.Empty, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
+            if (template.Value.EndsWith("mrt"))
             {
                 isStimul = true;
             }
@@ -302,18 +302,18 @@ namespace Weighing_System
             else return null;
         }
 
-        public string CustomFieldsReturns(int x)
+        public string CustomFieldsReturns(int refNo)
         {
-            GenericCollection gctemp = new GenericCollection("CustomFields");
-            gctemp.Criteria = "RefNo = " + x + " AND DepartmentID = " + BOLibrary.CurrentDepartment.ID + "";
-            gctemp.ReadCollection();
-            if (gctemp.Count == 0)
+            GenericCollection customFields = new GenericCollection("CustomFields");
+            customFields.Criteria = "RefNo = " + refNo + " AND DepartmentID = " + BOLibrary.CurrentDepartment.ID + "";
+            customFields.ReadCollection();
+            if (customFields.Count == 0)
             {
                 return string.Empty;
             }
             else
             {
-                return gctemp.TableValue.Rows[0]["Name"].ToString();
+                return customFields.TableValue.Rows[0]["Name"].ToString();
             }
         }
 
