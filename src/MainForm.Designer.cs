@@ -23,7 +23,7 @@ namespace Weighing_System
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.dockManager = new TelreTia.Common.UIControls.DockManager();
             this.iW8BackGroundWorker = new System.ComponentModel.BackgroundWorker();
-            this.testToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.actionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showOrdersToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ordersToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveOrderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -181,7 +181,7 @@ namespace Weighing_System
             // menuStrip1
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.testToolStripMenuItem,
+                this.actionsToolStripMenuItem,
                 this.windowsToolStripMenuItem,
                 this.viewToolStripMenuItem,
                 this.registersToolStripMenuItem,
@@ -242,9 +242,9 @@ namespace Weighing_System
                 this.tslNTEP});
             this.statusStrip1.Name = "statusStrip1";
             // 
-            // testToolStripMenuItem
+            // actionsToolStripMenuItem
             // 
-            this.testToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.actionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
                 this.showOrdersToolStripMenuItem,
                 this.ordersToolStripMenuItem,
                 this.saveOrderToolStripMenuItem,
@@ -265,8 +265,8 @@ namespace Weighing_System
                 this.toolStripSeparator2,
                 this.switchUsersToolStripMenuItem,
                 this.exitToolStripMenuItem});
-            this.testToolStripMenuItem.Name = "testToolStripMenuItem";
-            this.testToolStripMenuItem.Text = "&Actions";
+            this.actionsToolStripMenuItem.Name = "actionsToolStripMenuItem";
+            this.actionsToolStripMenuItem.Text = "&Actions";
             // 
             // showOrdersToolStripMenuItem
             // 
@@ -1282,7 +1282,7 @@ namespace Weighing_System
         private System.Windows.Forms.StatusStrip statusStrip1;
         private TelreTia.Common.UIControls.DockManager dockManager;
         private System.ComponentModel.BackgroundWorker iW8BackGroundWorker;
-        private System.Windows.Forms.ToolStripMenuItem testToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem actionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem showOrdersToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ordersToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveOrderToolStripMenuItem;

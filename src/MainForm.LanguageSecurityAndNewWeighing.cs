@@ -37,7 +37,7 @@ namespace Weighing_System
 			// The status bar is refreshed here so its labels follow the language just applied.
 			DisplayInfoOnStatusBar();
 
-			testToolStripMenuItem.Text = Resources.MenuActions;
+			actionsToolStripMenuItem.Text = Resources.MenuActions;
 			showOrdersToolStripMenuItem.Text = Resources.ShowScaleTickets;
 			ordersToolStripMenuItem.Text = Resources.AddNewTicket;
 			saveOrderToolStripMenuItem.Text = Resources.SaveTicket;
