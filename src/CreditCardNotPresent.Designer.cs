@@ -434,7 +434,7 @@ namespace Weighing_System
             this.Name = "CreditCardNotPresent";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Process Payment";
-            this.Load += new System.EventHandler(this.CCProcessCardPresent_Load);
+            this.Load += new System.EventHandler(this.CreditCardNotPresent_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

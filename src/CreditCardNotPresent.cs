@@ -19,7 +19,7 @@ namespace Weighing_System
         public string Name = string.Empty;
         public string ccTrack1 = string.Empty;
         public string ccTrack2 = string.Empty;
-        private Timer time = new Timer();
+        private Timer swipeTimer = new Timer();
         private decimal renewalAmount = 0;
         private string m_paymentID = string.Empty;
         private string m_customerID = string.Empty;
@@ -33,8 +33,8 @@ namespace Weighing_System
             }
             this.KeyPreview = true;
             KeyPress += new KeyPressEventHandler(txtData_KeyPress);
-            time.Interval = 1000;
-            time.Tick += new EventHandler(time_Tick);
+            swipeTimer.Interval = 1000;
+            swipeTimer.Tick += new EventHandler(swipeTimer_Tick);
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace Weighing_System
                 this.clientQuickSelector.SelectedObject = order.Supplier; 
             }
 
-            time.Interval = 1000;
-            time.Tick += new EventHandler(time_Tick);
+            swipeTimer.Interval = 1000;
+            swipeTimer.Tick += new EventHandler(swipeTimer_Tick);
         }
 
-        private void CCProcessCardPresent_Load(object sender, EventArgs e)
+        private void CreditCardNotPresent_Load(object sender, EventArgs e)
         {
             // Populate the year field with years.
             int year = DateTime.Now.Year;
@@ -186,9 +186,9 @@ namespace Weighing_System
             {
                 // Expiry is sent as month/year text, for example "07/2027" from the lists or
                 // "07/27" after a parsed swipe.
-                AuthorizationRequest requestCP = new AuthorizationRequest(this.txtCardNumber.Text, this.cmbCardExprMonth.Text + "/" + this.cmbCardExprYear.Text, amount, description);
+                AuthorizationRequest request = new AuthorizationRequest(this.txtCardNumber.Text, this.cmbCardExprMonth.Text + "/" + this.cmbCardExprYear.Text, amount, description);
 
-                requestCP.AddCardCode(txtCVC.Text);
+                request.AddCardCode(txtCVC.Text);
 
                 //Add customer name
                 if (renewalAmount == 0)
@@ -196,20 +196,20 @@ namespace Weighing_System
                     // A supplier with a nonzero ID takes precedence over the client here and when
                     // the payment is saved.
                     if (m_Order.Supplier.ID != 0)
-                        requestCP.AddCustomer(m_Order.Supplier.RefNo.ToString(), m_Order.Supplier.Email, txtFirstName.Text,
+                        request.AddCustomer(m_Order.Supplier.RefNo.ToString(), m_Order.Supplier.Email, txtFirstName.Text,
                                               txtLastName.Text, txtAddress.Text, txtCity.Text, txtState.Text,
                                               txtZIP.Text);
                     else
-                        requestCP.AddCustomer(m_Order.Client.RefNo.ToString(), m_Order.Client.Email,
+                        request.AddCustomer(m_Order.Client.RefNo.ToString(), m_Order.Client.Email,
                                               txtFirstName.Text, txtLastName.Text, txtAddress.Text, txtCity.Text,
                                               txtState.Text,
                                               txtZIP.Text);
 
-                    requestCP.AddInvoice(m_Order.DepRunningNo.ToString());
+                    request.AddInvoice(m_Order.DepRunningNo.ToString());
                 }
                 else
                 {
-                    requestCP.AddCustomer("42", "billing@vendor.example",
+                    request.AddCustomer("42", "billing@vendor.example",
                                       txtFirstName.Text, txtLastName.Text, txtAddress.Text, txtCity.Text, txtState.Text, txtZIP.Text);
                 }
 
@@ -219,7 +219,7 @@ namespace Weighing_System
                 Gateway gw = new Gateway(loginID, transactionKey, Debugger.IsAttached);
 
                 // Send the Transaction
-                response = gw.Send(requestCP);
+                response = gw.Send(request);
             }
 
             // If this is a payment for a renewal
@@ -360,11 +360,7 @@ namespace Weighing_System
         /// </summary>
         private string FormatCardNumber(string o)
         {
-            string tnum = string.Empty;
-
-            tnum = System.Text.RegularExpressions.Regex.Replace(o, "[^0-9]", string.Empty, System.Text.RegularExpressions.RegexOptions.None);
-
-            return tnum;
+            return System.Text.RegularExpressions.Regex.Replace(o, "[^0-9]", string.Empty, System.Text.RegularExpressions.RegexOptions.None);
         }
 
         /// <summary>
@@ -377,8 +373,8 @@ namespace Weighing_System
             // Test to see if Name is first and last
             if (o.Contains("/"))
             {
-                string[] tnua = o.Split(new[] { '/' });
-                result = tnua[1] + " " + tnua[0];
+                string[] parts = o.Split(new[] { '/' });
+                result = parts[1] + " " + parts[0];
             }
             else
             {
@@ -400,10 +396,10 @@ namespace Weighing_System
             e.Handled = ccTrack1.StartsWith("%") || ccTrack1.StartsWith(";");
             // Starting a timer that is already running does not reset it, so the first tick comes
             // about a second after the first key of a burst.
-            time.Start();
+            swipeTimer.Start();
         }
 
-        void time_Tick(object sender, EventArgs e)
+        void swipeTimer_Tick(object sender, EventArgs e)
         {
             if (ccTrack1 != string.Empty)
             {
@@ -411,7 +407,7 @@ namespace Weighing_System
                 // own.
                 ParseCard(ccTrack1);
                 ccTrack1 = string.Empty;
-                time.Stop();
+                swipeTimer.Stop();
             }
         }
 
@@ -480,22 +476,22 @@ namespace Weighing_System
                 clientCards.Criteria = "AuthorizeID = " + cmbCreditCard.SelectedValue;
                 clientCards.ReadCollection();
                 // If several rows share this AuthorizeID, the last one read fills the fields.
-                foreach (ClientContactCreditCard cID in clientCards)
+                foreach (ClientContactCreditCard card in clientCards)
                 {
-                    txtFirstName.Text = cID.ClientContact.Name;
-                    txtLastName.Text = cID.ClientContact.SurName;
-                    txtState.Text = cID.ClientContact.State;
-                    txtZIP.Text = cID.ClientContact.PostCode.Code;
+                    txtFirstName.Text = card.ClientContact.Name;
+                    txtLastName.Text = card.ClientContact.SurName;
+                    txtState.Text = card.ClientContact.State;
+                    txtZIP.Text = card.ClientContact.PostCode.Code;
                     // The placeholder and masked number are display only, because the
                     // stored-profile charge uses the IDs set below.
                     txtCVC.Text = "***";
-                    txtCity.Text = cID.ClientContact.PostOffice;
-                    txtCardNumber.Text = "************" + cID.LastFourDigits;
-                    txtAddress.Text = cID.ClientContact.Address1;
-                    cmbCardExprMonth.Text = cID.ExpirationMonth;
-                    cmbCardExprYear.Text = cID.ExpirationYear;
-                    this.m_customerID = cID.ContactAuthorizeID.ToString();
-                    this.m_paymentID = cID.AuthorizeID.ToString();
+                    txtCity.Text = card.ClientContact.PostOffice;
+                    txtCardNumber.Text = "************" + card.LastFourDigits;
+                    txtAddress.Text = card.ClientContact.Address1;
+                    cmbCardExprMonth.Text = card.ExpirationMonth;
+                    cmbCardExprYear.Text = card.ExpirationYear;
+                    this.m_customerID = card.ContactAuthorizeID.ToString();
+                    this.m_paymentID = card.AuthorizeID.ToString();
                 }
             }
         }       
