@@ -64,9 +64,9 @@ namespace Weighing_System
                 // dropped from the output. Three or more fall back to two places.
                 if (EDLibrary.DefaultCurrencyDecimals < 3)
                 {
-                    lblCash.Text = "$" + cashTemp.ToString("###,###,##0." + new String(Convert.ToChar("0"), EDLibrary.DefaultCurrencyDecimals));
-                    lblCheck.Text = "$" + checkTemp.ToString("###,###,##0." + new String(Convert.ToChar("0"), EDLibrary.DefaultCurrencyDecimals));
-                    lblTotal.Text = "$" + totalTemp.ToString("###,###,##0." + new String(Convert.ToChar("0"), EDLibrary.DefaultCurrencyDecimals));
+                    lblCash.Text = "$" + cashTemp.ToString("###,###,##0." + new String('0', EDLibrary.DefaultCurrencyDecimals));
+                    lblCheck.Text = "$" + checkTemp.ToString("###,###,##0." + new String('0', EDLibrary.DefaultCurrencyDecimals));
+                    lblTotal.Text = "$" + totalTemp.ToString("###,###,##0." + new String('0', EDLibrary.DefaultCurrencyDecimals));
                 }
                 else
                 {
@@ -98,7 +98,7 @@ namespace Weighing_System
                 }
                 if (EDLibrary.DefaultCurrencyDecimals < 3)
                 {
-                    lblTotal.Text = "$" + totalTemp.ToString("###,###,##0." + new String(Convert.ToChar("0"), EDLibrary.DefaultCurrencyDecimals));
+                    lblTotal.Text = "$" + totalTemp.ToString("###,###,##0." + new String('0', EDLibrary.DefaultCurrencyDecimals));
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace Weighing_System
             Close();
         }
 
-        private void QuickViewTotals_Shown(object sender, EventArgs e)
+        private void QuickViewTotals_VisibleChanged(object sender, EventArgs e)
         {
             LoadList();
         }
@@ -336,7 +336,7 @@ namespace Weighing_System
             ShowIcon = false;
             ShowInTaskbar = false;
             Text = "Daily Totals";
-            VisibleChanged += QuickViewTotals_Shown;
+            VisibleChanged += QuickViewTotals_VisibleChanged;
             LostFocus += QuickViewTotals_LostFocus;
             splitContainer1.Panel1.ResumeLayout(false);
             splitContainer1.Panel2.ResumeLayout(false);
