@@ -130,10 +130,10 @@ namespace Weighing_System
 
         private void EditedOrdersCollections_ActiveOrderFinished(object sender, EventArgs e)
         {            
-            // b stays true only if no payment step reopened the ticket; everything inside "if (b)"
+            // stayedFinished stays true only if no payment step reopened the ticket; everything inside "if (stayedFinished)"
             // depends on it.
             bool bDespensed = true;
-            bool b = true;
+            bool stayedFinished = true;
             decimal amouintpaids = 0;
             if (BOLibrary.CurrentDepartment.BusinessType == BusinessTypes.Recycling)
             {
@@ -172,7 +172,7 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace Weighing_System
                         {
                             // With multiple payments allowed, the ticket stays finished only when
                             // the recorded payments exactly match the order total. Otherwise it
-                            // returns to Ready_To_Finish and b stops printing, export and the
+                            // returns to Ready_To_Finish and stayedFinished stops printing, export and the
                             // activity record below.
                             amouintpaids = DBAccess.GetSum("Payments", "Value", "RecordDeleted = 0 AND OrderId = " + m_CurrentOrder.ID);
                             if(amouintpaids != m_CurrentOrder.Lines.TotalOrder())
@@ -202,7 +202,7 @@ namespace Weighing_System
                                 m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                                 m_CurrentOrder.FinishedById = null;
                                 m_CurrentOrder.Write();
-                                b = false;                                
+                                stayedFinished = false;                                
                             }
                         }                        
                     }
@@ -212,17 +212,17 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
                 else
                 {
-                    CreditCardPresent ccnp = new CreditCardPresent(m_CurrentOrder);
-                    ccnp.ShowDialog();
-                    if (ccnp.Successful)
+                    CreditCardPresent ccp = new CreditCardPresent(m_CurrentOrder);
+                    ccp.ShowDialog();
+                    if (ccp.Successful)
                     {
                         // updates card paid amount on successful payment
-                        m_CurrentOrder.AmountPaidCard += ccnp.AmountCharged;
+                        m_CurrentOrder.AmountPaidCard += ccp.AmountCharged;
                         m_CurrentOrder.PaymentCard = true;
                         m_CurrentOrder.Write();
                         if (BOLibrary.AllowMultiplePayments)
@@ -234,7 +234,7 @@ namespace Weighing_System
                                 m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                                 m_CurrentOrder.FinishedById = null;
                                 m_CurrentOrder.Write();
-                                b = false;
+                                stayedFinished = false;
                             }
                         }
                     }
@@ -244,7 +244,7 @@ namespace Weighing_System
                         m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                         m_CurrentOrder.FinishedById = null;
                         m_CurrentOrder.Write();
-                        b = false;
+                        stayedFinished = false;
                     }
                 }
             }
@@ -287,7 +287,7 @@ namespace Weighing_System
                             m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                             m_CurrentOrder.FinishedById = null;
                             m_CurrentOrder.Write();
-                            b = false;
+                            stayedFinished = false;
                         }
                     }
 
@@ -298,13 +298,13 @@ namespace Weighing_System
                     m_CurrentOrder.Finish_DateTime = DateTime.MinValue;
                     m_CurrentOrder.FinishedById = null;
                     m_CurrentOrder.Write();
-                    b = false;
+                    stayedFinished = false;
                 }
             }
 
             // Emails, SMS, the transaction counter, license counting, printing, export and closing
             // the linked editor only run for a ticket that really stayed finished.
-            if (b)
+            if (stayedFinished)
             {
                 if (!m_NoPrint)
                 {
@@ -330,7 +330,7 @@ namespace Weighing_System
                 Activities act = new Activities();
                 // Activity type 1 records one finished weighing and gets the next reference number
                 // for the current department.
-                act.RefNo = Convert.ToInt32(DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentDepartment));
+                act.RefNo = DBAccess.GetNextRefNo("Activities", BOLibrary.CurrentDepartment);
                 act.UserID = EDLibrary.CurrentUser.ID;
                 act.OrderID = m_CurrentOrder.ID;
                 act.Type = 1;
@@ -519,9 +519,9 @@ namespace Weighing_System
                 MessageBox.Show("Low cash warning! You have $" + cm.TotalAmount + " left!",
                 "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
-            string cm2 = cm.CheckLevels();
-            if (cm2 != String.Empty)
-                MessageBox.Show(cm2, "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            string levels = cm.CheckLevels();
+            if (levels != String.Empty)
+                MessageBox.Show(levels, "Cash Machine Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             lblCashMachine.Text = "$";
             return true;
@@ -621,12 +621,12 @@ namespace Weighing_System
             // The request is pipe-separated. Field 0 is a target Guid or camera name, fields 1 and
             // 2 are passed back unchanged, and field 4 set to "0" means no picture. A request with
             // a single field has no camera data.
-            string[] s = sender.ToString().Split('|');
+            string[] fields = sender.ToString().Split('|');
 
-            if (s.GetUpperBound(0) == 0)//no camera stuff
+            if (fields.GetUpperBound(0) == 0)//no camera stuff
                 return;
 
-            if (s[4] == "0")
+            if (fields[4] == "0")
                 return;
 
             foreach (Device cam in CTLLibrary.Devices)
@@ -638,30 +638,30 @@ namespace Weighing_System
                     {
                         // Each of the four targets, and a match on the camera name, takes its own
                         // photo. One request can therefore produce several replies.
-                        if (c.Target1 != null && c.Target1.Guid.ToString() == s[0])
+                        if (c.Target1 != null && c.Target1.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(1);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(1);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target2 != null && c.Target2.Guid.ToString() == s[0])
+                        if (c.Target2 != null && c.Target2.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(2);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(2);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target3 != null && c.Target3.Guid.ToString() == s[0])
+                        if (c.Target3 != null && c.Target3.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(3);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(3);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (c.Target4 != null && c.Target4.Guid.ToString() == s[0])
+                        if (c.Target4 != null && c.Target4.Guid.ToString() == fields[0])
                         {
-                            string ss = c.AquirePhotoAndSave(4);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(4);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
-                        if (s[0] == c.Name)
+                        if (fields[0] == c.Name)
                         {
-                            string ss = c.AquirePhotoAndSave(1);
-                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(s[0] + "|" + s[1] + "|" + s[2] + "|" + ss + "|PictureAquired" + ManagerLibrary.EOF));
+                            string photo = c.AquirePhotoAndSave(1);
+                            m_ScalesForm.OnSocketEventHandler(null, new SocketMessageEventArgs(fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + photo + "|PictureAquired" + ManagerLibrary.EOF));
                         }
                     }
                 }
