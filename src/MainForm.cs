@@ -130,8 +130,8 @@ namespace Weighing_System
 
         private void EditedOrdersCollections_ActiveOrderFinished(object sender, EventArgs e)
         {            
-            // stayedFinished stays true only if no payment step reopened the ticket; everything inside "if (stayedFinished)"
-            // depends on it.
+            // stayedFinished stays true only if no payment step reopened the ticket; everything
+            // inside "if (stayedFinished)" depends on it.
             bool bDespensed = true;
             bool stayedFinished = true;
             decimal amouintpaids = 0;
@@ -193,8 +193,8 @@ namespace Weighing_System
                         {
                             // With multiple payments allowed, the ticket stays finished only when
                             // the recorded payments exactly match the order total. Otherwise it
-                            // returns to Ready_To_Finish and stayedFinished stops printing, export and the
-                            // activity record below.
+                            // returns to Ready_To_Finish and stayedFinished stops printing, export
+                            // and the activity record below.
                             amouintpaids = DBAccess.GetSum("Payments", "Value", "RecordDeleted = 0 AND OrderId = " + m_CurrentOrder.ID);
                             if(amouintpaids != m_CurrentOrder.Lines.TotalOrder())
                             {

@@ -214,12 +214,12 @@ namespace Weighing_System
 
         /// <summary>
         /// Writes the changed settings of the current department and applies them to the program; a
-        /// setting whose default is a number refuses other text, as the record form does, and nothing is written.
+        /// setting whose default is a number refuses other text, as the record form does, and
+        /// nothing is written.
         /// </summary>
         private void Save()
         {
-            int number;
-            TextBox wrong = m_Settings.Keys.Select(name => Controls.Find(name, true)[0]).OfType<TextBox>().FirstOrDefault(box => box.Tag is int && !int.TryParse(box.Text, out number));
+            TextBox wrong = m_Settings.Keys.Select(name => Controls.Find(name, true)[0]).OfType<TextBox>().FirstOrDefault(box => box.Tag is int && !int.TryParse(box.Text, out _));
             if (wrong != null)
             {
                 MessageBox.Show(this, wrong.Name + ": \"" + wrong.Text + "\" is not a valid Int32.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
