@@ -296,6 +296,7 @@ namespace Weighing_System
 
             CreditCardSwipe ccForm = new CreditCardSwipe(false);
             ccForm.ShowDialog();
+            ccForm.Dispose();
 
             this.Cursor = Cursors.Default;
 

@@ -183,6 +183,7 @@ namespace Weighing_System
                 {
                     CreditCardNotPresent ccnp = new CreditCardNotPresent(m_CurrentOrder);
                     ccnp.ShowDialog();
+                    ccnp.Dispose();
                     if (ccnp.Successful)
                     {
                         // updates card paid amount on successful payment
@@ -219,6 +220,7 @@ namespace Weighing_System
                 {
                     CreditCardPresent ccp = new CreditCardPresent(m_CurrentOrder);
                     ccp.ShowDialog();
+                    ccp.Dispose();
                     if (ccp.Successful)
                     {
                         // updates card paid amount on successful payment
